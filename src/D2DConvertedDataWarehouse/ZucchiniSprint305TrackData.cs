@@ -1,0 +1,29 @@
+using NHostData;
+using DORNEMEX;
+
+
+namespace D2DConvertedDataWarehouse
+{
+    public class ZucchiniSprint305TrackData : ID2DLeagueSpecificTrackData, ID2DCarSetups
+    {
+        #region CarSetups
+        /// <summary>
+        /// Final drive for the 305 car on Zucchini. All three setups use the BankedStable variants.
+        /// </summary>
+        private const float FINAL_DRIVE = 4.8f;
+
+        GarageSetup ID2DCarSetups.GetDefaultSetup() {
+            return CommonSetups.GetCommonDefault_BankedStable( FINAL_DRIVE );
+        }
+        GarageSetup ID2DCarSetups.GetAdvancedSetup() {
+            return CommonSetups.GetCommonAdvanced_BankedStable( FINAL_DRIVE );
+        }
+        /// <summary>
+        /// The AI gets the same setup as the advanced one.
+        /// </summary>
+        GarageSetup ID2DCarSetups.GetAISetup() {
+			return ((ID2DCarSetups)this).GetAdvancedSetup();
+        }
+        #endregion
+    }
+}

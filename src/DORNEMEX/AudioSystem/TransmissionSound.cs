@@ -1,0 +1,11 @@
+namespace DORNEMEX.AudioSystem {
+	public enum TransmissionSound
+    {
+		/// <summary>
+		/// MAX gives the count and can size arrays.
+		/// </summary>
+		IN,
+		OUT,
+		MAX,
+    }
+}

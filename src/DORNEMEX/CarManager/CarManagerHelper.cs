@@ -1,0 +1,21 @@
+namespace DORNEMEX.CarManager
+{
+    public static class CarManagerHelper
+    {
+        public static string GetCarModelDisplayName(CarModel car_model)
+        {
+            switch (car_model)
+            {
+                case (DORNEMEX.CarModel.FORD):
+                    return "Ford";
+                case (DORNEMEX.CarModel.CHEVY):
+                    return "Chevrolet";
+                case (DORNEMEX.CarModel.TOYOTA):
+                    return "Toyota";
+                default:
+                    // Unknown models get an empty name rather than an error.
+                    return string.Empty;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DORNEMEX.EventData {
+
+	/// <summary>
+	/// Lighting condition of an event.
+	/// </summary>
+	public enum TimeOfDay {
+		DAY,
+		NIGHT
+	}
+}

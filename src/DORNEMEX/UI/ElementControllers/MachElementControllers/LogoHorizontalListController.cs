@@ -1,0 +1,9 @@
+namespace DORNEMEX.UI.ElementControllers.MachElementControllers
+{
+    /// <summary>
+    /// Horizontal list of logos shown as logo cards.
+    /// </summary>
+    public class LogoHorizontalListController : MachHorizontalListController<BasicTitleImageDataElement, Elements.MachElements.LogoCard>
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace DORNEMEX
+{
+	public class UISuspendController : MonoBehaviour
+    {
+		[SerializeField] bool m_setPaused;
+
+        /// <summary>
+        /// Sets the global pause state once when this object starts.
+        /// </summary>
+        void Start ()
+        {
+			UISuspender.SetPaused( m_setPaused );
+        }
+    }
+}

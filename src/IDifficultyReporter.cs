@@ -1,0 +1,8 @@
+using DORNEMEX.GameState.Settings;
+
+/// <summary>
+/// Gives the current experience setting.
+/// </summary>
+public interface IDifficultyReporter {
+   Experience GetExperience();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Millisecond clock used by the synchronizer.
+/// </summary>
+public interface  ITitleConnectionClock {
+   uint ElapsedMilliseconds();
+   void Reset();
+}
