@@ -1,0 +1,298 @@
+// Stand-in for the Unity engine: engine content (resources, prefabs, scenes) read from plain JSON
+// files under Player.ContentRoot:
+//   Resources/<path>.json   {"$type": "<component or ScriptableObject type>", "<field>": value, ...}
+//                           or a prefab {"$type": "GameObject", "name": .., "active": .., "components": [..], "children": [..]}
+//   Scenes/<name>.json      {"roots": [ <GameObject>, ... ]}
+// A reference to another asset is its resource path. Art that the folder does not hold comes back
+// as a blank placeholder; anything else missing is null.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    /// <summary>Art the renderer would draw or play: a blank placeholder stands in where content has none.</summary>
+    public interface IArtAsset
+    {
+    }
+
+    internal static class Content
+    {
+        static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
+
+        internal static void Clear() { s_assets.Clear(); }
+
+        static string file(string folder, string path)
+        {
+            return Path.Combine(Player.ContentRoot, folder, path.Replace('\\', '/') + ".json");
+        }
+
+        internal static Type FindType(string name)
+        {
+            if (name == "GameObject")
+            {
+                return typeof(GameObject);
+            }
+            if (!s_types.TryGetValue(name, out Type found))
+            {
+                foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    foreach (Type t in a.GetTypes())
+                    {
+                        if (t.FullName == name || (found == null && t.Name == name && typeof(Object).IsAssignableFrom(t)))
+                        {
+                            found = t;
+                        }
+                    }
+                }
+                s_types[name] = found;
+            }
+            return found;
+        }
+
+        internal static Object Blank(Type t)
+        {
+            if (t == typeof(GameObject))
+            {
+                return new GameObject("blank", true);
+            }
+            if (typeof(Component).IsAssignableFrom(t))
+            {
+                if (t.IsAbstract)
+                {
+                    return null;
+                }
+                GameObject go = new GameObject(t.Name, true);
+                return t == typeof(Transform) ? go.transform : Player.CreateComponent(go, t);
+            }
+            if (t.IsAbstract || t == typeof(Object))
+            {
+                return null;
+            }
+            Object o = (Object)Activator.CreateInstance(t, true);
+            o.name = "blank";
+            return o;
+        }
+
+        /// <summary>Resources.Load: the same object for the same path, as the engine keeps it.</summary>
+        internal static Object LoadAsset(string path, Type t)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return null;
+            }
+            string key = path + "|" + t.FullName;
+            if (s_assets.TryGetValue(key, out Object cached))
+            {
+                return cached;
+            }
+            Object asset = null;
+            string f = file("Resources", path);
+            if (File.Exists(f))
+            {
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(f)))
+                {
+                    asset = build_asset(doc.RootElement, path);
+                }
+                if (typeof(Component).IsAssignableFrom(t) && asset is GameObject go)
+                {
+                    asset = go.GetComponent(t);
+                }
+                else if (asset != null && !t.IsInstanceOfType(asset))
+                {
+                    asset = null;
+                }
+            }
+            else if (typeof(IArtAsset).IsAssignableFrom(t))
+            {
+                asset = Blank(t);
+                asset.name = Path.GetFileName(path);
+            }
+            s_assets[key] = asset;
+            return asset;
+        }
+
+        static Object build_asset(JsonElement root, string path)
+        {
+            string type_name = root.GetProperty("$type").GetString();
+            if (type_name == "GameObject")
+            {
+                return BuildGameObject(root, null, true);
+            }
+            Type t = FindType(type_name);
+            if (t == null)
+            {
+                Debug.LogError("[content] no type " + type_name + " for " + path);
+                return null;
+            }
+            Object o = (Object)Activator.CreateInstance(t, true);
+            o.name = Path.GetFileName(path);
+            Serialization.FillDefaults(o, false);
+            Serialization.Read(o, root);
+            Player.CallMessage(o, "Awake");
+            Player.CallMessage(o, "OnEnable");
+            return o;
+        }
+
+        /// <summary>Builds a tree of objects; scripts don't run until the caller activates the tree.</summary>
+        internal static GameObject BuildGameObject(JsonElement spec, Transform parent, bool is_asset)
+        {
+            string name = spec.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject";
+            GameObject go = new GameObject(name, is_asset);
+            if (spec.TryGetProperty("active", out JsonElement a))
+            {
+                go.m_active_self = a.GetBoolean();
+            }
+            if (parent != null)
+            {
+                go.transform.m_parent = parent;
+                parent.m_children.Add(go.transform);
+                Player.RootRemoved(go);
+            }
+            if (spec.TryGetProperty("components", out JsonElement comps))
+            {
+                foreach (JsonElement c in comps.EnumerateArray())
+                {
+                    string type_name = c.GetProperty("$type").GetString();
+                    Type t = FindType(type_name);
+                    if (t == null)
+                    {
+                        Debug.LogError("[content] no component type " + type_name + " on " + name);
+                        continue;
+                    }
+                    Component comp = Player.CreateComponent(go, t);
+                    Serialization.Read(comp, c);
+                }
+            }
+            if (spec.TryGetProperty("children", out JsonElement children))
+            {
+                foreach (JsonElement c in children.EnumerateArray())
+                {
+                    BuildGameObject(c, go.transform, is_asset);
+                }
+            }
+            return go;
+        }
+
+        internal static bool LoadScene(string name)
+        {
+            string f = file("Scenes", name);
+            if (!File.Exists(f))
+            {
+                Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+                return false;
+            }
+            string previous = Player.s_active_scene;
+            Player.s_active_scene = name;
+            List<GameObject> roots = new List<GameObject>();
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(f)))
+            {
+                foreach (JsonElement r in doc.RootElement.GetProperty("roots").EnumerateArray())
+                {
+                    roots.Add(BuildGameObject(r, null, false));
+                }
+            }
+            Player.s_active_scene = previous;
+            SceneManager.s_loaded.Add(name);
+            foreach (GameObject go in roots)
+            {
+                Player.Activate(go);
+            }
+            return true;
+        }
+    }
+
+    public static class Resources
+    {
+        public static Object Load(string path) { return Content.LoadAsset(path, typeof(Object)); }
+
+        public static Object Load(string path, Type systemTypeInstance) { return Content.LoadAsset(path, systemTypeInstance); }
+
+        public static T Load<T>(string path) where T : Object { return (T)Content.LoadAsset(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            ResourceRequest r = new ResourceRequest();
+            r.m_asset = Content.LoadAsset(path, type);
+            return r;
+        }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
+    public struct Scene
+    {
+        readonly string m_name;
+
+        internal Scene(string name) { m_name = name; }
+
+        public string name { get { return m_name; } }
+
+        public bool isLoaded { get { return m_name != null && (SceneManager.s_loaded.Contains(m_name) || m_name == Player.s_active_scene); } }
+
+        public bool IsValid() { return isLoaded; }
+
+        public GameObject[] GetRootGameObjects() { return Player.RootsOf(m_name).ToArray(); }
+    }
+
+    public static class SceneManager
+    {
+        internal static readonly List<string> s_loaded = new List<string>();
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (string s in s_loaded.ToArray())
+                {
+                    unload(s);
+                }
+                unload(Player.s_active_scene);
+            }
+            if (!Content.LoadScene(sceneName))
+            {
+                return null;
+            }
+            if (mode == LoadSceneMode.Single)
+            {
+                Player.s_active_scene = sceneName;
+            }
+            return new AsyncOperation();
+        }
+
+        public static Scene GetSceneByName(string name) { return new Scene(s_loaded.Contains(name) ? name : null); }
+
+        public static Scene GetActiveScene() { return new Scene(Player.s_active_scene); }
+
+        public static AsyncOperation UnloadSceneAsync(Scene scene)
+        {
+            unload(scene.name);
+            return new AsyncOperation();
+        }
+
+        static void unload(string name)
+        {
+            foreach (GameObject go in Player.RootsOf(name))
+            {
+                Player.DestroyNow(go);
+            }
+            s_loaded.Remove(name);
+        }
+    }
+}
