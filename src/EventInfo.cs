@@ -1,5 +1,6 @@
 using UnityEngine;
 using DORNEMEX;
+using EventData = DORNEMEX.EventData;
 
 [System.Serializable]
 public class EventInfo : ScriptableObject, IEventInfo {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DORNEMEX;
+using EventData = DORNEMEX.EventData;
 
 /// <summary>
 /// One race event: its track, lap counts per race part, lighting for each session and its

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DORNEMEX;
+using TrackData = DORNEMEX.TrackData;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DORNEMEX;
+using TrophyData = DORNEMEX.TrophyData;
 
 /// <summary>
 /// A trophy: name, size, sprite and whether its stand is hidden.

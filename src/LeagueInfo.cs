@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using DORNEMEX;
 
 [Serializable]
 [CreateAssetMenu(fileName = "New League Info.asset", menuName = "DORNEMEX/League Info")]
