@@ -1,0 +1,6 @@
+namespace DORNEMEX.Types
+{
+    public class Singleton<T> : BaseSingleton<T> where T : class
+    {
+    }
+}
