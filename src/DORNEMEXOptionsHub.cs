@@ -351,7 +351,7 @@ public class DORNEMEXOptionsHub
     /// </summary>
     public static bool IsMultiplayer()
     {
-        GameModel gm = GSProxy.gameState.GetNetGameModel();
+        INetGameModel gm = GSProxy.gameState.GetNetGameModel();
         return gm != null;
     }
 

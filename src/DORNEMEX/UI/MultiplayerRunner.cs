@@ -452,7 +452,7 @@ namespace DORNEMEX.UI
 			{
 				if (inv_man.HasInvitation())
 				{
-					nlm.ConsumeInvitation(inv_man.GetInvitationId());
+					yield return nlm.ConsumeInvitation(inv_man.GetInvitationId());
 					inv_man.ClearInvitation();
 					m_had_invite_on_enter = false;
 				}
