@@ -354,9 +354,9 @@ namespace DORNEMEX.GameState
                 if (intro_league_facility != null)
                 {
                     int bay_idx = intro_league_facility.GetPlayerBayIdx();
-                    // The loop covers every department from 0 through RIGHT_SIDE, which relies on
+                    // The loop covers every department from 0 through TDT_WINGS, which relies on
                     // those being the lowest values of the enum.
-                    for (int department = 0; department <= (int)TeamDepartmentType.RIGHT_SIDE; ++department)
+                    for (int department = 0; department <= (int)TeamDepartmentType.TDT_WINGS; ++department)
                     {
                         TeamDepartmentType td_type = (TeamDepartmentType)department;
                         intro_league_facility.RepairPart(bay_idx, td_type);

@@ -3,6 +3,7 @@ using DORNEMEX;
 using DORNEMEX.Utility;
 using System;
 using System.Collections.Generic;
+using DORNEMEX.Game;
 
 namespace DORNEMEX.GameState
 {

@@ -270,7 +270,7 @@ namespace DORNEMEX.Utility
         {
             ICareerProgress cp = DORNEMEX.Utility.CareerProgressUtil.get_career_progress();
             ICareerPlayerState cps = cp.GetCareerPlayerState();
-            TeamInfo team = cps.GetJoinedTeamByLeague(series);
+            ITeamDisplay team = cps.GetJoinedTeamByLeague(series);
             if (team != null)
             {
                 return series;
@@ -286,7 +286,7 @@ namespace DORNEMEX.Utility
                 // The player's own persona is skipped, so only relations with other drivers count.
                 if (PersonaId.IsPlayerPersonaId(persona_id) == false)
                 {
-                    Relation relation = cp.GetCurrentRelation(persona_id);
+                    RelationDisplay relation = cp.GetCurrentRelation(persona_id);
                     if (relation.score != 0)
                     {
                         return series;
@@ -340,7 +340,7 @@ namespace DORNEMEX.Utility
             {
                 // The series here came from get_next_valid_series without hot seat, which only
                 // stops on a series with a joined team.
-                TeamInfo team = get_career_player_progress().GetJoinedTeamByLeague(series);
+                ITeamDisplay team = get_career_player_progress().GetJoinedTeamByLeague(series);
                 if (team.isPlayerOwned)
                 {
                     return series;
