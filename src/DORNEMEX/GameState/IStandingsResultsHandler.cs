@@ -1,3 +1,5 @@
+using DORNEMEX.Game;
+
 namespace DORNEMEX.GameState
 {
     /// <summary>
