@@ -16,7 +16,9 @@ namespace UnityEngine
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
-        LeftArrow = 276
+        LeftArrow = 276,
+        RightShift = 303,
+        LeftShift = 304
     }
 
     public static class Input

@@ -125,7 +125,7 @@ namespace DORNEMEX.GameState
                 shouldPlayRaceIntro = true,
                 shouldPlayRaceNarrationIntro = true,
                 useCustomNamePlate = true,
-                pqrSetting = DORNEMEX.Settings.PQRSetting.RACE_ONLY
+                pqrSetting = DORNEMEX.GameState.Settings.PQRSetting.RACE_ONLY
             };
         }
 

@@ -143,7 +143,7 @@ namespace DORNEMEX.GameState
                         shouldSaveRaceResults = false,
                         shouldUseDefaultLoadingScreen = true,
 
-                        pqrSetting = DORNEMEX.Settings.PQRSetting.RACE_ONLY
+                        pqrSetting = DORNEMEX.GameState.Settings.PQRSetting.RACE_ONLY
                     };
             }
 

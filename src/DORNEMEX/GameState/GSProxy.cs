@@ -80,7 +80,7 @@ namespace DORNEMEX.GameState
 	    /// </summary>
 	    private static LeagueType get_current_league()
 	    {
-            LeagueManager league_manager = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance;
+            ILeagueManager league_manager = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance;
             ILeagueInfo league_info = league_manager.GetCurrentLeagueInfo();
             LeagueType league_type = league_info.leagueType;
             return league_type;
@@ -177,7 +177,7 @@ namespace DORNEMEX.GameState
 
             PlayerRaceResult player_result = raceReturn.GetPlayerResult();
 
-            TrackRecord track_record = playerState.GetTrackRecord(leagueType, trackId);
+            TrackRecord track_record = playerState.GetTrackRecord(leagueType, trackId, 0);
 
             track_record.races += player_result.GetRacesIncrease();
             track_record.wins  += player_result.GetWinsIncrease();
@@ -326,7 +326,7 @@ namespace DORNEMEX.GameState
             LeagueType league_type = get_current_league();
             // Stores a Clone(), so the cache is a separate object from the live record that
             // UpdateRaceCompleteData changes.
-            Instance.m_track_record_cache = Instance.m_player_state.GetTrackRecord(league_type, track_id).Clone();
+            Instance.m_track_record_cache = Instance.m_player_state.GetTrackRecord(league_type, track_id, 0).Clone();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using DORNEMEX;
 using DORNEMEX.Utility;
+using DORNEMEX.Types;
 using System;
 using System.Collections.Generic;
 
