@@ -2,7 +2,7 @@ using DORNEMEX;
 using DORNEMEX.CarManager;
 using DORNEMEX.EventData;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.SettingsAddenda;
+using static DORNEMEX.GameState.SettingsAddenda1;
 using DORNEMEX.Globals;
 using DORNEMEX.MetaGame;
 using DORNEMEX.Utility;

@@ -1,4 +1,4 @@
-using DORNEMEX.GameState.Settings;
+using static DORNEMEX.GameState.Settings;
 
 /// <summary>
 /// Gets told when the experience setting changes.

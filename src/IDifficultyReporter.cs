@@ -1,4 +1,4 @@
-using DORNEMEX.GameState.Settings;
+using static DORNEMEX.GameState.Settings;
 
 /// <summary>
 /// Gives the current experience setting.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DORNEMEX.GameState.Settings;
+using static DORNEMEX.GameState.Settings;
 using DORNEMEX.GameState;
 
 namespace DORNEMEX {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using DORNEMEX.EventData;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.SettingsAddenda;
+using static DORNEMEX.GameState.SettingsAddenda1;
 using DORNEMEX.Utility;
 using UnityEngine;
 using UnityEngine.Rendering;

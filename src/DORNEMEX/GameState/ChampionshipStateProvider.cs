@@ -15,6 +15,16 @@ namespace DORNEMEX.GameState
             m_selected_drivers = new DriverSelectionInitializedFromSaveData();
         }
 
+        /// <summary>
+        /// The sessions before each race follow the player's championship setting.
+        /// </summary>
+        public override GameStatePolicy GetGameStatePolicy()
+        {
+            GameStatePolicy policy = base.GetGameStatePolicy();
+            policy.pqrSetting = GSProxy.playerState.GetSettingsData().championshipPracticeQualify;
+            return policy;
+        }
+
         public override ISelectedDrivers GetSelectedDrivers()
         {
             return m_selected_drivers;

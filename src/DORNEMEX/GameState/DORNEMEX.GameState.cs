@@ -36,9 +36,9 @@ namespace DORNEMEX.GameState
 
         UnlockList m_unlock_list;
 
-        Settings.Settings m_settings;
+        Settings m_settings;
 
-        SettingsAddenda.SettingsAddenda1 m_settings_addenda;
+        SettingsAddenda m_settings_addenda;
 
         [Serializable]
         class PerPlayerData
@@ -116,7 +116,7 @@ namespace DORNEMEX.GameState
             init_game_year_agnostic();
 
             // Not part of either save block, so it starts fresh on every run.
-            m_settings_addenda = new SettingsAddenda.SettingsAddenda1();
+            m_settings_addenda = new SettingsAddenda();
 
             // Registered after both init calls, so the save blocks exist before the memcard system
             // can use them.
@@ -132,7 +132,7 @@ namespace DORNEMEX.GameState
 
         void init_game_year_agnostic()
         {
-            m_settings = new Settings.Settings();
+            m_settings = new Settings();
             m_garage_warehouse = new GarageSetupWarehouse("Custom");
 
             m_save_gy_agnostic = new PlayerStateGameYearAgnosticMemcardBlock();
@@ -469,7 +469,7 @@ namespace DORNEMEX.GameState
             return s_data.perPlayerSettings[player_idx];
         }
 
-        public SettingsAddenda.SettingsAddenda1 GetSettingsAddenda()
+        public SettingsAddenda GetSettingsAddenda()
         {
             return m_settings_addenda;
         }

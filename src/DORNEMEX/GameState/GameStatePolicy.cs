@@ -1,6 +1,6 @@
 namespace DORNEMEX.GameState {
 
-	using Settings;
+	using static Settings;
 
 	/// <summary>
 	/// Per-mode switches read by race and career flow; every bool defaults to false in a new

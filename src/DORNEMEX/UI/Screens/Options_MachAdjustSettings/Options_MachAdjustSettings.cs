@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.Settings;
+using static DORNEMEX.GameState.Settings;
 using UnityEngine;
 using UnityEngine.UI;
 using DORNEMEX.UI.MachUI;

@@ -2,7 +2,7 @@ using System.Collections;
 
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.Settings;
+using static DORNEMEX.GameState.Settings;
 using DORNEMEX.UI;
 using DORNEMEX.Utility.MemCard;
 

@@ -1,15 +1,30 @@
+using System;
 using DORNEMEX.Utility.MemCard;
 
-namespace DORNEMEX.GameState.SettingsAddenda
+namespace DORNEMEX.GameState
 {
     /// <summary>
-    /// The settings added after release. They are saved as a block of their own, so the
+    /// The settings the first patch added. They are saved as a block of their own, so the
     /// original settings block and its version stay as they were.
     /// </summary>
     public class SettingsAddenda1 : IMemCardSavable
     {
         // NOTE: IncreaseMemCardVersion by one when the tied class *in any way* gets changed
         private const int MEMCARD_VERSION = 0;
+
+        [Serializable]
+        public class Patch1Data
+        {
+            /// <summary>
+            /// Scales the car shake effect; 0 turns it off.
+            /// </summary>
+            public float shakeAmt;
+
+            public Patch1Data()
+            {
+                shakeAmt = 1.0f;
+            }
+        }
 
         private Patch1Data m_patch1;
 

@@ -1,0 +1,121 @@
+using System;
+
+namespace DORNEMEX.GameState
+{
+    /// <summary>
+    /// Holds the player's settings. The saved block is the Data object itself, and a load adopts
+    /// the loaded object.
+    /// </summary>
+    public class Settings
+    {
+        /// <summary>
+        /// Which sessions a race weekend runs before the race: practice, qualifying (full or
+        /// quick), both, or none.
+        /// </summary>
+        public enum PQRSetting
+        {
+            OFF,
+            PRACTICE_QUICK_QUALIFY,
+            PRACTICE_QUALIFY,
+            QUICK_QUALIFY,
+            QUALIFY,
+            RACE_ONLY
+        }
+
+        /// <summary>
+        /// The player's skill preset; it picks the default track settings (see
+        /// TrackSettingsDefaults).
+        /// </summary>
+        public enum Experience
+        {
+            Beginner,
+            Normal,
+            Skilled,
+            Expert
+        }
+
+        /// <summary>
+        /// The settings each local player keeps for themselves.
+        /// </summary>
+        [Serializable]
+        public class PerPlayerSettings
+        {
+            public PhysType.CameraTypeEnum cameraType;
+        }
+
+        /// <summary>
+        /// The player's settings as saved: the session choice of each mode, the skill preset, the
+        /// age check and one PerPlayerSettings per local player.
+        /// </summary>
+        [Serializable]
+        public class Data
+        {
+            /// <summary>
+            /// The track rating a player without any recorded rating is given (on the rating
+            /// scale that starts at 85).
+            /// </summary>
+            private const int DEFAULT_RATING = 95;
+
+            public PQRSetting racePracticeQualify;
+            public PQRSetting championshipPracticeQualify;
+            public PQRSetting careerPracticeQualify;
+
+            public Experience experience;
+
+            public bool playerAgeIsVerified;
+
+            public int defaultRating;
+
+            public PerPlayerSettings[] perPlayerSettings;
+
+            public Data()
+            {
+                racePracticeQualify = PQRSetting.OFF;
+                championshipPracticeQualify = PQRSetting.OFF;
+                careerPracticeQualify = PQRSetting.OFF;
+
+                experience = Experience.Normal;
+                playerAgeIsVerified = false;
+                defaultRating = DEFAULT_RATING;
+
+                perPlayerSettings = new PerPlayerSettings[Consts.MAX_PLAYERS];
+                for (int i = 0; i < perPlayerSettings.Length; ++i)
+                {
+                    perPlayerSettings[i] = new PerPlayerSettings();
+                }
+            }
+        }
+
+        private Data m_data;
+
+        public Settings()
+        {
+            m_data = new Data();
+        }
+
+        public Data Get()
+        {
+            return m_data;
+        }
+
+        public object GetSaveData()
+        {
+            return m_data;
+        }
+
+        /// <summary>
+        /// Anything that is not a Data leaves the current settings in place and returns false.
+        /// </summary>
+        public bool NotifyLoad(object o)
+        {
+            Data d = o as Data;
+            if (d == null)
+            {
+                return false;
+            }
+
+            m_data = d;
+            return true;
+        }
+    }
+}
