@@ -1,0 +1,9 @@
+namespace DORNEMEX
+{
+    /// <summary>
+    /// Hot seat offers, by position or by HotSeatId.
+    /// </summary>
+    public interface IHotSeatList : IDataList<IHotSeat, HotSeatId>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace DORNEMEX.TrophyData
+{
+    /// <summary>
+    /// Size class of a trophy model.
+    /// </summary>
+    public enum TrophySize
+    {
+        SMALL,
+        MEDIUM,
+        LARGE
+    }
+}

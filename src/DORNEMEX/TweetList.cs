@@ -1,0 +1,30 @@
+namespace DORNEMEX
+{
+    /// <summary>
+    /// Runtime list of the conditional messages. Each message's id is its index in the list, given
+    /// here, so prerequisite ids name list positions.
+    /// </summary>
+    public class TweetList : DataList<TweetResourceList, TweetInfo, ITweetInfo>
+    {
+        public TweetList(TweetResourceList trl) : base(trl)
+        {
+            for (int i = 0; i < trl.Count; ++i)
+            {
+                trl[i].SetId(i);
+            }
+        }
+
+        /// <summary>
+        /// Null for an id outside the list.
+        /// </summary>
+        public ITweetInfo GetById(int id)
+        {
+            if (id < 0 || id >= Count)
+            {
+                return null;
+            }
+
+            return this[id];
+        }
+    }
+}

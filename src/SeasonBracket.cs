@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Editor-authored season bracket.
+/// </summary>
+[Serializable]
+[CreateAssetMenu(fileName = "New Season Bracket.asset", menuName = "DORNEMEX/Seasons/Season Bracket")]
+public class SeasonBracket : ScriptableObject, ISeasonBracket
+{
+    [SerializeField]
+    private string  _bracketName;
+
+    [SerializeField]
+    private bool    _isChase;
+
+    /// <summary>
+    /// Drivers that race for the title in this bracket; only playoff brackets use it.
+    /// </summary>
+    [SerializeField]
+    private int     _numParticipants;
+
+    public string bracketName { get { return _bracketName; } }
+    public bool isChase { get { return _isChase; } }
+    public int numParticipants { get { return _numParticipants; } }
+}
