@@ -56,7 +56,7 @@ public class SponsorManager {
     m_logos = new LiteDictionary<SponsorId, Sprite>();
 
     m_sponsor_info_lists.DoForAllLeagues((sponsors, league) => {
-      foreach (var s in sponsors) {
+      foreach (ISponsorInfo s in sponsors) {
         const int set_idx = 3; // Sprites for the decals that have been imported are stored in set 3
         var logoSpriteData = decals.Find(d => d.sfd.set == set_idx && d.sfd.idx_in_set == s.logoIdx);
         // Each sprite is instantiated, so the copies belong to this manager and are destroyed in

@@ -31,7 +31,7 @@ namespace DORNEMEX.Game
 
         List<IHotSeat> find_hot_seats_by_rank(int rank, IHotSeatList hot_seat_list)
         {
-            var ret = new List<DORNEMEX.IHotSeat>();
+            var ret = new List<IHotSeat>();
 
             for (int i = 0; i < hot_seat_list.Count; ++i)
             {
@@ -85,7 +85,7 @@ namespace DORNEMEX.Game
         /// Picks the driver to replace uniformly from the team's members; a team with no members
         /// throws.
         /// </summary>
-        public DORNEMEX.IHotSeat MakeRandomHotSeat(int rank, ITeamInfo team)
+        public IHotSeat MakeRandomHotSeat(int rank, ITeamInfo team)
         {
             int last_member_idx = team.members.Count - 1;
             var persona = team.members[Random.Range(0, last_member_idx + 1)];

@@ -306,7 +306,7 @@ namespace DORNEMEX.GameState
 
         private static bool upgrade_list_contains( IUpgradeList l, Func<IUpgradeInfo, bool> f )
         {
-            foreach( var i in l )
+            foreach( IUpgradeInfo i in l )
             {
                 if( f( i ) ) { return true; }
             }
@@ -359,7 +359,7 @@ namespace DORNEMEX.GameState
             sanity_check_upgrade_list( upgList );
 
             // apply the base / pilot / 'mandated by script / rules' upgrades.
-            foreach( var i in upgList )
+            foreach( IUpgradeInfo i in upgList )
             {
                 
                 if (i.type == DORNEMEX.UpgradeData.UpgradeType.BASE
