@@ -1,4 +1,5 @@
 using DORNEMEX;
+using TrackData = DORNEMEX.TrackData;
 
 namespace D2DConvertedDataWarehouse {
   /// <summary>
