@@ -4,7 +4,6 @@
 /// </summary>
 public interface ISeasonBracket
 {
-	string bracketName { get; }
 	bool isChase { get; }
 	int numParticipants { get; }
 }

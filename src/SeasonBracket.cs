@@ -9,9 +9,6 @@ using UnityEngine;
 public class SeasonBracket : ScriptableObject, ISeasonBracket
 {
     [SerializeField]
-    private string  _bracketName;
-
-    [SerializeField]
     private bool    _isChase;
 
     /// <summary>
@@ -20,7 +17,6 @@ public class SeasonBracket : ScriptableObject, ISeasonBracket
     [SerializeField]
     private int     _numParticipants;
 
-    public string bracketName { get { return _bracketName; } }
     public bool isChase { get { return _isChase; } }
     public int numParticipants { get { return _numParticipants; } }
 }

@@ -13,18 +13,5 @@ namespace DORNEMEX
                 trl[i].SetId(i);
             }
         }
-
-        /// <summary>
-        /// Null for an id outside the list.
-        /// </summary>
-        public ITweetInfo GetById(int id)
-        {
-            if (id < 0 || id >= Count)
-            {
-                return null;
-            }
-
-            return this[id];
-        }
     }
 }

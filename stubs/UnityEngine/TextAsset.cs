@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.TextAsset, a text file imported as an asset. Content
 // gives its text in the field m_text.
-using System.Text;
-
 namespace UnityEngine
 {
     public class TextAsset : Object
@@ -19,8 +17,6 @@ namespace UnityEngine
         }
 
         public string text { get { return m_text; } }
-
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text); } }
 
         public override string ToString() { return m_text; }
     }
