@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.Types;
 using UnityEngine;
 
 namespace DORNEMEX.Globals
@@ -58,11 +59,14 @@ namespace DORNEMEX.Globals
 
         private IEnumerator Start()
         {
-            UnityEngine.Debug.Log("AppManager: starting");
-            yield return null;
+            LoadingIndicator.PushLoad("Boot");
 
+            // The league data: every other system reads its league, events and personas.
+            LeagueManager league_manager = (LeagueManager)InterfaceSingleton<LeagueManager, ILeagueManager>.Instance;
+            yield return league_manager.Init();
+
+            LoadingIndicator.PopLoad("Boot");
             m_inited = true;
-            UnityEngine.Debug.Log("AppManager: inited");
         }
 
         private void OnDestroy()
