@@ -7,22 +7,25 @@ namespace Game.Tests
     [Collection("Player")]
     public class StartTests
     {
-        [Theory]
-        [InlineData(LeagueType.CUP, "Premier Cup Series")]
-        [InlineData(LeagueType.XFINITY, "National Series")]
-        [InlineData(LeagueType.TRUCK, "Truck Series")]
-        public void BootLoadsEachValidLeagueFromContent(LeagueType league, string name)
+        [Fact]
+        public void BootLoadsEveryValidLeagueFromContent()
         {
             Boot.Start();
 
             ILeagueManager lm = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance;
-            Assert.Equal(name, lm.GetLeagueInfo(league).fullName);
-            ILeagueDataProvider data = lm.GetLeagueDataProvider(league);
-            Assert.Equal(4, data.eventList.Count);
-            Assert.Equal(3, data.teamList.Count);
-            Assert.Equal(8, data.personaList.Count);
-            Assert.Equal("Pine Valley", data.eventList[0].track.trackName);
-            Assert.NotNull(lm.GetEventInfoFromAnyLeagueByEventId(data.eventList[2].id));
+            string[] names = { "Premier Cup Series", "National Series", "Truck Series" };
+            LeagueType[] leagues = LeagueManager.GetValidLeagues();
+            Assert.Equal(names.Length, leagues.Length);
+            for (int i = 0; i < leagues.Length; ++i)
+            {
+                Assert.Equal(names[i], lm.GetLeagueInfo(leagues[i]).fullName);
+                ILeagueDataProvider data = lm.GetLeagueDataProvider(leagues[i]);
+                Assert.Equal(4, data.eventList.Count);
+                Assert.Equal(3, data.teamList.Count);
+                Assert.Equal(8, data.personaList.Count);
+                Assert.Equal("Pine Valley", data.eventList[0].track.trackName);
+                Assert.Same(data.eventList[2], lm.GetEventInfoFromAnyLeagueByEventId(data.eventList[2].id));
+            }
             Assert.Equal(LeagueType.CUP, lm.GetCurrentLeagueInfo().leagueType);
         }
     }
