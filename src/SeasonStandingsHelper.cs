@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
-using DORNEMEX.GameState.Providers;
-using Localizing;
 
 /// <summary>
 /// Turns season state standings into display rows; chase or points data is picked by whether the

@@ -1,3 +1,5 @@
+using DORNEMEX;
+
 public static class StagePointsHelper
 {
     public static int GetPointsForPlace(int place)

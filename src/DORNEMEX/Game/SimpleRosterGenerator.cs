@@ -30,11 +30,11 @@ namespace DORNEMEX.Game {
       return true;
     }
     /// <summary>
-    /// Compares by m_val, so a participant is excluded when its value matches any target.
+    /// Compares by value, so a participant is excluded when its value matches any target.
     /// </summary>
     private bool filter_exclude_personas(ParticipantId participant, List<ParticipantId> target_participants) {
       for (int i = 0; i < target_participants.Count; ++i) {
-        if (participant.m_val == target_participants[i].m_val) {
+        if (participant.value == target_participants[i].value) {
           return false;
         }
       }

@@ -440,6 +440,7 @@ namespace DORNEMEX.Game
         int points = 0;
         int num_stages_won = 0;
         int most_laps_led = r.raceFinalEntry.lapsLed;
+        int laps_completed = r.raceFinalEntry.lapsCompleted;
         float fastest_lap_time = r.raceFinalEntry.fastestLap;
         int speed_rating = r.raceFinalEntry.speedRating;
         // Place index threshold: endPos below it yields 0, at or above it 1; showcase events lower
@@ -472,6 +473,7 @@ namespace DORNEMEX.Game
           }
 
           most_laps_led += r.raceStageEntries[jj].lapsLed;
+          laps_completed += r.raceStageEntries[jj].lapsCompleted;
 
           if (fastest_lap_time > r.raceStageEntries[jj].fastestLap)
           {
@@ -480,7 +482,7 @@ namespace DORNEMEX.Game
 
           if (speed_rating < r.raceStageEntries[jj].speedRating)
           {
-            fastest_lap_time = r.raceStageEntries[jj].speedRating;
+            speed_rating = r.raceStageEntries[jj].speedRating;
           }
         }
 
@@ -490,7 +492,7 @@ namespace DORNEMEX.Game
                           points, 
                           num_stages_won, 
                           most_laps_led, 
-                          0, 
+                          laps_completed, 
                           r.raceFinalEntry.endPos,
                           r.qualifyEntry.endPos,
                           fastest_lap_time,
@@ -552,7 +554,7 @@ namespace DORNEMEX.Game
     {
       TrackId track_id = m_event_info.track.id;
       LeagueType leagueType = DORNEMEX.Types.InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
-      TrackRecord track_record = DORNEMEX.GameState.GSProxy.playerState.GetTrackRecord(leagueType, track_id);
+      TrackRecord track_record = DORNEMEX.GameState.GSProxy.playerState.GetTrackRecord(leagueType, track_id, 0);
 
       RaceResultsHandler result_handler = new RaceResultsHandler(track_id, m_event_info.id, track_record);
 

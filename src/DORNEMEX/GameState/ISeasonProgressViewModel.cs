@@ -14,6 +14,19 @@ namespace DORNEMEX.GameState
         /// </summary>
         SPParticipantResultDisplayRow GetResultsForEventAtPosition(int event_idx, int position);
         SPParticipantStandingsDisplayRow[] GetPointsSortedStandings();
+        /// <summary>
+        /// Sorted by bracket position: in the playoffs, those still in them first.
+        /// </summary>
+        SPParticipantStandingsDisplayRow[] GetBracketSortedStandings();
         bool IsChaseActive();
+        /// <summary>
+        /// The drivers racing for the title in the current bracket: the playoff members once the
+        /// playoffs have started, otherwise the whole field.
+        /// </summary>
+        int GetCurrentBracketParticipantCount();
+        /// <summary>
+        /// How many of the current playoff bracket will not go through to the next one.
+        /// </summary>
+        int GetEliminationCount();
     }
 }
