@@ -803,21 +803,33 @@ namespace DORNEMEX.GameState
 
             if (pool != null)
             {
-                mark_advancing(pool, select_advancing(pool, next_count, by_bracket_wins));
+                mark_advancing(pool, select_advancing(pool, next_count, by_bracket_wins), by_bracket_wins);
             }
         }
 
         /// <summary>
         /// Sets advancing, and plusMinus against the cut line: those going through count from the
-        /// best placed driver that would not, the others from the last that would.
+        /// best placed driver that would not, the others from the last that would go through on
+        /// points (race winners are in whatever their points).
         /// </summary>
-        private static void mark_advancing(List<StandingsEntry> pool, List<StandingsEntry> advancing)
+        private static void mark_advancing(List<StandingsEntry> pool, List<StandingsEntry> advancing, bool by_bracket_wins)
         {
             int last_in = int.MaxValue;
+            int last_in_on_points = int.MaxValue;
             for (int i = 0; i < advancing.Count; ++i)
             {
-                advancing[i].advancing = true;
-                last_in = Math.Min(last_in, advancing[i].championshipPoints);
+                StandingsEntry e = advancing[i];
+                e.advancing = true;
+                last_in = Math.Min(last_in, e.championshipPoints);
+                if ((by_bracket_wins ? e.winsInCurrentBracket : e.winTotal) == 0)
+                {
+                    last_in_on_points = Math.Min(last_in_on_points, e.championshipPoints);
+                }
+            }
+
+            if (last_in_on_points != int.MaxValue)
+            {
+                last_in = last_in_on_points;
             }
 
             int first_out = int.MinValue;
