@@ -62,7 +62,7 @@ public class TweetUIScreenRunner
                 // configs for popups.
                 bool video_is_skippable = !Policy.IsReleaseBuild();
                 yield return BaseSingleton<MoviePlayer>.Instance.PlayFullscreenMovie(video_path,
-                    video_is_skippable ? MoviePlayer.PlaybackFlags.ALLOWS_SKIPPING : MoviePlayer.PlaybackFlags.NONE);
+                    video_is_skippable ? MoviePlayer.PlaybackFlags.ALLOW_SKIP : MoviePlayer.PlaybackFlags.NONE);
             }
             mentor_messages.Clear();
         }

@@ -1,7 +1,6 @@
 using DORNEMEX.TrackSupport;
 using DORNEMEX.Types;
 using DORNEMEX.Globals;
-using DORNEMEX.Knobs;
 
 using System;
 using System.Collections;

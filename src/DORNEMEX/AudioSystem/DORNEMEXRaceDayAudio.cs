@@ -3,6 +3,7 @@ namespace DORNEMEX.AudioSystem
 	using DORNEMEX.AudioSystem.SerializableTypes;
 	using DORNEMEX.Globals;
 	using DORNEMEX.Platform;
+	using DORNEMEX.Types;
 
 	using UnityEngine;
 
@@ -241,23 +242,20 @@ namespace DORNEMEX.AudioSystem
 		}
 
 		/**
-		 * Helper function that returns the engine sounds of the league sound set at index 3.
+		 * Helper function that returns the engine sounds of the current league's sound set.
 		 */
 		private LeagueEngineSounds get_engine_sounds_for_current_league()
 		{
-			// Always index 3 of the league sets regardless of the current league, so every engine
-			// sound set needs at least four entries.
-			return m_engine_sounds.LeagueSounds[3];
+			// The league sets are in LeagueType order, one per league.
+			return m_engine_sounds.LeagueSounds[(int)InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType];
 		}
 
 		/**
-		 * Helper function that returns the transmission sounds of the league sound set at index 3.
+		 * Helper function that returns the transmission sounds of the current league's sound set.
 		 */
 		private LeagueTransmissionSounds get_trans_sounds_for_current_league()
 		{
-			// Same fixed index 3 as engine sounds; the transmission league array needs at least
-			// four entries.
-			return m_transmission_sounds.LeagueSounds[3];
+			return m_transmission_sounds.LeagueSounds[(int)InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType];
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using DORNEMEX.Core.Logic.Interface;
 using DORNEMEX.TrackData;
 using DORNEMEX.TrackSupport;
 using DORNEMEX.Types;
@@ -78,6 +77,7 @@ namespace DORNEMEX.AudioSystem
 			if (DORNEMEXRaceMessageRelayer.IsInstantiated)
 			{
 				DORNEMEXRaceMessageRelayer.Instance.e_OnUpdate -= cb_update;
+				DORNEMEXRaceMessageRelayer.Instance.e_OnStart -= cb_start;
 			}
 		}
 
@@ -253,11 +253,10 @@ namespace DORNEMEX.AudioSystem
 
 					if (is_overridable(phrase))
 					{
-						// The same override string is checked five times. It is built from the
-						// current m_phrase_override, so every pass builds an identical path.
-						for (int j = 0; j < 5; j++)
+						// Each override's variant of the phrase is checked.
+						for (int j = 0; j < (int)SpotterPhraseOverride.MAX; j++)
 						{
-							verify(event_string + get_override_string(phrase));
+							verify(event_string + "(" + (SpotterPhraseOverride)j + ")");
 						}
 					}
 				}

@@ -35,6 +35,18 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
+        /// Where a platform can send a mixer's sound; a platform's caps combine the outputs it has.
+        /// </summary>
+        [Flags]
+        public enum SpeakerOutput
+        {
+            NONE = 0,
+            SPEAKERS = 1,
+            CONTROLLER = 2,
+            HEADPHONES = 4
+        }
+
+        /// <summary>
         /// The settings each local player keeps for themselves.
         /// </summary>
         [Serializable]
@@ -68,6 +80,15 @@ namespace DORNEMEX.GameState
 
             public PerPlayerSettings[] perPlayerSettings;
 
+            /// <summary>
+            /// Audio levels, each 0 (silent) to 10: music in the menus, music while racing, the
+            /// sound effects and the spotter.
+            /// </summary>
+            public int musicVolume;
+            public int raceMusicVolume;
+            public int effectsVolume;
+            public int spotterVolume;
+
             public Data()
             {
                 racePracticeQualify = PQRSetting.OFF;
@@ -77,6 +98,11 @@ namespace DORNEMEX.GameState
                 experience = Experience.Normal;
                 playerAgeIsVerified = false;
                 defaultRating = DEFAULT_RATING;
+
+                musicVolume = 10;
+                raceMusicVolume = 10;
+                effectsVolume = 10;
+                spotterVolume = 10;
 
                 perPlayerSettings = new PerPlayerSettings[Consts.MAX_PLAYERS];
                 for (int i = 0; i < perPlayerSettings.Length; ++i)

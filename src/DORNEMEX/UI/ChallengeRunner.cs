@@ -8,7 +8,6 @@ using DORNEMEX.Platform.PC;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
 using DORNEMEX.UI.Attach;
-using DORNEMEX.UI.Controls;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Challenge_MachSelection;

@@ -12,7 +12,6 @@ using DORNEMEX.UI.Attach;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.UI.PaintKitTextureBuilder;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.InputOverrider;
 
 using System;
 using System.IO;

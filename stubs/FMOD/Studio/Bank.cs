@@ -1,0 +1,7 @@
+// Stand-in for the FMOD Studio API: a loaded bank.
+namespace FMOD.Studio
+{
+    public struct Bank
+    {
+    }
+}
