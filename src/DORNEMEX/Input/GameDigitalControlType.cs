@@ -14,6 +14,8 @@ namespace DORNEMEX.Input
         UI_RIGHT,
         UI_ALT_1,
         UI_ALT_2,
+        UI_LEFT_BUMPER,
+        UI_RIGHT_BUMPER,
         UI_START,
         UI_SKIP_ANIMATION,
         HELP,

@@ -10,7 +10,8 @@ namespace DORNEMEX.Input.Devices
     /// and to a pad's buttons. LoadMappings reads the mapping from the text resource MAPPING_PATH,
     /// one "CONTROL=Key" a line (GameDigitalControlType and KeyCode names); without it the
     /// default mapping is used: Return accepts (and skips animations), Escape cancels, the arrows
-    /// move, X and Y are the two extra buttons, Space is start and H help.
+    /// move, X and Y are the two extra buttons, Q and E the bumpers (tabs), Space is start and H
+    /// help.
     /// </summary>
     public class KeyboardDevice : IMGIInputDevice, IVirtualPCController
     {
@@ -27,6 +28,8 @@ namespace DORNEMEX.Input.Devices
             new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.UI_RIGHT, KeyCode.RightArrow),
             new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.UI_ALT_1, KeyCode.X),
             new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.UI_ALT_2, KeyCode.Y),
+            new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.UI_LEFT_BUMPER, KeyCode.Q),
+            new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.UI_RIGHT_BUMPER, KeyCode.E),
             new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.UI_START, KeyCode.Space),
             new KeyValuePair<GameDigitalControlType, KeyCode>(GameDigitalControlType.HELP, KeyCode.H),
         };

@@ -6,8 +6,8 @@ namespace DORNEMEX.Input.Devices
     /// <summary>
     /// An XInput pad, read through the native XInput library once a frame. A pad is connected
     /// while the library answers for its index. The pad's buttons map to the game's controls as
-    /// their prompts show them (A accepts, B cancels, X and Y are the extra buttons, back is
-    /// help); the left stick steers and moves sliders, the triggers are gas and brake and the
+    /// their prompts show them (A accepts, B cancels, X and Y are the extra buttons, the shoulders
+    /// are the bumpers, back is help); the left stick steers and moves sliders, the triggers are gas and brake and the
     /// right stick turns and zooms.
     /// </summary>
     public class XInputDevice : IMGIInputDevice, IVirtualPCController
@@ -126,6 +126,8 @@ namespace DORNEMEX.Input.Devices
                 case GameDigitalControlType.UI_DOWN: return pad.IsButtonPressed(XInputImport.ButtonMask.DPAD_DOWN);
                 case GameDigitalControlType.UI_LEFT: return pad.IsButtonPressed(XInputImport.ButtonMask.DPAD_LEFT);
                 case GameDigitalControlType.UI_RIGHT: return pad.IsButtonPressed(XInputImport.ButtonMask.DPAD_RIGHT);
+                case GameDigitalControlType.UI_LEFT_BUMPER: return pad.IsButtonPressed(XInputImport.ButtonMask.LEFT_SHOULDER);
+                case GameDigitalControlType.UI_RIGHT_BUMPER: return pad.IsButtonPressed(XInputImport.ButtonMask.RIGHT_SHOULDER);
                 case GameDigitalControlType.UI_START: return pad.IsButtonPressed(XInputImport.ButtonMask.START);
                 case GameDigitalControlType.HELP: return pad.IsButtonPressed(XInputImport.ButtonMask.BACK);
                 default: return false;
