@@ -3,9 +3,6 @@ using Overlay;
 using TMPro;
 using DORNEMEX;
 using DORNEMEX.AudioSystem;
-using DORNEMEX.Data.Races;
-using DORNEMEX.Data.Teams;
-using DORNEMEX.Data.Vehicles;
 
 public class LeaderRowController : MonoBehaviour
 {

@@ -30,7 +30,8 @@ namespace UnityEngine
         {
             this.name = name;
             m_is_asset = is_asset;
-            m_transform = new Transform();
+            // Every object's transform is a RectTransform here (see RectTransform).
+            m_transform = new RectTransform();
             m_transform.m_game_object = this;
             m_components.Add(m_transform);
             if (!is_asset)

@@ -1,4 +1,3 @@
-using Coffee.UIExtensions;
 using DORNEMEX.UI.ElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.MachUI;

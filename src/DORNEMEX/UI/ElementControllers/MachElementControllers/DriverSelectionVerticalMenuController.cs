@@ -1,6 +1,5 @@
 using DORNEMEX.UI.ElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
-using Screens = DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
@@ -11,6 +10,7 @@ using DORNEMEX.Utility.Coroutines;
 
 namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 {
+    using Screens = DORNEMEX.UI.Screens.Common_MachDriverSelection.Common_MachDriverSelection;
 
     /// <summary>
     /// Vertical driver list; each selection updates the name text and the UI car's appearance.

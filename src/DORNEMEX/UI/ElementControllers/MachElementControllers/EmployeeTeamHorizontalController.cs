@@ -3,7 +3,6 @@ using UnityEngine;
 using DORNEMEX.Utility.Coroutines;
 using DORNEMEX.UI.MachUI;
 using UnityEngine.UI;
-using DORNEMEX.UI.Helpers;
 using DORNEMEX.UI.Elements.MachElements;
 using TMPro;
 

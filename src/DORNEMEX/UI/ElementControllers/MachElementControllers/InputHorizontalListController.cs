@@ -1,4 +1,3 @@
-using DORNEMEX.InputManager;
 using DORNEMEX.UI.ElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.MachUI;

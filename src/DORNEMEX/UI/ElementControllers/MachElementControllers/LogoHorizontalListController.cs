@@ -1,3 +1,5 @@
+using DORNEMEX.UI.Elements.MachElements;
+
 namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 {
     /// <summary>

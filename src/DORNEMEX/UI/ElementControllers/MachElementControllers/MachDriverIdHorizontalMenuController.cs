@@ -1,4 +1,3 @@
-using DORNEMEX.Types.UI.CarsAndDrivers;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.Screens.Common_MachDriverSelection;
@@ -138,8 +137,8 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		/// </summary>
 		IEnumerator select_driver(IPersona persona, bool wait_for_car_appearance)
 		{
-			m_car_appearances = CarAppearanceManager.GetCarAppearancesForPersona(persona.id);
-			m_headshot.SetPersona(persona, false);
+			m_car_appearances = CarAppearanceManager.GetCarAppearancesForPersona(persona.id, true);
+			m_headshot.SetPersona(persona, false, false);
 
 			if (wait_for_car_appearance)
 			{

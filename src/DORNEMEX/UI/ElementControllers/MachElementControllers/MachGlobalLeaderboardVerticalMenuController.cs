@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using DORNEMEX.UI.Elements.MachElements;
-using DORNEMEX.Core.XMLData.SalePackages;
-using DORNEMEX.Core.BL.GoogleAnalytics;
 using DORNEMEX.AudioSystem;
-using DORNEMEX.UI.Screens.Common_MachMainMenu;
 
 namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 {

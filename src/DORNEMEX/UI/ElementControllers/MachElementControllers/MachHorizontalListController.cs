@@ -8,10 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.Types;
 using DORNEMEX.AudioSystem;
-using DORNEMEX.Core.BL;
-using DORNEMEX.Core.BL.GoogleAnalytics;
-using DORNEMEX.UI.Screens.Common_MachMainMenu;
-using DORNEMEX.Types.UI.MachMainMenu;
 
 namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 {

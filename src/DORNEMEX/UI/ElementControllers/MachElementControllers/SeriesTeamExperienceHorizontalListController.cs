@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DORNEMEX.UI;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.AudioSystem;
-using DORNEMEX.TextHelper;
 
 namespace DORNEMEX.UI.ElementControllers.MachElementControllers {
     /// <summary>

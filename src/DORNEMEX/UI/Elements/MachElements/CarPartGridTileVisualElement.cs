@@ -128,7 +128,7 @@ namespace DORNEMEX.UI.Elements.MachElements {
         /// data must not be null; IsEnabled is called on it straight away. The selected flag
         /// belongs to the animation system, so it survives a change of data.
         /// </summary>
-        void IMachListable<IMachMenuButtonDisplayable>.SetData(IMachMenuButtonDisplayable data) {
+        public void SetData(IMachMenuButtonDisplayable data) {
             m_data = data;
             if(m_data.IsEnabled()) {
                 if(m_overlaping_button_anim_sys.GetSelected()) {

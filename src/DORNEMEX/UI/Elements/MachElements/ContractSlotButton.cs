@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using System.Collections;
 using DORNEMEX.Utility;
-using DORNEMEX.Core.UI.Serialization;
 using System.Collections.Generic;
 
 namespace DORNEMEX.UI.Elements.MachElements {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-using DORNEMEX.UI.Layouts.MenuLayouts;
 
 
 namespace DORNEMEX.UI.Elements.MachElements

@@ -5,11 +5,8 @@ using UnityEngine.UI;
 
 using TMPro;
 
-using DarkTonic.MasterAudio;
 
 using DORNEMEX.GameState;
-using DORNEMEX.Types.SoundChannels;
-using DORNEMEX.UI.Layouts.MenuLayouts;
 using DORNEMEX.Utility.Coroutines;
 
 namespace DORNEMEX.UI.Elements.MachElements

@@ -167,22 +167,22 @@ namespace DORNEMEX.UI.Elements.MachElements {
 
 		private void Update() {
 			if(m_data != null) {
-				string color_string = DORNEMEX.UI.Elements.MachStyleSupplier.trainingDeptNonhighlightedFont;
+				string color_string = MachStyleSupplier.trainingDeptNonhighlightedFont;
 
 				// A negative GetInt means no department and keeps the plain colour. Only engine,
 				// chassis and suspension get a highlight.
 				if(m_is_selected && m_data.GetInt() > -1) {
 					switch((DORNEMEX.GameState.TeamDepartmentType)m_data.GetInt()) {
 						case GameState.TeamDepartmentType.TDT_ENGINE:
-							color_string = DORNEMEX.UI.Elements.MachStyleSupplier.trainingEngineHighlightFont;
+							color_string = MachStyleSupplier.trainingEngineHighlightFont;
 							break;
 						
 						case GameState.TeamDepartmentType.TDT_CHASSIS:
-							color_string = DORNEMEX.UI.Elements.MachStyleSupplier.trainingAeroHighlightedFont;
+							color_string = MachStyleSupplier.trainingAeroHighlightedFont;
 							break;
 						
 						case GameState.TeamDepartmentType.TDT_SUSPENSION:
-							color_string = DORNEMEX.UI.Elements.MachStyleSupplier.trainingSuspensionHighlightFont;
+							color_string = MachStyleSupplier.trainingSuspensionHighlightFont;
 							break;
 
 						default:
@@ -193,7 +193,7 @@ namespace DORNEMEX.UI.Elements.MachElements {
 				// Example: GetInt3 = 3 and GetInt2 = 10 give "+3 / 10", with only "+3" in the
 				// department colour.
 				string title = color_string + "+" + m_data.GetInt3();
-				title += DORNEMEX.UI.Elements.MachStyleSupplier.trainingNonhighlightedFont;
+				title += MachStyleSupplier.trainingNonhighlightedFont;
 				title += " / " + m_data.GetInt2();
 				switch_text.text = title;
 			

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 namespace DORNEMEX.UI.Elements.MachElements {
 	using BaseType = AMachVerticalListBase;
 	//V3Text has to be last
-	using V3Text = V3.V3TextMeshProUGUI;
 	using GameState = DORNEMEX.GameState;
-	using DORNEMEX.GameState.Logic;
 
 	/// <summary>
 	/// Department row with a label, a department icon and a highlight bar. Value, arrow and enable
@@ -79,30 +77,30 @@ namespace DORNEMEX.UI.Elements.MachElements {
 				if (dept <= 4) {
 					switch ((GameState.TeamDepartmentType)dept) {
 						case GameState.TeamDepartmentType.TDT_ENGINE:
-							icon_sprite = DORNEMEX.UI.Elements.MachStyleSupplier.carEngineSprite;
-							color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+							icon_sprite = MachStyleSupplier.carEngineSprite;
+							color = MachStyleSupplier.junkColor;
 							break;
 
 						case GameState.TeamDepartmentType.TDT_CHASSIS:
-							icon_sprite = DORNEMEX.UI.Elements.MachStyleSupplier.carAeroSprite;
-							color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+							icon_sprite = MachStyleSupplier.carAeroSprite;
+							color = MachStyleSupplier.junkColor;
 							break;
 
 						case GameState.TeamDepartmentType.TDT_SUSPENSION:
-							icon_sprite = DORNEMEX.UI.Elements.MachStyleSupplier.carSuspensionSprite;
-							color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+							icon_sprite = MachStyleSupplier.carSuspensionSprite;
+							color = MachStyleSupplier.junkColor;
 							break;
 
 						default:
 							break;
 					}
 				} else {
-					icon_sprite = DORNEMEX.UI.Elements.MachStyleSupplier.pitCrewDepartmentSprite;
-					color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+					icon_sprite = MachStyleSupplier.pitCrewDepartmentSprite;
+					color = MachStyleSupplier.junkColor;
 				}
 				m_dept_image.sprite = icon_sprite;
-				m_dept_image.color = m_data.IsEnabled() ? color : DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
-				m_highlight_bar.color = m_data.IsEnabled() ? color : DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+				m_dept_image.color = m_data.IsEnabled() ? color : MachStyleSupplier.junkColor;
+				m_highlight_bar.color = m_data.IsEnabled() ? color : MachStyleSupplier.junkColor;
 			}
 			// The switch gets the same data object, so both read the same values.
 			if(m_switch != null) {

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 namespace DORNEMEX.UI.Elements.MachElements {
 	using BaseType = AMachVerticalListBase;
 	//V3Text has to be last
-	using V3Text = V3.V3TextMeshProUGUI;
 	using GameState = DORNEMEX.GameState;
-	using DORNEMEX.GameState.Logic;
 	
 	/// <summary>
 	/// Stat row with a label, department accent colours and a "maxed" display that shows when the
@@ -65,18 +63,18 @@ namespace DORNEMEX.UI.Elements.MachElements {
 			if (m_data.GetInt() > -1) {
 				switch ((DORNEMEX.GameState.TeamDepartmentType)m_data.GetInt()) {
 					case GameState.TeamDepartmentType.TDT_ENGINE:
-						m_maxed_background.color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
-						m_accent.color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+						m_maxed_background.color = MachStyleSupplier.junkColor;
+						m_accent.color = MachStyleSupplier.junkColor;
 						break;
 
 					case GameState.TeamDepartmentType.TDT_CHASSIS:
-						m_maxed_background.color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
-						m_accent.color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+						m_maxed_background.color = MachStyleSupplier.junkColor;
+						m_accent.color = MachStyleSupplier.junkColor;
 						break;
 
 					case GameState.TeamDepartmentType.TDT_SUSPENSION:
-						m_maxed_background.color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
-						m_accent.color = DORNEMEX.UI.Elements.MachStyleSupplier.junkColor;
+						m_maxed_background.color = MachStyleSupplier.junkColor;
+						m_accent.color = MachStyleSupplier.junkColor;
 						break;
 
 					default:

@@ -55,7 +55,7 @@ namespace DORNEMEX.UI.Elements.MachElements {
 
 				// When GetBool is false, the series image turns grayscale and the content fades to
 				// 30% opacity. Requires a CanvasGroup on m_content.
-				m_series_image.material = m_data.GetBool() ? null : DORNEMEX.UI.Elements.MachStyleSupplier.grayscaleUIMaterial;
+				m_series_image.material = m_data.GetBool() ? null : MachStyleSupplier.grayscaleUIMaterial;
 				m_content.GetComponent<CanvasGroup>().alpha = m_data.GetBool() ? 1 : 0.3f;
 			}
 

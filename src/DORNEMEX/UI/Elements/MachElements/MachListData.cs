@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DORNEMEX.GameState;
 using UnityEngine;
-using DORNEMEX.Library;
 
 namespace DORNEMEX.UI.Elements.MachElements
 {

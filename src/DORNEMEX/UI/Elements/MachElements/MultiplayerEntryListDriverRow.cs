@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DORNEMEX.Types;
 using DORNEMEX.Utility;
-using DORNEMEX.UI.GameModeUI;
 
 namespace DORNEMEX.UI.Elements.MachElements
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 
 using DORNEMEX.AudioSystem;
-using DORNEMEX.TextHelper;
 using DORNEMEX.UI;
 using DORNEMEX.Types;
 

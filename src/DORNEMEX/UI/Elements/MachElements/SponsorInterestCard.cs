@@ -57,7 +57,7 @@ namespace DORNEMEX.UI.Elements.MachElements
 		/// Content is only written for enabled data; otherwise the card keeps what it showed
 		/// before.
 		/// </summary>
-		void IMachListable<IMachMenuButtonDisplayable>.SetData(IMachMenuButtonDisplayable data)
+		public void SetData(IMachMenuButtonDisplayable data)
 		{
 			m_data = data;
 

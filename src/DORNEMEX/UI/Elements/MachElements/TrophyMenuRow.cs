@@ -1,4 +1,4 @@
-using DORNEMEX.UI.Screens;
+using DORNEMEX.UI.Screens.Common_MachTrackSelection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Mach.UI;
 using DORNEMEX.GameState;
-using SampleClassLibrary;
 
 namespace DORNEMEX.UI.Elements.MachElements 
 {

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace DORNEMEX.UI.Elements.MachElements
+{
+	/// <summary>
+	/// A list row whose value is one of a set of choices. The row's display values come from the
+	/// selected choice: its label, its payload as a number, colour or sprite, and where it stands in
+	/// the set as a fraction (for sliders).
+	/// </summary>
+	public class MachVListSubDataElement : AMachVListSubDataElement
+	{
+		public MachVListSubDataElement(string id, string title, List<MachVListBasicControlNode> values, string selected_id)
+			: base(id, title, values, selected_id)
+		{
+		}
+
+		public MachVListSubDataElement(string id, string title, int int_value, List<MachVListBasicControlNode> values, string selected_id)
+			: base(id, title, int_value, values, selected_id)
+		{
+		}
+
+		public MachVListSubDataElement(string id, string title, List<MachVListBasicControlNode> values, bool is_enabled, bool is_selectable, bool is_visible, string selected_id)
+			: base(id, title, values, is_enabled, is_selectable, is_visible, selected_id)
+		{
+		}
+
+		private object selected_payload()
+		{
+			return m_selected_idx >= 0 && m_selected_idx < m_values.Count ? m_values[m_selected_idx].payload : null;
+		}
+
+		/// <summary>
+		/// The selected choice's place in the set, 0 for the first and 1 for the last.
+		/// </summary>
+		public override float GetFloatValue()
+		{
+			return m_max_count > 1 ? (float)m_selected_idx / (m_max_count - 1) : 0f;
+		}
+
+		/// <summary>
+		/// An int choice gives itself; otherwise the row's own number.
+		/// </summary>
+		public override int GetInt()
+		{
+			object payload = selected_payload();
+			return payload is int ? (int)payload : m_int_value;
+		}
+
+		public override Color GetColor()
+		{
+			object payload = selected_payload();
+			if (payload is Color)
+			{
+				return (Color)payload;
+			}
+			DORNEMEXColorPickerColor picker_color = payload as DORNEMEXColorPickerColor;
+			return picker_color != null ? picker_color.GetColor() : base.GetColor();
+		}
+
+		public override Sprite GetImage()
+		{
+			return selected_payload() as Sprite;
+		}
+	}
+}
