@@ -668,11 +668,12 @@ namespace DORNEMEX.UI.ElementControllers
 		}
 
 		/// <summary>
-		/// Where the selected visual is, in world space.
+		/// Where the selected visual is, in world space (the list's own place when nothing shows
+		/// the selection).
 		/// </summary>
 		public Vector3 GetSelectVisualPosition()
 		{
-			return m_display_btns[m_selected_display_idx].transform.position;
+			return has_selection() ? m_display_btns[m_selected_display_idx].transform.position : transform.position;
 		}
 
 		/// <summary>
@@ -680,7 +681,10 @@ namespace DORNEMEX.UI.ElementControllers
 		/// </summary>
 		public virtual IEnumerator Interact()
 		{
-			yield return m_display_btns[m_selected_display_idx].OnInteracted();
+			if (has_selection())
+			{
+				yield return m_display_btns[m_selected_display_idx].OnInteracted();
+			}
 		}
 
 		/// <summary>

@@ -121,7 +121,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			if (m_is_enabled)
 			{
 				bool success = m_data_els[m_selected_data_idx].Decrement();
-				if (success)
+				if (success && has_selection())
 				{
 					yield return m_display_btns[m_selected_display_idx].Decrement(m_data_els[m_selected_data_idx].IsAtLowEdge());
 				}
@@ -134,7 +134,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			if (m_is_enabled)
 			{
 				bool success = m_data_els[m_selected_data_idx].Increment();
-				if (success)
+				if (success && has_selection())
 				{
 					yield return m_display_btns[m_selected_display_idx].Increment(m_data_els[m_selected_data_idx].IsAtHighEdge());
 				}

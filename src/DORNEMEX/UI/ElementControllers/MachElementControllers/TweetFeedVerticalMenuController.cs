@@ -17,17 +17,26 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 
 		public IEnumerator ShowActions(string positive_text, string negative_text, bool already_viewed)
 		{
-			yield return m_display_btns[m_selected_display_idx].ShowActionOptions(positive_text, negative_text, already_viewed);
+			if (has_selection())
+			{
+				yield return m_display_btns[m_selected_display_idx].ShowActionOptions(positive_text, negative_text, already_viewed);
+			}
 		}
 
 		public IEnumerator HideActions()
 		{
-			yield return m_display_btns[m_selected_display_idx].HideActionOptions();
+			if (has_selection())
+			{
+				yield return m_display_btns[m_selected_display_idx].HideActionOptions();
+			}
 		}
 
 		public IEnumerator PlayReplySent(int new_relationship_score, string reply_sent)
 		{
-			yield return m_display_btns[m_selected_display_idx].PlayReplySent(new_relationship_score, reply_sent);
+			if (has_selection())
+			{
+				yield return m_display_btns[m_selected_display_idx].PlayReplySent(new_relationship_score, reply_sent);
+			}
 		}
 	}
 }
