@@ -5,7 +5,6 @@ using DORNEMEX.UI.Screens.Common_MachTrackSelection;
 using TMPro;
 
 using Platform = DORNEMEX.PlatformType.Platform;
-using DORNEMEX.UI.Components;
 using DORNEMEX.Game;
 
 

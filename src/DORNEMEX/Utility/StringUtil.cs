@@ -14,7 +14,12 @@ namespace DORNEMEX.Utility
 		/// </summary>
 		public static string MakeCashString(this int amount)
 		{
-			string digits = Math.Abs((long)amount).ToString("N0", CultureInfo.InvariantCulture);
+			return MakeCashString((long)amount);
+		}
+
+		public static string MakeCashString(this long amount)
+		{
+			string digits = Math.Abs(amount).ToString("N0", CultureInfo.InvariantCulture);
 			return (amount < 0 ? "-$" : "$") + digits;
 		}
 

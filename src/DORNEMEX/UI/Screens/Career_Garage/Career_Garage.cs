@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using DORNEMEX.Types;
 using DORNEMEX.UI.Screens.Career_TabRoot;
 using DORNEMEX.UI.Screens.Career_TeamScouting;
-using DORNEMEX.UI.Elements.MachElements.Elements;
 using TMPro;
 
 namespace DORNEMEX.UI.Screens.Career_Garage
