@@ -95,12 +95,6 @@ namespace UnityEngine
 
         public void ResetTrigger(int id) { m_values.Remove(id); }
 
-        public void SetBool(string name, bool value) { m_values[StringToHash(name)] = value; }
-
-        public bool GetBool(string name) { return m_values.TryGetValue(StringToHash(name), out object v) && (bool)v; }
-
-        public void SetInteger(string name, int value) { m_values[StringToHash(name)] = value; }
-
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 
         public void SetFloat(int id, float value) { m_values[id] = value; }

@@ -1,11 +1,8 @@
-// Stand-in for the Unity engine: CanvasGroup, the fade and input switch of a UI subtree (values stored).
+// Stand-in for the Unity engine: CanvasGroup, the fade of a UI subtree (the alpha is kept).
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 }

@@ -15,9 +15,5 @@ namespace UnityEngine.UI
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
 
         public virtual void SetLayoutDirty() { }
-
-        public virtual void SetVerticesDirty() { }
-
-        public virtual void SetAllDirty() { }
     }
 }

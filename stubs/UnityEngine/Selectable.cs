@@ -6,7 +6,5 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public Navigation navigation { get; set; }
-
-        public bool interactable { get; set; } = true;
     }
 }

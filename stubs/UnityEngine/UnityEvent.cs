@@ -1,26 +1,8 @@
-// Stand-in for the Unity engine: UnityEvent, a list of callbacks invoked in the order added.
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine: UnityEngine.Events.UnityEvent. The game names the namespace in its
+// usings but invokes no event of its own through it.
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public class UnityEvent
     {
-        readonly List<UnityAction> m_calls = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { m_calls.Add(call); }
-
-        public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
-
-        public void RemoveAllListeners() { m_calls.Clear(); }
-
-        public void Invoke()
-        {
-            foreach (UnityAction call in m_calls.ToArray())
-            {
-                call();
-            }
-        }
     }
 }
