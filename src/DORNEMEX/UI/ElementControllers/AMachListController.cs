@@ -53,6 +53,7 @@ namespace DORNEMEX.UI.ElementControllers
 		protected DORNEMEXAnimationSystem m_anim_sys;
 
 		private bool m_is_list_enabled = true;
+		private bool m_is_initialized = false;
 		private ArrowAnims m_decrement_arrow;
 		private ArrowAnims m_increment_arrow;
 		private bool m_has_arrows = false;
@@ -70,6 +71,7 @@ namespace DORNEMEX.UI.ElementControllers
 			m_display_btns = display_btns;
 			m_anim_sys = anim_system;
 			m_is_list_enabled = true;
+			m_is_initialized = true;
 
 			for (int i = 0; i < m_display_btns.Count; i++)
 			{
@@ -266,11 +268,28 @@ namespace DORNEMEX.UI.ElementControllers
 		}
 
 		/// <summary>
-		/// A disabled list takes no moves.
+		/// Runs as the list's component is enabled or disabled, once the list is set up. A
+		/// disabled list takes no moves.
 		/// </summary>
 		protected virtual void set_enabled(bool enabled)
 		{
 			m_is_list_enabled = enabled;
+		}
+
+		protected virtual void OnEnable()
+		{
+			if (m_is_initialized)
+			{
+				set_enabled(true);
+			}
+		}
+
+		protected virtual void OnDisable()
+		{
+			if (m_is_initialized)
+			{
+				set_enabled(false);
+			}
 		}
 
 		//---------Window---------
@@ -498,11 +517,6 @@ namespace DORNEMEX.UI.ElementControllers
 			return !m_list_loops && find_selectable(m_selected_data_idx + 1, 1) < 0;
 		}
 
-		public void SetEnabled(bool enabled)
-		{
-			set_enabled(enabled);
-		}
-
 		public virtual T GetSelectedPayload<T>()
 		{
 			return m_data_els[m_selected_data_idx].GetPayload<T>();
@@ -511,11 +525,6 @@ namespace DORNEMEX.UI.ElementControllers
 		public string GetCurrentSelectedID()
 		{
 			return m_data_els[m_selected_data_idx].GetId();
-		}
-
-		public int GetSelectedIdx()
-		{
-			return m_selected_data_idx;
 		}
 
 		/// <summary>
