@@ -53,12 +53,17 @@ namespace UnityEngine
             return found;
         }
 
-        internal static Object Blank(Type t)
+        /// <summary>Levels of references a made-up view fills with blanks of their own (a screen, its list, the list's button, the button's text).</summary>
+        const int BLANK_REF_DEPTH = 3;
+
+        /// <summary>A blank object of the type; below BLANK_REF_DEPTH its own references are blanks too.</summary>
+        internal static Object Blank(Type t, int depth = BLANK_REF_DEPTH)
         {
             if (t == typeof(GameObject))
             {
                 return new GameObject("blank", true);
             }
+            Object o;
             if (typeof(Component).IsAssignableFrom(t))
             {
                 if (t.IsAbstract)
@@ -66,14 +71,26 @@ namespace UnityEngine
                     return null;
                 }
                 GameObject go = new GameObject(t.Name, true);
-                return t == typeof(Transform) ? go.transform : Player.CreateComponent(go, t);
+                if (t == typeof(Transform))
+                {
+                    return go.transform;
+                }
+                o = Player.CreateComponent(go, t);
             }
-            if (t.IsAbstract || t == typeof(Object))
+            else
             {
-                return null;
+                if (t.IsAbstract || t == typeof(Object))
+                {
+                    return null;
+                }
+                o = (Object)Activator.CreateInstance(t, true);
+                o.name = "blank";
+                Serialization.FillDefaults(o, false);
             }
-            Object o = (Object)Activator.CreateInstance(t, true);
-            o.name = "blank";
+            if (depth < BLANK_REF_DEPTH)
+            {
+                Serialization.FillDefaults(o, true, depth + 1);
+            }
             return o;
         }
 

@@ -175,10 +175,38 @@ namespace UnityEngine
 
         internal static Component CreateComponent(GameObject go, Type type)
         {
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type required in rc.m_types)
+                {
+                    if (go.GetComponent(required) == null && !required.IsAbstract)
+                    {
+                        CreateComponent(go, required);
+                    }
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_game_object = go;
             go.m_components.Add(c);
             Serialization.FillDefaults(c, false);
+            return c;
+        }
+
+        /// <summary>
+        /// A made-up view for a script whose prefab content does not hold: a live object with the
+        /// script, its serialized references filled with blank objects of their declared types
+        /// (arrays empty), woken once filled.
+        /// </summary>
+        public static Component BlankView(Type type, Transform parent)
+        {
+            GameObject go = new GameObject(type.Name);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            Component c = CreateComponent(go, type);
+            Serialization.FillDefaults(c, true);
+            ComponentAdded(c);
             return c;
         }
 
@@ -187,6 +215,14 @@ namespace UnityEngine
         {
             if (!c.gameObject.m_is_asset && c.gameObject.activeInHierarchy)
             {
+                // Components it required were added just before it and wake first.
+                foreach (Component other in c.gameObject.m_components.ToArray())
+                {
+                    if (other != c && !other.m_awoken)
+                    {
+                        wake(other);
+                    }
+                }
                 wake(c);
             }
         }

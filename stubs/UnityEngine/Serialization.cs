@@ -103,7 +103,7 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                return blank_refs ? Content.Blank(ft) : null;
+                return blank_refs ? Content.Blank(ft, depth) : null;
             }
             if (depth < MAX_DEPTH && is_serializable_value(ft))
             {

@@ -120,7 +120,7 @@ namespace DORNEMEX.UI
 					}
 					else
 					{
-						var handler = new Common_MachLeagueSelectionHandler(state == STATE.LEAGUE_SELECT_FROM_START ? HandlerAction.FORWARD : HandlerAction.BACK);
+						var handler = new Common_MachLeagueSelectionHandler(state == STATE.LEAGUE_SELECT_FROM_START ? HandlerAction.HA_PRESENT : HandlerAction.HA_BACK);
 						yield return MachUIWindowManager.DoScreen(handler);
 						Common_MachLeagueSelectionReturnValue league_ret = handler.GetReturnValue().selection;
 						if (league_ret == Common_MachLeagueSelectionReturnValue.CANCEL)
@@ -147,7 +147,7 @@ namespace DORNEMEX.UI
 						yield return UICar.GetGarageScriptCoordinator().SetMode(UICarCameraMode.DRIVERSELECT);
 
 						var handler = new Common_MachDriverSelectionHandler(cur_player_idx, (m_player_cnt > 1),
-							state == STATE.DRIVER_SELECT_LOOP_START_FROM_BEGINNING ? HandlerAction.FORWARD : HandlerAction.BACK);
+							state == STATE.DRIVER_SELECT_LOOP_START_FROM_BEGINNING ? HandlerAction.HA_PRESENT : HandlerAction.HA_BACK);
 						yield return MachUIWindowManager.DoScreen(handler);
 
 						yield return UICar.GetGarageScriptCoordinator().LeaveMode();

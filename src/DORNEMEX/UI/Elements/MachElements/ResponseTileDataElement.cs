@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mach.UI;
 
 namespace DORNEMEX.UI.Elements.MachElements
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mach.UI;
 using DORNEMEX.GameState;
 using SampleClassLibrary;
 

@@ -1,4 +1,3 @@
-using Mach.UI;
 
 namespace DORNEMEX.UI.Elements.MachElements
 {

@@ -11,7 +11,6 @@ using DORNEMEX.UI.Screens.Popups;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.Utility;
 using UnityEngine;
-using DORNEMEX.UI.MachUI.CareerPopup;
 using DORNEMEX.UI.Screens.Career_Calendar;
 using DORNEMEX.UI.Screens.Career_TeamScouting;
 using TMPro;

@@ -1,6 +1,5 @@
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
-using DORNEMEX.MachGames;
 using DORNEMEX.AudioSystem;
 using DORNEMEX.Utility;
 using DORNEMEX.UI.Elements.MachElements;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using MachMessageSystem;
 using DORNEMEX.UI;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Elements;
-using DORNEMEX.UI.Animations;
 using DORNEMEX.UI.Screens.Championship_TabRoot;
 using DORNEMEX.Types;
 using DORNEMEX.GameState;

@@ -29,6 +29,11 @@ namespace DORNEMEX.UI.Screens.Championship_TabRoot
             m_selected_season_id = season_id;
         }
 
+        protected override bool has_child_screens()
+        {
+            return true;
+        }
+
         protected override IEnumerator load_child_screens()
         {
             var season_info = SeasonProgressUtil.GetSeasonInfoBeforeSeasonProgressCreation(m_selected_season_id);

@@ -12,7 +12,6 @@ namespace DORNEMEX.UI.Screens.Common_PaintKit
   using UnityEngine;
   using UnityEngine.UI;
   using DORNEMEX.UI.MachUI;
-  using DORNEMEX.UI.MachUI.MessageHandlerRegistry;
   using DORNEMEX.UI.Elements.MachElements;
   using DORNEMEX.GameState;
   using DORNEMEX.UI.ElementControllers.MachElementControllers;

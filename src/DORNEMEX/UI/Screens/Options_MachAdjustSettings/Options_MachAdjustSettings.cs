@@ -5,7 +5,6 @@ using static DORNEMEX.GameState.Settings;
 using UnityEngine;
 using UnityEngine.UI;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.AnimationSystem;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;

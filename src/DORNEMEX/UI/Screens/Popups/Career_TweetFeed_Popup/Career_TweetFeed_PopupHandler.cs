@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
-using DORNEMEX.Mach;
 
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Elements.MachElements;
