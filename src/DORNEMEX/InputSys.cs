@@ -1,49 +1,49 @@
 using System.Collections.Generic;
 using DORNEMEX.Input;
-using DORNEMEX.UI.MachUI;
+using DORNEMEX.Input.Devices;
+using DORNEMEX.Platform.PC;
 using UnityEngine;
 
 namespace DORNEMEX
 {
     /// <summary>
-    /// The game's input system: each player's controls over the engine's keyboard and the devices
-    /// the players are given. The one keyboard serves every player's menu buttons and counts as
-    /// player 0's device. Debug keys answer only in development builds.
+    /// The game's input system: each local player's controls, read through the devices the
+    /// player is given. Player 0 starts with the keyboard. Debug keys answer only in development
+    /// builds.
     /// </summary>
     public class InputSys
     {
         public const int MAX_PLAYERS = 4;
 
         /// <summary>
-        /// One player's controls: the menu buttons read from the keyboard (mapped in
-        /// MachUIInputState) and the devices associated with the player.
+        /// One player's controls: the associated devices (the primary one first) read together.
         /// </summary>
         public class ControlsPerPlayer : IPlayerControls
         {
             private readonly InputSys m_input_sys;
-            private readonly int m_player_idx;
             private readonly List<IMGIInputDevice> m_devices = new List<IMGIInputDevice>();
-            private readonly GameControllerState m_controller_state = new GameControllerState();
-            private int m_controller_state_frame = -1;
+            private readonly GameControllerState m_no_device_state = new GameControllerState();
 
-            public ControlsPerPlayer(InputSys input_sys, int player_idx)
+            public ControlsPerPlayer(InputSys input_sys)
             {
                 m_input_sys = input_sys;
-                m_player_idx = player_idx;
             }
 
             /// <summary>
-            /// True on the frame one of the control's keys goes down, unless this frame's hits
-            /// were cleared.
+            /// True on the frame the control went down on one of the player's devices, unless
+            /// this frame's hits were cleared.
             /// </summary>
             public bool ButtonHit(GameDigitalControlType control)
             {
-                return KeyHit(MachUIInputState.KeysFor(control));
+                return !m_input_sys.hits_cleared() && m_devices.Exists(d => d.IsConnected() && d.GetButtonHit(control));
             }
 
+            /// <summary>
+            /// True on the frame one of the keys went down, for a player who has the keyboard.
+            /// </summary>
             public bool KeyHit(KeyCode[] keys)
             {
-                if (m_input_sys.hits_cleared())
+                if (m_input_sys.hits_cleared() || !m_devices.Exists(d => d is KeyboardDevice))
                 {
                     return false;
                 }
@@ -58,8 +58,8 @@ namespace DORNEMEX
             }
 
             /// <summary>
-            /// The keyboard is shared, so a press taken by one player is gone for all of them
-            /// for the rest of the frame.
+            /// A press taken by one screen is gone for every player for the rest of the frame
+            /// (the keyboard may serve more than one).
             /// </summary>
             public void ClearButtonHits()
             {
@@ -67,19 +67,11 @@ namespace DORNEMEX
             }
 
             /// <summary>
-            /// This frame's hits of the mapped controls.
+            /// The primary device's controls of this frame; all off without a device.
             /// </summary>
             public IGameControllerState GetGameControllerState()
             {
-                if (m_controller_state_frame != Time.frameCount)
-                {
-                    m_controller_state_frame = Time.frameCount;
-                    foreach (GameDigitalControlType control in MachUIInputState.MappedControls())
-                    {
-                        m_controller_state.SetButton(control, ButtonHit(control));
-                    }
-                }
-                return m_controller_state;
+                return m_devices.Count > 0 ? m_devices[0].GetGameControllerState() : m_no_device_state;
             }
 
             public void AssociateDevice(IMGIInputDevice device)
@@ -90,13 +82,21 @@ namespace DORNEMEX
                 }
             }
 
-            public void ClearAssociatedDevices(bool clear_button_hits)
+            public void ClearAssociatedDevices(bool include_primary)
             {
-                m_devices.Clear();
-                if (clear_button_hits)
+                if (include_primary || m_devices.Count == 0)
                 {
-                    ClearButtonHits();
+                    m_devices.Clear();
                 }
+                else
+                {
+                    m_devices.RemoveRange(1, m_devices.Count - 1);
+                }
+            }
+
+            public void RemoveDevice(IMGIInputDevice device)
+            {
+                m_devices.Remove(device);
             }
 
             public bool OwnsDevice(IMGIInputDevice device)
@@ -104,17 +104,11 @@ namespace DORNEMEX
                 return m_devices.Contains(device);
             }
 
-            /// <summary>
-            /// Player 0 always has the keyboard; the others need an associated device.
-            /// </summary>
             public bool HasPrimaryDevice()
             {
-                return m_player_idx == 0 || m_devices.Count > 0;
+                return m_devices.Count > 0;
             }
 
-            /// <summary>
-            /// The first associated device, or null when the player has only the keyboard.
-            /// </summary>
             public IMGIInputDevice GetPrimaryDevice()
             {
                 return m_devices.Count > 0 ? m_devices[0] : null;
@@ -129,7 +123,7 @@ namespace DORNEMEX
         private static InputSys s_global;
 
         private readonly ControlsPerPlayer[] m_players = new ControlsPerPlayer[MAX_PLAYERS];
-        private readonly List<IMGIInputDevice> m_devices = new List<IMGIInputDevice>();
+        private readonly List<IMGIInputDevice> m_own_devices = new List<IMGIInputDevice>();
         private bool m_ui_enabled = true;
         private int m_hits_cleared_frame = -1;
 
@@ -147,8 +141,10 @@ namespace DORNEMEX
         {
             for (int i = 0; i < MAX_PLAYERS; ++i)
             {
-                m_players[i] = new ControlsPerPlayer(this, i);
+                m_players[i] = new ControlsPerPlayer(this);
             }
+            List<IMGIInputDevice> devices = get_devices();
+            m_players[0].AssociateDevice(devices[0]);
         }
 
         public ControlsPerPlayer GetPlayerControls(int player_idx)
@@ -169,23 +165,6 @@ namespace DORNEMEX
             return m_ui_enabled;
         }
 
-        /// <summary>
-        /// A device the platform's controller manager found; it can then be given to a player.
-        /// </summary>
-        public void AddDevice(IMGIInputDevice device)
-        {
-            if (!m_devices.Contains(device))
-            {
-                m_devices.Add(device);
-            }
-        }
-
-        public void RemoveDevice(IMGIInputDevice device)
-        {
-            m_devices.Remove(device);
-            ClearDeviceAssociations(device);
-        }
-
         public bool AnyPlayerOwnsDevice(IMGIInputDevice device)
         {
             foreach (ControlsPerPlayer player in m_players)
@@ -202,19 +181,16 @@ namespace DORNEMEX
         {
             foreach (ControlsPerPlayer player in m_players)
             {
-                if (player.OwnsDevice(device))
-                {
-                    player.ClearAssociatedDevices(false);
-                }
+                player.RemoveDevice(device);
             }
         }
 
         /// <summary>
-        /// The first known device whose button went down this frame, or null.
+        /// The first connected device whose own button went down this frame, or null.
         /// </summary>
         public IMGIInputDevice FindDevicePressingButton(ControllerDigitalControlType button)
         {
-            return m_devices.Find(d => d.ButtonHit(button));
+            return get_devices().Find(d => d.IsConnected() && d.IsPressingButton(button));
         }
 
         private static KeyCode to_unity_key(DORNEMEXKeyCode key)
@@ -243,6 +219,27 @@ namespace DORNEMEX
         public bool Debug_GetKeyHit(DORNEMEXKeyCode key)
         {
             return Debug_GetKeyDown(key);
+        }
+
+        /// <summary>
+        /// The PC controller manager's devices (the keyboard first) once the platform has them;
+        /// before that, or on a platform without one, a keyboard of the input system's own.
+        /// </summary>
+        private List<IMGIInputDevice> get_devices()
+        {
+            if (PlatformProxy.isInstantiated)
+            {
+                IPCPlatformFeatures pc = PlatformProxy.platformFeatures as IPCPlatformFeatures;
+                if (pc != null && pc.GetPCControllerManager().GetDevices().Count > 0)
+                {
+                    return pc.GetPCControllerManager().GetDevices();
+                }
+            }
+            if (m_own_devices.Count == 0)
+            {
+                m_own_devices.Add(new KeyboardDevice());
+            }
+            return m_own_devices;
         }
 
         private bool hits_cleared()

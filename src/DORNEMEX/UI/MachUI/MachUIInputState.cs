@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DORNEMEX.Input;
 using UnityEngine;
 
@@ -7,7 +6,7 @@ namespace DORNEMEX.UI.MachUI
     /// <summary>
     /// The menu buttons that went down this frame for the player the menus listen to. The window
     /// manager fills it once a frame for the screen on top; a tab root hands its own on to the
-    /// tab that is shown. It also holds the keyboard keys of each menu control.
+    /// tab that is shown.
     /// </summary>
     public class MachUIInputState
     {
@@ -23,38 +22,11 @@ namespace DORNEMEX.UI.MachUI
         public bool RIGHT_BUMPER;
         public bool START;
 
-        private static readonly KeyCode[] NO_KEYS = new KeyCode[0];
+        /// <summary>
+        /// The tab bumpers have no game control of their own; on the keyboard they are Q and E.
+        /// </summary>
         private static readonly KeyCode[] LEFT_BUMPER_KEYS = { KeyCode.Q };
         private static readonly KeyCode[] RIGHT_BUMPER_KEYS = { KeyCode.E };
-
-        private static readonly Dictionary<GameDigitalControlType, KeyCode[]> s_keyboard = new Dictionary<GameDigitalControlType, KeyCode[]>
-        {
-            { GameDigitalControlType.UI_UP, new[] { KeyCode.UpArrow, KeyCode.W } },
-            { GameDigitalControlType.UI_DOWN, new[] { KeyCode.DownArrow, KeyCode.S } },
-            { GameDigitalControlType.UI_LEFT, new[] { KeyCode.LeftArrow, KeyCode.A } },
-            { GameDigitalControlType.UI_RIGHT, new[] { KeyCode.RightArrow, KeyCode.D } },
-            { GameDigitalControlType.UI_ACCEPT, new[] { KeyCode.Return, KeyCode.Space } },
-            { GameDigitalControlType.UI_CANCEL, new[] { KeyCode.Escape, KeyCode.Backspace } },
-            { GameDigitalControlType.UI_ALT_1, new[] { KeyCode.X } },
-            { GameDigitalControlType.UI_ALT_2, new[] { KeyCode.C } },
-            { GameDigitalControlType.UI_START, new[] { KeyCode.Tab } },
-            { GameDigitalControlType.HELP, new[] { KeyCode.H } },
-            { GameDigitalControlType.UI_SKIP_ANIMATION, new[] { KeyCode.Return, KeyCode.Space } },
-        };
-
-        /// <summary>
-        /// The keyboard keys of a control; none for a control the menus do not map.
-        /// </summary>
-        public static KeyCode[] KeysFor(GameDigitalControlType control)
-        {
-            KeyCode[] keys;
-            return s_keyboard.TryGetValue(control, out keys) ? keys : NO_KEYS;
-        }
-
-        public static IEnumerable<GameDigitalControlType> MappedControls()
-        {
-            return s_keyboard.Keys;
-        }
 
         /// <summary>
         /// Takes this frame's hits from the player's controls; nothing while the UI is disabled.
@@ -99,11 +71,6 @@ namespace DORNEMEX.UI.MachUI
             UP = DOWN = LEFT = RIGHT = false;
             ACCEPT_BTN = CANCEL_BTN = ALT1_BTN = ALT2_BTN = START = false;
             LEFT_BUMPER = RIGHT_BUMPER = false;
-        }
-
-        public bool AnyPressed()
-        {
-            return UP || DOWN || LEFT || RIGHT || ACCEPT_BTN || CANCEL_BTN || ALT1_BTN || ALT2_BTN || START || LEFT_BUMPER || RIGHT_BUMPER;
         }
     }
 }
