@@ -13,23 +13,41 @@ public class DORNEMEXAnimationSystem
     /// <summary>The play of each decoration under way.</summary>
     private readonly Dictionary<IAnimatable, object> m_decorations = new Dictionary<IAnimatable, object>();
 
+    /// <summary>The skippable transitions under way.</summary>
+    private readonly List<IAnimatable> m_skippable_transitions = new List<IAnimatable>();
+
     /// <summary>
     /// Plays the animation and ends with it. When needs_back_inout_trans is set (callers pass
-    /// whether the transition may be skipped), the player's skip button makes it jump to its end.
+    /// whether the transition may be skipped), the player's skip button, or PressSkipButton, makes
+    /// it jump to its end.
     /// </summary>
     public IEnumerator PlayTransition(IAnimatable anim, bool needs_back_inout_trans = false)
     {
         bool done = false;
+        if (needs_back_inout_trans)
+        {
+            m_skippable_transitions.Add(anim);
+        }
         DORNEMEXCoroutine.StartCoroutine(run_then(anim.Animate(), () => done = true));
-        bool skipped = false;
         while (!done)
         {
-            if (needs_back_inout_trans && !skipped && MachUIWindowManager.ConsumeSkipPress())
+            if (needs_back_inout_trans && m_skippable_transitions.Contains(anim) && MachUIWindowManager.ConsumeSkipPress())
             {
-                skipped = true;
-                anim.SkipToEnd();
+                skip(anim);
             }
             yield return null;
+        }
+        m_skippable_transitions.Remove(anim);
+    }
+
+    /// <summary>
+    /// Every skippable transition under way jumps to its end, as if the player pressed skip.
+    /// </summary>
+    public void PressSkipButton()
+    {
+        foreach (IAnimatable anim in m_skippable_transitions.ToArray())
+        {
+            skip(anim);
         }
     }
 
@@ -69,6 +87,15 @@ public class DORNEMEXAnimationSystem
         {
             StopDecoration(anim);
         }
+    }
+
+    /// <summary>
+    /// A transition is skipped once.
+    /// </summary>
+    private void skip(IAnimatable anim)
+    {
+        m_skippable_transitions.Remove(anim);
+        anim.SkipToEnd();
     }
 
     private void decoration_ended(IAnimatable anim, object play)
