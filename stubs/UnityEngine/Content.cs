@@ -56,26 +56,35 @@ namespace UnityEngine
         /// <summary>Levels of references a made-up view fills with blanks of their own (a screen, its list, the list's button, the button's text).</summary>
         const int BLANK_REF_DEPTH = 3;
 
-        /// <summary>A blank object of the type; below BLANK_REF_DEPTH its own references are blanks too.</summary>
-        internal static Object Blank(Type t, int depth = BLANK_REF_DEPTH)
+        /// <summary>
+        /// A blank object of the type; below BLANK_REF_DEPTH its own references are blanks too.
+        /// With a parent, a blank component or object is made live under it (not yet woken), else
+        /// as an asset.
+        /// </summary>
+        internal static Object Blank(Type t, int depth = BLANK_REF_DEPTH, Transform parent = null)
         {
-            if (t == typeof(GameObject))
-            {
-                return new GameObject("blank", true);
-            }
             Object o;
-            if (typeof(Component).IsAssignableFrom(t))
+            if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
             {
                 if (t.IsAbstract)
                 {
                     return null;
                 }
-                GameObject go = new GameObject(t.Name, true);
+                GameObject go = new GameObject(t == typeof(GameObject) ? "blank" : t.Name, parent == null);
+                if (parent != null)
+                {
+                    go.transform.SetParent(parent, false);
+                }
+                if (t == typeof(GameObject))
+                {
+                    return go;
+                }
                 if (t == typeof(Transform))
                 {
                     return go.transform;
                 }
                 o = Player.CreateComponent(go, t);
+                parent = parent != null ? go.transform : null;
             }
             else
             {
@@ -89,7 +98,7 @@ namespace UnityEngine
             }
             if (depth < BLANK_REF_DEPTH)
             {
-                Serialization.FillDefaults(o, true, depth + 1);
+                Serialization.FillDefaults(o, true, depth + 1, parent);
             }
             return o;
         }

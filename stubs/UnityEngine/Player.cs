@@ -195,18 +195,19 @@ namespace UnityEngine
         /// <summary>
         /// A made-up view for a script whose prefab content does not hold: a live object with the
         /// script, its serialized references filled with blank objects of their declared types
-        /// (arrays empty), woken once filled.
+        /// made under it (arrays empty), the whole tree woken once filled.
         /// </summary>
         public static Component BlankView(Type type, Transform parent)
         {
             GameObject go = new GameObject(type.Name);
+            go.m_active_self = false;
             if (parent != null)
             {
                 go.transform.SetParent(parent, false);
             }
             Component c = CreateComponent(go, type);
-            Serialization.FillDefaults(c, true);
-            ComponentAdded(c);
+            Serialization.FillDefaults(c, true, 0, go.transform);
+            go.SetActive(true);
             return c;
         }
 

@@ -60,9 +60,10 @@ namespace UnityEngine
         /// <summary>
         /// What the engine leaves in a new script's serialized fields: strings empty, arrays and
         /// lists empty, serializable classes made. With blank_refs, references to engine objects
-        /// become blank objects of their declared type (a view made up for a screen).
+        /// become blank objects of their declared type (a view made up for a screen), made under
+        /// blank_parent when one is given.
         /// </summary>
-        internal static void FillDefaults(object o, bool blank_refs, int depth = 0)
+        internal static void FillDefaults(object o, bool blank_refs, int depth = 0, Transform blank_parent = null)
         {
             foreach (FieldInfo f in Fields(o.GetType()))
             {
@@ -70,7 +71,7 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (v == null)
                 {
-                    v = default_value(ft, blank_refs, depth);
+                    v = default_value(ft, blank_refs, depth, blank_parent);
                     if (v != null)
                     {
                         f.SetValue(o, v);
@@ -78,7 +79,7 @@ namespace UnityEngine
                 }
                 else if (depth < MAX_DEPTH && !ft.IsPrimitive && !ft.IsEnum && is_serializable_value(ft))
                 {
-                    FillDefaults(v, blank_refs, depth + 1);
+                    FillDefaults(v, blank_refs, depth + 1, blank_parent);
                     if (ft.IsValueType)
                     {
                         f.SetValue(o, v);
@@ -87,7 +88,7 @@ namespace UnityEngine
             }
         }
 
-        static object default_value(Type ft, bool blank_refs, int depth)
+        static object default_value(Type ft, bool blank_refs, int depth, Transform blank_parent)
         {
             if (ft == typeof(string))
             {
@@ -103,12 +104,12 @@ namespace UnityEngine
             }
             if (typeof(Object).IsAssignableFrom(ft))
             {
-                return blank_refs ? Content.Blank(ft, depth) : null;
+                return blank_refs ? Content.Blank(ft, depth, blank_parent) : null;
             }
             if (depth < MAX_DEPTH && is_serializable_value(ft))
             {
                 object v = Activator.CreateInstance(ft, true);
-                FillDefaults(v, blank_refs, depth + 1);
+                FillDefaults(v, blank_refs, depth + 1, blank_parent);
                 return v;
             }
             return null;
