@@ -1,5 +1,3 @@
-using GameScenarios;
-
 /// <summary>
 /// Inputs for creating one incentive from an offer.
 /// </summary>

@@ -1,5 +1,3 @@
-using GameScenarios;
-
 /// <summary>
 /// Inputs for creating an incentive offer.
 /// </summary>

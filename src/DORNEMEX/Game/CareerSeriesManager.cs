@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Xml.Serialization;
-using DORNEMEX.Core.UI;
-using DORNEMEX.Core.XML;
 using DORNEMEX.Types;
 using DORNEMEX.Game;
 

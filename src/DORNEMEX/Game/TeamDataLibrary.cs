@@ -1,4 +1,3 @@
-using DORNEMEX.Cars;
 using DORNEMEX.GameState;
 using System;
 using UnityEngine;
@@ -455,6 +454,9 @@ namespace DORNEMEX.Game
 
         public TeamDataLibrary(ICustomTeamLogoList custom_team_logo_list)
         {
+            // The library built here is the one Instance gives (and Destroy drops).
+            s_instance = this;
+
             m_league_static_data = new GameState.LeagueBundle<StaticTeamFacilityData>();
 
             // Each league gets its own purchasable-parts array, generated from an empty owned

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DORNEMEX.Common.Util;
 using DORNEMEX.Game;
-using DORNEMEX.Gamestate.AI;
-using DORNEMEX.Gamestate.Supercars;
 using DORNEMEX.HotSeatData;
 using DORNEMEX.Types;
 using UnityEngine;
@@ -46,7 +44,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_races = SeasonHistorian.GetTotalRaces(historic_seasons, player_id);
             // The season part counts only outside POST_SEASON, so in that state the total is the
             // historic seasons alone. Example: 40 historic races and 12 this season give 52, or 40
@@ -62,7 +60,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_laps_completed = SeasonHistorian.GetTotalLapsCompleted(historic_seasons, player_id);
             int season_laps_completed = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().lapsCompleted : 0;
 
@@ -75,7 +73,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_laps_led = SeasonHistorian.GetTotalLapsLed(historic_seasons, player_id);
             int season_laps_led = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().lapsLed : 0;
 
@@ -88,7 +86,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_pole_qualifies = SeasonHistorian.GetTotalPoleQualifies(historic_seasons, player_id);
             int season_pole_qualifies = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().poleQualifies : 0;
 
@@ -101,7 +99,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_top20s = SeasonHistorian.GetTotalTop20s(historic_seasons, player_id);
             int season_top20s = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().top20s : 0;
 
@@ -114,7 +112,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_top10s = SeasonHistorian.GetTotalTop10s(historic_seasons, player_id);
             int season_top10s = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().top10s : 0;
 
@@ -127,7 +125,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_top5s = SeasonHistorian.GetTotalTop5s(historic_seasons, player_id);
             int season_top5s = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().top5s : 0;
 
@@ -140,7 +138,7 @@ namespace DORNEMEX.GameState
             var season_progress = series_manager.GetSeasonProgress();
 
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int historic_wins = SeasonHistorian.GetTotalWins(historic_seasons, player_id);
             int season_wins = get_career_progress_state() != CareerProgressState.POST_SEASON ? season_progress.CalcPlayerSeasonStats().wins : 0;
 
@@ -152,7 +150,7 @@ namespace DORNEMEX.GameState
             var series_manager = m_career_series_managers.GetByLeague(league);
             ISeasonProgress season_progress = series_manager.GetSeasonProgress();
             var historic_seasons = m_historic_seasons.GetHistoricSeasonsByLeague(league);
-            PersonaId player_id = season_progress.GetPlayerParticipantId();
+            ParticipantId player_id = season_progress.GetPlayerParticipantId();
             int championship_wins = SeasonHistorian.CalcChampionshipWins(historic_seasons, player_id);
 
             int current_season_championship_win = 0;
@@ -299,16 +297,17 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
-        /// CUP averages five values including wings, other leagues four. Example: chassis 80,
-        /// engine 90, suspension 70, tires 60, wings 100 give 80 in CUP and 75 elsewhere.
+        /// CUP averages five values including wings, other leagues four, on the 0-100 scale of the
+        /// race model (stats run 0 to TeamChassis.STAT_MAX). Example: chassis 24, engine 27,
+        /// suspension 21, tires 18, wings 30 give 80 in CUP and 75 elsewhere.
         /// </summary>
         private float get_chassis_rating(TeamChassis chassis)
         {
             if (get_current_league() == LeagueType.CUP)
             {
-                return (chassis.chassis + chassis.engine + chassis.suspension + chassis.tires + chassis.wings) / 5.0f;
+                return (chassis.chassis + chassis.engine + chassis.suspension + chassis.tires + chassis.wings) / 5.0f * 100f / TeamChassis.STAT_MAX;
             }
-            return (chassis.chassis + chassis.engine + chassis.suspension + chassis.tires) / 4.0f;
+            return (chassis.chassis + chassis.engine + chassis.suspension + chassis.tires) / 4.0f * 100f / TeamChassis.STAT_MAX;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DORNEMEX.Common.Utility;
 using DORNEMEX.Game;
 using DORNEMEX.Types;
 using DORNEMEX.Utility;

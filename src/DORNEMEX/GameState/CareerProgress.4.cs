@@ -12,8 +12,6 @@ using System.Linq;
 using UnityEngine.Events;
 
 // Sample Class Library
-using Jayrock.Json;
-using Jayrock.Json.Conversion;
 
 namespace DORNEMEX.GameState
 {

@@ -2,12 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.Game;
-using DORNEMEX.Game.Scene;
-using DORNEMEX.GameFramework.ViewModel;
-using DORNEMEX.LineupBuilder;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
-using DORNEMEXCommon;
 using UnityEngine;
 
 namespace DORNEMEX.GameState
@@ -720,7 +716,7 @@ namespace DORNEMEX.GameState
 				team_facility.PurchasePart(bay_idx, car_part_id);
 				// The first-purchase award is notified on every successful purchase, not only the
 				// first one.
-				AwardManager.NotifyAwardCompleted(DORNEMEX.Types.AwardType.FIRST_PART_PURCHASE);
+				AwardManager.NotifyAwardCompleted(AwardType.FIRST_PART_PURCHASE);
 			}
 		}
 		

@@ -385,6 +385,17 @@ namespace DORNEMEX.GameState
             m_has_new_team_pick.SetAllLeagues(false);
             add_lower_league_sponsors();
             add_missing_owned_team_sponsors();
+            // The team picks for next season are made while the season's teams are still the
+            // joined ones: a champion is offered a seat in the series above, then the empty slots
+            // are filled.
+            LeagueManager.ForAllValidLeagues((LeagueType league) =>
+            {
+                if (player_has_races_in_league(league))
+                {
+                    maybe_create_a_champion_team_pick(league, cpsc);
+                }
+            });
+            fill_in_team_picks();
             cpsc.NotifyStartPostSeason();
             clear_last_track_from_tweet_manager();
             set_post_season_status();
@@ -682,6 +693,14 @@ namespace DORNEMEX.GameState
             m_current_week = m_season_weeks[m_current_week_idx];
             update_today(season_event.date, m_current_week);
 
+            // Entering a new week schedules that week's hot seat before today's is activated,
+            // unless one is already held (a loaded career keeps the one it saved).
+            ICareerPlayerStateController week_cpsc = m_career_player_state;
+            if (prev_week.startDate.Compare(m_current_week.startDate) != 0 && !week_cpsc.HasHotSeat())
+            {
+                make_hot_seat_for_week();
+            }
+
             // m_current_day indexes the week's days directly, so update_today must have set it to
             // a value inside the days array.
             bool is_hot_seat = m_current_week.days[((int)m_current_day)].isHotSeat;
@@ -811,6 +830,14 @@ namespace DORNEMEX.GameState
             if (cps.PlayerIsInLeague(LeagueType.CUP) && !is_in_intro_season)
             {
                 add_all_events_to_calendar(m_career_series_managers.cup.GetSeasonProgress().GetSeasonInfo(), LeagueType.CUP);
+            }
+
+            // A hot seat season (no team anywhere) races the hot seat league's events from its
+            // first hot seat to its last.
+            if (cps.PlayerIsInHotSeatLeague() && !cps.PlayerIsInLeague(cps.GetHotSeatLeague()) && !is_in_intro_season)
+            {
+                LeagueType hot_seat_league = cps.GetHotSeatLeague();
+                add_all_regular_season_events_end_at_last_hot_seat(m_career_series_managers.GetByLeague(hot_seat_league).GetSeasonProgress().GetSeasonInfo(), hot_seat_league);
             }
 
             if (is_in_intro_season)

@@ -2,21 +2,13 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using DORNEMEX.Common.Data;
-using DORNEMEX.Common.Fnd;
-using DORNEMEX.Common.Types;
-using DORNEMEX.Common.Unsorted;
-using DORNEMEX.Common.Utility;
-using DORNEMEX.Common.View;
 using DORNEMEX.Common.Util;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
 using DORNEMEX.Types;
-using DORNEMEX.Unsorted;
 using DORNEMEX.Utility;
 
 using NHostData;
-using NUnity;
 
 namespace DORNEMEX.GameState
 {
@@ -213,7 +205,7 @@ namespace DORNEMEX.GameState
             // range in calculate_part_reduction. Parts still wear each race, at the maximum rate
             // for the damage roll.
             TrackSettingsConfig.DamageSettings damage_setting = GSProxy.gameState.GetTrackSettingsData().damage;
-            if (damage_setting == TrackSettingsConfig.DamageSettings.OFF)
+            if (damage_setting == TrackSettingsConfig.DamageSettings.NO_DAMAGE)
             {
                 return 1f;
             }
@@ -389,7 +381,7 @@ namespace DORNEMEX.GameState
                 add_event_and_team_money();
             }
 
-            LeagueType current_league = m_current_week.days[(int)m_current_day].eventsLeague;
+            LeagueType current_league = get_current_league();
             TeamFacility current_facility = m_current_team_facility_bundle.GetByLeague(current_league);
             ICareerPlayerStateController cpsc = m_career_player_state;
             ICareerPlayerState cps = m_career_player_state;
@@ -504,6 +496,9 @@ namespace DORNEMEX.GameState
             {
                 PlayerRaceResult player_result = race_results_handler != null ? race_results_handler.GetPlayerResult() : null;
                 fill_result_displays(player_result, pre_chassis, post_chassis);
+                // Making the playoffs can bring an invite from the series above, shown with the
+                // results.
+                maybe_create_a_playoff_team_invite(current_league, cpsc);
             }
 
             // Notifying can change hot-seat state, so is_driving_hotseat_car is worked out again

@@ -251,7 +251,7 @@ namespace DORNEMEX.UI
 										}
 
 										stop_loading_indicator();
-										career_progress.NotifyPreSeasonComplete();
+										yield return career_progress.NotifyPreSeasonComplete();
 										career_progress.NotifyReadyToRace();
 										m_state = STATE.RACE;
 									}

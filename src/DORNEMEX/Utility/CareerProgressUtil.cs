@@ -1,4 +1,3 @@
-using DORNEMEX.CarAppearance;
 using DORNEMEX.CarManager;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
@@ -193,7 +192,7 @@ namespace DORNEMEX.Utility
         public static bool CarAppearanceHasMultiplePaintJobs(CarAppearanceId car_appearance_id)
         {
             PersonaId persona_id = CarAppearanceManager.GetPersonaForCarAppearance(car_appearance_id);
-            List<CarAppearanceId> car_appearance_ids = CarAppearanceManager.GetCarAppearancesForPersona(persona_id);
+            List<CarAppearanceId> car_appearance_ids = CarAppearanceManager.GetCarAppearancesForPersona(persona_id, false);
             return (car_appearance_ids.Count > 1);
         }
 
@@ -243,6 +242,12 @@ namespace DORNEMEX.Utility
         /// </summary>
         static LeagueType get_next_valid_relationship_series(LeagueType series, int iteration_count)
         {
+            // Once all three series have been checked none qualifies, and MAX ends the search.
+            if (iteration_count >= 3)
+            {
+                return LeagueType.MAX;
+            }
+
             switch (series)
             {
                 case LeagueType.CUP:
@@ -365,6 +370,12 @@ namespace DORNEMEX.Utility
         /// </summary>
         static LeagueType get_next_valid_series(LeagueType series, bool includeHotSeat, int iteration_count)
         {
+            // Once all three series have been checked none is valid, and MAX ends the search.
+            if (iteration_count >= 3)
+            {
+                return LeagueType.MAX;
+            }
+
             switch (series)
             {
                 case LeagueType.CUP:
@@ -523,7 +534,7 @@ namespace DORNEMEX.Utility
             }
 
             PersonaId pid = CarAppearanceManager.GetPersonaForCarAppearance(cai);
-            List<CarAppearanceId> car_appearance_ids = CarAppearanceManager.GetCarAppearancesForPersona(pid);
+            List<CarAppearanceId> car_appearance_ids = CarAppearanceManager.GetCarAppearancesForPersona(pid, false);
             return car_appearance_ids.Count > 1;
         }
 
