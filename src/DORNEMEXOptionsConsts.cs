@@ -1,4 +1,3 @@
-using DORNEMEXMath;
 using PhysType;
 using DORNEMEX;
 
