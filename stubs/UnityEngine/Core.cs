@@ -76,6 +76,12 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
 
+        /// <summary>The folder the game keeps its files in between runs; the host or a test sets it (Player.PersistentDataPath).</summary>
+        public static string persistentDataPath { get { return Player.PersistentDataPath; } }
+
+        /// <summary>The StreamingAssets folder of the content folder.</summary>
+        public static string streamingAssetsPath { get { return System.IO.Path.Combine(Player.ContentRoot, "StreamingAssets"); } }
+
         public static void Quit() { Player.s_quit = true; }
     }
 

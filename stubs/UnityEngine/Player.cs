@@ -13,6 +13,9 @@ namespace UnityEngine
         /// <summary>The folder that engine content (resources, scenes) is read from.</summary>
         public static string ContentRoot = "content";
 
+        /// <summary>The folder behind Application.persistentDataPath: where the game keeps its files between runs.</summary>
+        public static string PersistentDataPath = "persistent";
+
         public const string PERSISTENT_SCENE = "DontDestroyOnLoad";
 
         static readonly List<GameObject> s_roots = new List<GameObject>();

@@ -23,6 +23,18 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
+        /// Where sound can be played; a platform's caps may hold several.
+        /// </summary>
+        [Flags]
+        public enum SpeakerOutput
+        {
+            NONE = 0,
+            SPEAKERS = 1,
+            CONTROLLER = 2,
+            HEADPHONES = 4
+        }
+
+        /// <summary>
         /// The player's skill preset; it picks the default track settings (see
         /// TrackSettingsDefaults).
         /// </summary>

@@ -746,7 +746,7 @@ namespace DORNEMEX.UI.Screens.Common_CharacterCreator
                                     var keyboard = PlatformProxy.platformUserFeatures.GetKeyboard();
                                     yield return keyboard.ShowKeyboard("Name Entry", "Please enter your name for Career", NAME_SIZE_LIMIT);
 
-                                    if (keyboard.GetLastResult().exit_state == PlatformKeyboardExitState.OK)
+                                    if (keyboard.GetLastResult().exit_state == PlatformKeyboardExitState.ACCEPTED)
                                     {
                                         name = keyboard.GetLastResult().text;
 
