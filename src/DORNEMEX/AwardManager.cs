@@ -15,8 +15,8 @@ namespace DORNEMEX
 		private const int PLAYER_IDX = 0;
 		public static void NotifyAwardCompleted(AwardType award)
 		{
-			// Awards ordered after WIN_FULL_RACE are ignored here.
-			if (award > AwardType.WIN_FULL_RACE)
+			// MAX only marks the end of the first block of awards; it is no award itself.
+			if (award == AwardType.MAX)
 			{
 				return;
 			}

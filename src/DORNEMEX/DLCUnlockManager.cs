@@ -145,7 +145,9 @@ namespace DORNEMEX
 		//	Unlocking
 		public bool IsUnlocked(string category, string id)
 		{
-			return true;
+			string key = make_unlock_string(category, id);
+			// m_ids is sorted by add_ids_from_dlc, so BinarySearch is valid.
+			return is_always_unlocked(key) || m_ids.BinarySearch(key) >= 0 || is_unlocked_in_playerstate(key);
 		}
 		public void SetUnlocked(string category, string id)
 		{

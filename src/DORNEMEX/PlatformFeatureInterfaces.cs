@@ -87,7 +87,7 @@ namespace DORNEMEX
 		/// </summary>
 		IEnumerator				SetMarketplaceIndicator			(bool active);
 
-		IEnumerator				EnterMarketplace		();
+		Pandaze.Controlla.Transaction	EnterMarketplace		();
 		IEnumerator				LeaveMarketplace		();
 		
 		MarketplaceProduct[]	GetProducts				();
