@@ -22,9 +22,33 @@ namespace DORNEMEX.GameState
         void Dispose();
 
         /// <summary>
+        /// Coroutine: connects to the game server and signs the user in; a failure is queued as
+        /// an error and leaves IsConnected false.
+        /// </summary>
+        IEnumerator Connect();
+
+        bool IsConnected();
+
+        /// <summary>
         /// The lobby connection, or null while not in a lobby.
         /// </summary>
         INetGameConnection Connection();
+
+        /// <summary>
+        /// Coroutine; yields the List of INetLobby of the current game year, of the given league
+        /// unless it is LeagueType.MAX.
+        /// </summary>
+        IEnumerator GetLobbyList(LeagueType league_filter);
+
+        /// <summary>
+        /// Coroutine; on success Connection() is the new lobby, with the user as its host.
+        /// </summary>
+        IEnumerator CreateLobby(NGMCreateLobbyParams p);
+
+        /// <summary>
+        /// Leaves the lobby; Connection() is null from then on.
+        /// </summary>
+        void LeaveLobby();
 
         bool HasError();
 

@@ -400,7 +400,7 @@ namespace DORNEMEX.UI
 						{
 							IEventInfo eventInfo = GameState.EventListUtil.GetEventInfo(nlm.GetCachedGameInfo().eventId);
 							yield return UIRaceEntryPoint.DoRace(race_handler, eventInfo);
-							yield return Utility.Coroutines.DORNEMEXCoroutine<Utility.Coroutines.DORNEMEXCoroutineNoReturnVal>.Start("MP:record_race_results", record_race_results(race_handler.results));
+							yield return Utility.Coroutines.DORNEMEXCoroutine<Utility.Coroutines.DORNEMEXCoroutineNoReturnVal>.Start("MP:record_race_results", record_race_results(race_handler.results)).theCoroutine;
 						}
 						nlm.ClearRaceInfoCache();
 
