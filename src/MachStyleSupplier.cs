@@ -1,5 +1,4 @@
 using UnityEngine;
-using DORNEMEX.PlatformType;
 using DORNEMEX.UI.Screens;
 using DORNEMEX.UI.Screens.Common_MachTrackSelection;
 using TMPro;
