@@ -228,7 +228,7 @@ namespace DORNEMEX.UI
                         state = STATE.CHALLENGE_SELECTION;
                         break;
 
-                    case STATE.STORE: state = STATE.SOURCE_SELECTION; break;
+                    case STATE.STORE: yield return StoreRunner.RunStore(); state = STATE.SOURCE_SELECTION; break;
                 }
                 // Waits a frame between every state change.
                 yield return null;
