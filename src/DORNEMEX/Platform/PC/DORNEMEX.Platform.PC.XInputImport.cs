@@ -30,7 +30,9 @@ namespace DORNEMEX.Platform.PC {
         }
 
         public static void Init() {
-            XInputImport.Initialize((LogString_t)log_string);
+            // Kept in s_log_fn so the delegate native code calls back lives as long as the class.
+            s_log_fn = log_string;
+            XInputImport.Initialize(s_log_fn);
         }
 
         [DllImport("DORNEMEX_XInput", EntryPoint="GetState")]
