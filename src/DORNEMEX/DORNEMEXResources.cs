@@ -11,5 +11,10 @@ namespace DORNEMEX
         {
             return Resources.LoadAsync(y.ToString() + "/" + path);
         }
+
+        public static Object LoadForGameYear(string path, GameYearManager.GameYear y)
+        {
+            return Resources.Load(y.ToString() + "/" + path);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.AudioSystem;
 using DORNEMEX.Utility.Coroutines;
 using UnityEngine;
 
@@ -67,6 +68,38 @@ namespace DORNEMEX.UI.MachUI
         /// What the screen hands back when it ends without a choice of its own.
         /// </summary>
         public abstract T GetExitValue();
+
+        /// <summary>
+        /// The menu sound of an action: forward, alternate and back moves, screens coming and
+        /// going, errors.
+        /// </summary>
+        protected void play_sound(HandlerAction action)
+        {
+            switch (action)
+            {
+                case HandlerAction.HA_PRESENT:
+                    DORNEMEXAudio.PlayUISound(UISound.Present);
+                    break;
+                case HandlerAction.HA_UNPRESENT:
+                    DORNEMEXAudio.PlayUISound(UISound.Unpresent);
+                    break;
+                case HandlerAction.HA_ACCEPT:
+                case HandlerAction.HA_ACCEPT_NO_ANIM:
+                case HandlerAction.HA_CONFIRM:
+                    DORNEMEXAudio.PlayUISound(UISound.Action);
+                    break;
+                case HandlerAction.HA_OPTION:
+                    DORNEMEXAudio.PlayUISound(UISound.AltAction);
+                    break;
+                case HandlerAction.HA_BACK:
+                case HandlerAction.HA_BACK_ALT:
+                    DORNEMEXAudio.PlayUISound(UISound.Back);
+                    break;
+                case HandlerAction.HA_ERROR:
+                    DORNEMEXAudio.PlayUISound(UISound.Warning);
+                    break;
+            }
+        }
 
         /// <summary>
         /// Forgets this frame's input, here and for every screen: the press is taken.

@@ -545,9 +545,12 @@ namespace DORNEMEX.UI.Screens.Common_GridMainMenu
             button_list.Add(make_data_element("Options", String.Empty, Common_GridMainMenuReturn.ReturnValue.OPTIONS.ToString()));
             button_list.Add(make_data_element("Store", String.Empty, Common_GridMainMenuReturn.ReturnValue.DLC_PACKS.ToString()));
             button_list.Add(make_data_element("News Feed", "News Feed", String.Empty, Common_GridMainMenuReturn.ReturnValue.NEWS_FEED.ToString()));
-            String medals_title = GSProxy.playerState.GetPlayerTotalMedalsAcrossLeagues().ToString() + " Total Medals";
+            String medals_title = GSProxy.playerState.GetPlayerTotalMedalsAcrossLeagues(0).ToString() + " Total Medals";
             button_list.Add(make_data_element("Medals", medals_title, Common_GridMainMenuReturn.ReturnValue.TROPHIES.ToString()));
-            button_list.Add(make_data_element("Switch To 2020", String.Empty, Common_GridMainMenuReturn.ReturnValue.SWITCH_TO_FUTURE.ToString()));
+            // The year button leads to the year the game is not in.
+            button_list.Add(is_future_year()
+                ? make_data_element("Switch To 2019", String.Empty, Common_GridMainMenuReturn.ReturnValue.SWITCH_TO_PRESENT.ToString())
+                : make_data_element("Switch To 2020", String.Empty, Common_GridMainMenuReturn.ReturnValue.SWITCH_TO_FUTURE.ToString()));
             // Index 1 is Career, so reordering the list changes this default.
             String default_if_nothing_left_to_play = button_list[1].GetId();
             m_main_menu.Initialize(button_list, default_if_nothing_left_to_play, m_anim_system);

@@ -3,7 +3,6 @@ using DORNEMEX.UI;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Icons;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Data.AccessibilityUtil;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using System.Collections;

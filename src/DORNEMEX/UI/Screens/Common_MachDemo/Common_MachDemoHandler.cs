@@ -1,5 +1,3 @@
-using Game.SceneManagerImplementation;
-using MenuPageIOC;
 using DORNEMEX;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Icons;

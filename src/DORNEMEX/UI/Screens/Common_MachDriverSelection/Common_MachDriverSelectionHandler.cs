@@ -1,5 +1,3 @@
-using Game.SceneManagerImplementation;
-using MenuPageIOC;
 using DORNEMEX;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.UI.Elements;

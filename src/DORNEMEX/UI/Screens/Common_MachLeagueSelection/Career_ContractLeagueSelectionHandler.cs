@@ -1,5 +1,3 @@
-using Game.SceneManagerImplementation;
-using MenuPageIOC;
 using DORNEMEX;
 using DORNEMEX.Types;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
@@ -107,8 +105,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 							"Sign Different Contract",
 							"Are you sure you want to sign with a different team?",
 							"View Contracts",
-							"Cancel",
-							isLarge: true );
+							"Cancel" );
 
 						yield return MachUIWindowManager.DoScreen( sign_again_popup );
 

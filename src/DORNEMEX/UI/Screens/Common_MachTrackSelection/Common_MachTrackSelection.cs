@@ -1,4 +1,3 @@
-using DORNEMEX.Core.Input;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
 using DORNEMEX.TrackData;
@@ -21,6 +20,69 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 {
     public class Common_MachTrackSelection : AMachScreen
     {
+        /// <summary>
+        /// The trophy pictures of the track records, one for each standing a player can have at a
+        /// track.
+        /// </summary>
+        [Serializable]
+        public class TrophyLevels
+        {
+            [SerializeField] private Sprite m_max_win_trophy;
+            [SerializeField] private Sprite m_lower_win_trophy;
+            [SerializeField] private Sprite m_grandfather_trophy;
+            [SerializeField] private Sprite m_raced_trophy;
+            [SerializeField] private Sprite m_empty_trophy;
+            [SerializeField] private Sprite m_have_not_raced_trophy;
+            [SerializeField] private Sprite m_multiplayer_participated_trophy;
+
+            /// <summary>
+            /// A win at the hardest level the player has won at.
+            /// </summary>
+            public Sprite GetMaxWinTrophy()
+            {
+                return m_max_win_trophy;
+            }
+
+            /// <summary>
+            /// A win at a level below the hardest one won at.
+            /// </summary>
+            public Sprite GetLowerWinTrophy()
+            {
+                return m_lower_win_trophy;
+            }
+
+            /// <summary>
+            /// A level counted as won because a harder one was won.
+            /// </summary>
+            public Sprite GetGrandfatherTrophy()
+            {
+                return m_grandfather_trophy;
+            }
+
+            /// <summary>
+            /// A level raced without a win.
+            /// </summary>
+            public Sprite GetRacedTrophy()
+            {
+                return m_raced_trophy;
+            }
+
+            public Sprite GetEmptyTrophy()
+            {
+                return m_empty_trophy;
+            }
+
+            public Sprite GetHaveNotRacedTrophy()
+            {
+                return m_have_not_raced_trophy;
+            }
+
+            public Sprite GetMultiplayerParticipatedTrophy()
+            {
+                return m_multiplayer_participated_trophy;
+            }
+        }
+
         /// <summary>
         /// Comments in this file sit above the named line.
         /// </summary>
@@ -200,8 +262,8 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
                     cur_league,
                     event_display_params.eventInfo.track.IsRecommendedForLeague(cur_league));
 
-                int win_stat_idx = (int)TrackRecord.Stats.WIN_STAT_POS_1;
-                TrackRecord tr = GSProxy.playerState.GetTrackRecord(cur_league, event_display_params.eventInfo.track.id, win_stat_idx);
+                // Player 0's record, the one the handler's count-up cache holds.
+                TrackRecord tr = GSProxy.playerState.GetTrackRecord(cur_league, event_display_params.eventInfo.track.id, 0);
                 // HighestWinLevelRecorded is -1 when there are no wins, giving 0 here. Otherwise
                 // this is one above the highest level, e.g. 2 gives 3, and the display text below
                 // uses 3 - 1 = 2 again.

@@ -1,5 +1,3 @@
-using DORNEMEX.Core.Input;
-using DORNEMEX.Core.UI.Canvas;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
 using DORNEMEX.Input;
@@ -70,7 +68,8 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
         private static TrackRecord get_current_track_record(TrackId track_id)
         {
             LeagueType cur_league = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
-            return GSProxy.playerState.GetTrackRecord(cur_league, track_id, (int)TrackRecord.Stats.WIN_STAT_POS_1);
+            // Player 0's record, as GSProxy caches it for the count-up.
+            return GSProxy.playerState.GetTrackRecord(cur_league, track_id, 0);
         }
 
         /// <summary>
@@ -189,17 +188,17 @@ namespace DORNEMEX.UI.Screens.Common_MachTrackSelection
 
                     TrackSettings.Data tsd = GSProxy.gameState.GetTrackSettingsData();
                     // Without track settings the level counts as CUSTOM. The check below then only
-                    // passes if CUSTOM orders at or below TRACK_CHAMPION.
+                    // passes if CUSTOM orders at or below MAX_TROPHY_CATEGORY.
                     TrackSettingsConfig.AIFactorType aiFactor = tsd != null ? TrackSettingsConfig.GetTrophyDifficultyLevel(tsd.aiFactor, tsd.custom_ai) : TrackSettingsConfig.AIFactorType.CUSTOM;
 
                     // The wins gained equal all wins at this difficulty, so these are the first
                     // wins at it. E.g. gained 1 and per_difficulty wins 1 means a first win.
-                    if(aiFactor <= TrackSettingsConfig.AIFactorType.TRACK_CHAMPION && pr.GetWinsIncrease() > 0 && pr.GetWinsIncrease() == track_record.per_difficulty[(int)aiFactor].wins)
+                    if(aiFactor <= TrackSettingsConfig.AIFactorType.MAX_TROPHY_CATEGORY && pr.GetWinsIncrease() > 0 && pr.GetWinsIncrease() == track_record.per_difficulty[(int)aiFactor].wins)
                     {
                         bool player_has_beaten_higher_difficulty = false;
                         // Any win at a harder level already earned a higher medal, so no new medal
                         // is shown.
-                        for (int i = (int)(aiFactor + 1);i <= (int)TrackSettingsConfig.AIFactorType.TRACK_CHAMPION;++i)
+                        for (int i = (int)(aiFactor + 1);i <= (int)TrackSettingsConfig.AIFactorType.MAX_TROPHY_CATEGORY;++i)
                         {
                             if(track_record.per_difficulty[i].wins > 0)
                             {

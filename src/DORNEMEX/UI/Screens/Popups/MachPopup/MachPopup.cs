@@ -10,7 +10,6 @@ using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI;
 using DORNEMEX.Input;
-using DORNEMEX.Analytics.Struct;
 using DORNEMEX.UI.Elements;
 
 namespace DORNEMEX.UI.Screens.Popups.MachPopup

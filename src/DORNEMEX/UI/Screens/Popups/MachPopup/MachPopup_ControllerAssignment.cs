@@ -1,6 +1,4 @@
 using System.Collections;
-using DORNEMEX.Analytics.Events.Structs;
-using DORNEMEX.Analytics.Struct;
 using DORNEMEX.Input;
 using DORNEMEX.UI;
 using DORNEMEX.UI.MachUI;

@@ -1,8 +1,6 @@
 using System.Collections;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI;
-using DORNEMEX.Analytics.Events.Structs;
-using DORNEMEX.Analytics.Struct;
 using DORNEMEX.Input;
 
 namespace DORNEMEX.UI.Screens.Popups.MachPopup

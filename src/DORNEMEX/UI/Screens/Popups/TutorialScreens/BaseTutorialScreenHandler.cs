@@ -1,11 +1,9 @@
 using DORNEMEX.UI.MachUI;
 using System.Collections;
 using DORNEMEX.AudioSystem;
-using DORNEMEX.Land;
 using DORNEMEX.GameState;
 using System.Collections.Generic;
 using System.Linq;
-using DORNEMEX.Assets.Bucket;
 
 namespace DORNEMEX.UI.Screens.Popups.TutorialScreens
 {
