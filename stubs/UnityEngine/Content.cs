@@ -3,9 +3,11 @@
 //   Resources/<path>.json   {"$type": "<component or ScriptableObject type>", "<field>": value, ...}
 //                           or a prefab {"$type": "GameObject", "name": .., "active": .., "components": [..], "children": [..]}
 //   Scenes/<name>.json      {"roots": [ <GameObject>, ... ]}
+//   Views/<script>.json     the parts a made-up view of the script needs beyond blanks (AddViewParts)
 // A reference to another asset is its resource path. Art that the folder does not hold comes back
 // as a blank placeholder; anything else missing is null.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -101,6 +103,80 @@ namespace UnityEngine
                 Serialization.FillDefaults(o, true, depth + 1, parent);
             }
             return o;
+        }
+
+        /// <summary>
+        /// The parts of a made-up view that blank references can't give: the buttons a list lays
+        /// out from its attach point's children, the pages of a slideshow. Views/&lt;script&gt;.json maps
+        /// the path of a serialized field of the view's script (field names joined by dots, through
+        /// the blank objects it references) to the parts made there, each a blank object
+        /// {"$type": .., "name": .., "position": [x, y]}. A Transform or GameObject field gets them
+        /// as its children; an array or list field is filled with them.
+        /// </summary>
+        internal static void AddViewParts(Component view)
+        {
+            string f = file("Views", view.GetType().Name);
+            if (!File.Exists(f))
+            {
+                return;
+            }
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(f)))
+            {
+                foreach (JsonProperty p in doc.RootElement.EnumerateObject())
+                {
+                    object owner = view;
+                    System.Reflection.FieldInfo field = null;
+                    foreach (string name in p.Name.Split('.'))
+                    {
+                        if (field != null)
+                        {
+                            owner = field.GetValue(owner);
+                        }
+                        field = Serialization.Fields(owner.GetType()).Find(x => x.Name == name);
+                        if (field == null)
+                        {
+                            Debug.LogError("[content] " + owner.GetType().Name + " has no serialized field " + name);
+                            return;
+                        }
+                    }
+                    Type ft = field.FieldType;
+                    bool is_collection = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
+                    Transform parent = is_collection ? view.transform : Player.TransformOf((Object)field.GetValue(owner));
+                    List<Object> parts = new List<Object>();
+                    foreach (JsonElement e in p.Value.EnumerateArray())
+                    {
+                        Object part = Blank(FindType(e.GetProperty("$type").GetString()), 0, parent);
+                        Transform pt = Player.TransformOf(part);
+                        if (e.TryGetProperty("name", out JsonElement n))
+                        {
+                            pt.gameObject.name = n.GetString();
+                        }
+                        if (e.TryGetProperty("position", out JsonElement pos))
+                        {
+                            pt.localPosition = new Vector3(pos[0].GetSingle(), pos[1].GetSingle(), 0f);
+                        }
+                        parts.Add(part);
+                    }
+                    if (is_collection)
+                    {
+                        Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                        IList items = ft.IsArray ? (IList)Array.CreateInstance(et, parts.Count) : (IList)Activator.CreateInstance(ft);
+                        for (int i = 0; i < parts.Count; ++i)
+                        {
+                            Object item = et == typeof(GameObject) ? Player.TransformOf(parts[i]).gameObject : parts[i];
+                            if (ft.IsArray)
+                            {
+                                items[i] = item;
+                            }
+                            else
+                            {
+                                items.Add(item);
+                            }
+                        }
+                        field.SetValue(owner, items);
+                    }
+                }
+            }
         }
 
         /// <summary>Resources.Load: the same object for the same path, as the engine keeps it.</summary>

@@ -198,7 +198,8 @@ namespace UnityEngine
         /// <summary>
         /// A made-up view for a script whose prefab content does not hold: a live object with the
         /// script, its serialized references filled with blank objects of their declared types
-        /// made under it (arrays empty), the whole tree woken once filled.
+        /// made under it (arrays empty), the parts content names for it added (Content.AddViewParts),
+        /// the whole tree woken once filled.
         /// </summary>
         public static Component BlankView(Type type, Transform parent)
         {
@@ -210,6 +211,7 @@ namespace UnityEngine
             }
             Component c = CreateComponent(go, type);
             Serialization.FillDefaults(c, true, 0, go.transform);
+            Content.AddViewParts(c);
             go.SetActive(true);
             return c;
         }

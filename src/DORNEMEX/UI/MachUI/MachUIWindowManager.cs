@@ -230,6 +230,21 @@ namespace DORNEMEX.UI.MachUI
             s_kept = handler;
         }
 
+        /// <summary>
+        /// Closes every view at once, without transitions, and forgets every screen: the front end
+        /// drops whatever it was showing (a return to one of its starting screens).
+        /// </summary>
+        public static void CloseAllScreens()
+        {
+            foreach (AMachScreen screen in GetOpenScreens())
+            {
+                CloseScreen(screen);
+            }
+            s_stack.Clear();
+            s_live.Clear();
+            s_kept = null;
+        }
+
         internal static IEnumerator CloseKeptScreen()
         {
             if (s_kept != null)
