@@ -5,9 +5,28 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public TextureWrapMode wrapMode { get; set; }
+        public int anisoLevel { get; set; } = 1;
+
+        /// <summary>No graphics device here, so no native texture.</summary>
+        public System.IntPtr GetNativeTexturePtr() { return System.IntPtr.Zero; }
     }
 
     public class Sprite : Object, IArtAsset
     {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            Sprite s = new Sprite();
+            s.texture = texture;
+            s.rect = rect;
+            s.pivot = pivot;
+            s.name = texture != null ? texture.name : "";
+            return s;
+        }
     }
 }

@@ -3,6 +3,7 @@
 //   Resources/<path>.json   {"$type": "<component or ScriptableObject type>", "<field>": value, ...}
 //                           or a prefab {"$type": "GameObject", "name": .., "active": .., "components": [..], "children": [..]}
 //   Scenes/<name>.json      {"roots": [ <GameObject>, ... ]}
+//   AssetBundles/<bundle>/<asset>.json   an asset of an asset bundle, in the same form
 // A reference to another asset is its resource path. Art that the folder does not hold comes back
 // as a blank placeholder; anything else missing is null.
 using System;
@@ -112,6 +113,36 @@ namespace UnityEngine
                 asset.name = Path.GetFileName(path);
             }
             s_assets[key] = asset;
+            return asset;
+        }
+
+        /// <summary>
+        /// An asset read from the given file (an asset bundle's): art the file does not hold comes
+        /// back blank, anything else null.
+        /// </summary>
+        internal static Object LoadFile(string f, string name, Type t)
+        {
+            Object asset = null;
+            if (File.Exists(f))
+            {
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(f)))
+                {
+                    asset = build_asset(doc.RootElement, name);
+                }
+                if (typeof(Component).IsAssignableFrom(t) && asset is GameObject go)
+                {
+                    asset = go.GetComponent(t);
+                }
+                else if (asset != null && !t.IsInstanceOfType(asset))
+                {
+                    asset = null;
+                }
+            }
+            else if (typeof(IArtAsset).IsAssignableFrom(t))
+            {
+                asset = Blank(t);
+                asset.name = name;
+            }
             return asset;
         }
 

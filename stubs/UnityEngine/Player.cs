@@ -42,6 +42,7 @@ namespace UnityEngine
             s_coroutines.Clear();
             s_destroy_queue.Clear();
             Content.Clear();
+            AssetBundle.Clear();
             Input.s_pressed.Clear();
             Time.Reset();
             s_active_scene = "Main";
@@ -321,6 +322,7 @@ namespace UnityEngine
             }
             Object o = (Object)Activator.CreateInstance(original.GetType(), true);
             Serialization.CopySerialized(original, o, new Dictionary<Object, Object>());
+            (o as IEngineCopy)?.CopyEngineState(original);
             o.name = original.name + "(Clone)";
             CallMessage(o, "Awake");
             CallMessage(o, "OnEnable");

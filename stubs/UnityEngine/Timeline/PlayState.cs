@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: UnityEngine.Playables.PlayState.
+namespace UnityEngine.Playables
+{
+    public enum PlayState
+    {
+        Paused,
+        Playing
+    }
+}
