@@ -206,7 +206,7 @@ public class CarHat : MonoBehaviour
 	{
 		// Only the default view mode moves the command buffer; in every other mode the hat stays
 		// on its current camera.
-		if (RaceCameraPackage.Instance.GetMode() != default(VIEW_MODE))
+		if (RaceCameraPackage.Instance.GetMode() != RaceCameraPackage.CameraMode.SINGLE)
 		{
 			// Don't react to camera change when split screen.
 			return;

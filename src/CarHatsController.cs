@@ -33,7 +33,7 @@ public class CarHatsController : MonoBehaviour
 
 	private void Update()
 	{
-		if (RaceCameraPackage.Instance.GetMode() == VIEW_MODE.SPLIT)
+		if (RaceCameraPackage.Instance.GetMode() != RaceCameraPackage.CameraMode.SINGLE)
 		{
 			// This is the split screen one-for-each-viewport script, not a concern.
 			return;

@@ -76,7 +76,7 @@ public class CarInstanceUI : MonoBehaviour {
     {
         // This overload clears the combined and normal maps, which restores the originals if any
         // were saved.
-        set_paintjob(body, matte, null, null, DORNEMEX.CarAppearanceLoader.DEFAULT_SPOILER_COLOR, rim);
+        set_paintjob(body, matte, null, null, CarAppearanceLoader.DEFAULT_SPOILER_COLOR, rim);
     }
 
     void OnDestroy()

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Remoting.Contexts;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
 using System.Collections;
@@ -158,7 +157,7 @@ public class UICar : MonoSingleton<UICar>
 	/// </summary>
 	private IEnumerator Start()
 	{
-		while( !CarManager.CarManager.IsReady() )
+		while( !DORNEMEX.CarManager.CarManager.IsReady() )
 		{
 			yield return null;
 		}
@@ -202,7 +201,7 @@ public class UICar : MonoSingleton<UICar>
 		
 		// Camera and object movement only run while the garage coordinator is in a mode other than
 		// NONE.
-		if ( m_garage.GetMode() != UICar_UIGarageCoordinator.EMode.NONE )
+		if ( m_garage.GetMode() != UICarCameraMode.NONE )
 		{
 			m_movement.Update();
 		}
@@ -311,7 +310,7 @@ public class UICar : MonoSingleton<UICar>
 		all_cars.transform.localRotation = Quaternion.identity;
 
 		int idx = 0;
-		ret[ idx++ ] = CarManager.CarManager.CreateUICar( CarManager.CarModel.FORD, league );
+		ret[ idx++ ] = DORNEMEX.CarManager.CarManager.CreateUICar( DORNEMEX.CarManager.CarModel.FORD, league );
 
 		foreach( CarInstanceUI car in ret )
 		{

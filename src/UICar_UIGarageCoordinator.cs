@@ -81,16 +81,16 @@ public class UICar_UIGarageCoordinator {
 
         UICarCameraMode ModeHandler.GetMode() { return UICarCameraMode.CHARACTER_CREATOR; }
         IEnumerator ModeHandler.Enter(Resources r) {
+            var gs = UIGarage.GetGarageUIScript();
+            var cam = gs.GetMainCamera();
+            // The parent and field of view are saved before the shared enter step sets the field
+            // of view to 40, so leaving restores the values from before entering.
+            m_garage_cams_original_parent = cam.gameObject.transform.parent;
+            m_garage_cam_original_fov = cam.fieldOfView;
+
             yield return enter_character_creator_or_paintkit_mode(r, (UIGarageScene g) => {
                 g.SwitchToCharacterCreatorLightingAndEffects();
             });
-
-            var gs = UIGarage.GetGarageUIScript();
-            var cam = gs.GetMainCamera();
-            // The parent and field of view are read after the shared enter step, so the saved
-            // field of view is the 40 it just set, not the value from before entering.
-            m_garage_cams_original_parent = cam.gameObject.transform.parent;
-            m_garage_cam_original_fov = cam.fieldOfView;
 
             // Re-parents the camera, then zeroes its local rotation and offsets it 0.25 left of
             // the attach point.
@@ -112,18 +112,18 @@ public class UICar_UIGarageCoordinator {
 
         UICarCameraMode ModeHandler.GetMode() { return UICarCameraMode.PAINTKIT; }
         IEnumerator ModeHandler.Enter(Resources r) {
+            var gs = UIGarage.GetGarageUIScript();
+            var cam = gs.GetMainCamera();
+            m_garage_cams_original_parent = cam.gameObject.transform.parent;
+            m_garage_cam_original_fov = cam.fieldOfView;
+
             yield return enter_character_creator_or_paintkit_mode(r, (UIGarageScene g) => {
                 g.SwitchToPaintKitLightingAndEffects();
             });
 
-            var gs = UIGarage.GetGarageUIScript();
-            var cam = gs.GetMainCamera();
             // The reflection camera is set up before the main camera is re-parented to the paint
             // kit anchor.
             gs.SetupReflectionCamera(cam);
-
-            m_garage_cams_original_parent = cam.gameObject.transform.parent;
-            m_garage_cam_original_fov = cam.fieldOfView;
 
             gs.PaintKitAttachCamera(cam.gameObject.transform);
             cam.gameObject.transform.localEulerAngles = Vector3.zero;

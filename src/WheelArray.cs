@@ -31,12 +31,12 @@ class WheelArray
     const int DIRT_CHANCE_MAX = -25;          // Chance of dirt throw at its highest
 
     // Wheel flag bits
-    const int LWF_TIRE_IN_DIRT = 1;
+    const LWheelFlags LWF_TIRE_IN_DIRT = LWheelFlags.kInDirt;
     /// <summary>
-    /// Bit flags tested against LWheelPacket.wheel_flags; each must stay a distinct power of two.
+    /// Bit flags tested against LWheelPacket.wheel_flags, named as the physics engine gives them.
     /// </summary>
-    const int LWF_TIRE_ON_GROUND = 2;
-    const int LWF_TIRE_TOUCHING_TERRAIN = 4;
+    const LWheelFlags LWF_TIRE_ON_GROUND = LWheelFlags.kOnGround;
+    const LWheelFlags LWF_TIRE_TOUCHING_TERRAIN = LWheelFlags.kTouchingTerrain;
 
     LWheelPacket[] m_wp;          // most recent update from the player
     IGfxWheel[] m_igw;

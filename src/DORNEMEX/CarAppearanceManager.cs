@@ -8,7 +8,6 @@ using DORNEMEX.Utility.AssetBundles;
 using DORNEMEX.Types;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.Coroutines;
-using DORNEMEX.Utility.Yield;
 
 namespace DORNEMEX
 {

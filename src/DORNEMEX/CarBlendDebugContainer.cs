@@ -18,9 +18,9 @@ namespace DORNEMEX
     {
       if (m_car_data != null && m_car_data.blend_buffers != null)
       {
-        for (int lod = 0; lod < (int)CarLOD.LAST; ++lod)
+        for (int lod = 0; lod < (int)CarLOD.MAX; ++lod)
         {
-          for (int i = 0; i < (int)CarDamageLevel.LAST; ++i)
+          for (int i = 0; i < (int)CarDamageLevel.MAX; ++i)
           {
             // Slots never filled are null and are skipped.
             if (m_car_data.blend_buffers[lod, i] != null)

@@ -91,15 +91,15 @@ namespace DORNEMEX
       private static readonly Vector3 REF_STEER_LEFT_DELTA = calc_reference_steer_delta(-30f);
       private static readonly Vector3 REF_STEER_RIGHT_DELTA = calc_reference_steer_delta(30f);
 
-      private CarPropertyBlockHandler[] m_pbs = new CarPropertyBlockHandler[(int)CarLOD.LAST];
+      private CarPropertyBlockHandler[] m_pbs = new CarPropertyBlockHandler[(int)CarLOD.MAX];
 
-      private float[][] m_blends = new float[(int)CarDamageLevel.LAST][]
+      private float[][] m_blends = new float[(int)CarDamageLevel.MAX][]
       {
         new float[BLEND_CNT],
         new float[BLEND_CNT],
         new float[BLEND_CNT],
       };
-      private float[][] m_target_damage = new float[(int)CarDamageLevel.LAST][]
+      private float[][] m_target_damage = new float[(int)CarDamageLevel.MAX][]
       {
         new float[DAMAGE_SHAPE_CNT],
         new float[DAMAGE_SHAPE_CNT],
@@ -160,7 +160,7 @@ namespace DORNEMEX
       {
         public MeshRenderer renderer;
         public MaterialPropertyBlock pblock;
-        public ComputeBuffer[] damage_buffers = new ComputeBuffer[(int)CarDamageLevel.LAST];
+        public ComputeBuffer[] damage_buffers = new ComputeBuffer[(int)CarDamageLevel.MAX];
 
         public void Apply() { renderer.SetPropertyBlock(pblock); }
       }
@@ -274,7 +274,7 @@ namespace DORNEMEX
 
       public void SetCarProperties(CarPropertyBlockHandler p)
       {
-        for (int i = 0; i < (int)CarDamageLevel.LAST; ++i)
+        for (int i = 0; i < (int)CarDamageLevel.MAX; ++i)
         {
           p.pblock.SetFloatArray(BLEND_BUFFER_IDS[i], m_blends[i]);
           p.pblock.SetBuffer(DAMAGE_BUFFER_IDS[i], p.damage_buffers[i]);

@@ -7,12 +7,6 @@ namespace DORNEMEX
   {
 
     //////////////////////////////
-    public interface ICarCollisionListener
-    {
-      void NotifyCollision(int car_idx, Rigidbody rb, Collision c);
-    } // END interface ICarCollisionListener
-
-    //////////////////////////////
     public class CarCollisionNotifier : MonoBehaviour
     {
       /// <summary>

@@ -242,6 +242,12 @@ namespace DORNEMEX
             // Global arrays are set only when there are lights; a zero-length array is not pushed.
             if ( m_lights.Count > 0 )
             {
+                // Lights are read again each frame, so one switched on or off shows at once.
+                for ( int i = 0; i < m_lights.Count; ++i )
+                {
+                    update_light( i, m_lights[i] );
+                }
+
                 Shader.SetGlobalVectorArray( ID_LightColors, m_colors );
                 Shader.SetGlobalVectorArray( ID_LightDirections, m_directions );
             }

@@ -1,4 +1,3 @@
-using mg.debug;
 using DORNEMEX.TrackSupport;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using mg.debug;
 using DORNEMEX.TrackSupport;
 using System;
 using System.Runtime.InteropServices;
@@ -63,9 +62,8 @@ public class SkidMaster {
 
             Vector3 car_up = m_px.GetCarTransform( car_idx ).up;
             for( int i=0; i<WHEEL_CNT; ++i ) {
-                // Bit 2 of wheel_flags is the ground-contact flag. Without contact, the car's up
-                // vector stands in for the normal.
-                bool on_ground = (m_wp[i].wheel_flags & (1 << 2)) != 0;
+                // Without terrain contact, the car's up vector stands in for the normal.
+                bool on_ground = (m_wp[i].wheel_flags & PhysType.LWheelFlags.kTouchingTerrain) != 0;
                 Vector3 contact_point = m_wp[i].contact_point.Convert();
                 Vector3 normal = on_ground ? m_wp[i].contact_normal.Convert() : car_up;
                 Vector3 skid_point = get_skid_point( contact_point, normal );
@@ -95,9 +93,8 @@ public class SkidMaster {
                 } else {
                     dirt_sc.UpdateSkid( false, 0f, skid_point, normal );
 
-                    // Bit 0 of wheel_flags is the skid flag, used here for road marks on any
-                    // wheel.
-                    bool front_skid = on_ground && ((m_wp[i].wheel_flags & (1 << 0)) != 0);
+                    // The skid flag gives road marks on any wheel.
+                    bool front_skid = on_ground && ((m_wp[i].wheel_flags & PhysType.LWheelFlags.kSkidding) != 0);
                     float wheel_speed = m_wp[i].speed;
                     bool rear_tire = i >= 2;
                     // Grass marks need a rear wheel on grass spinning faster than 75 or slower
@@ -349,8 +346,8 @@ public class SkidMaster {
         }
 
         void update_single_wheel( int wheel_idx, PhysType.LWheelPacket wp ) {
-            bool on_ground = (wp.wheel_flags & (1 << 2)) != 0;
-            bool front_skid = (wp.wheel_flags & (1 << 0)) != 0;
+            bool on_ground = (wp.wheel_flags & PhysType.LWheelFlags.kTouchingTerrain) != 0;
+            bool front_skid = (wp.wheel_flags & PhysType.LWheelFlags.kSkidding) != 0;
 
             WheelInfo wi;
 

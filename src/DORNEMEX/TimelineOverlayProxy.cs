@@ -3,11 +3,8 @@ using UnityEngine.Timeline;
 using DORNEMEX;
 using DORNEMEX.Utility;
 using DORNEMEX.GameState;
-using DORNEMEX.Event;
-using DORNEMEX.RacePerspective;
 using DORNEMEX.TrackData;
 using Overlay;
-using Race;
 
 namespace DORNEMEX
 {

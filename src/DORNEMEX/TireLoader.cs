@@ -1,7 +1,6 @@
 using DORNEMEX;
 using System;
 using UnityEngine;
-using Studio.OverOne.InstancingEffectSystem;
 using DORNEMEX.Types;
 using DORNEMEX.Utility.AssetBundles;
 

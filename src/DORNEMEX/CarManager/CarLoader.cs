@@ -103,7 +103,7 @@ namespace DORNEMEX.CarManager
             {
                 for (int lod = 0; lod < 4; ++lod)
                 {
-                    for (CarDamageLevel level = CarDamageLevel.UNSCRATCHED; level < CarDamageLevel.MAX; ++level)
+                    for (CarDamageLevel level = CarDamageLevel.LIGHT; level < CarDamageLevel.MAX; ++level)
                     {
                         VertexBlendData[] datas = bundled_data.lods[lod].damage_levels[(int)level].vertex_data;
                         // The count is datas.Length * 8 elements with a stride of 8 bytes; for

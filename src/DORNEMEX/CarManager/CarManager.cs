@@ -460,7 +460,7 @@ namespace DORNEMEX.CarManager
 
         public static bool IsValidRacingCarModel(CarModel cm)
         {
-            return (cm == CarModel.CHAMP || cm == CarModel.CHEVY || cm == CarModel.TOYOTA);
+            return (cm == CarModel.FORD || cm == CarModel.CHEVY || cm == CarModel.TOYOTA);
         }
     }
 }

@@ -6,11 +6,11 @@ namespace DORNEMEX.CarManager
         {
             switch (car_model)
             {
-                case (DORNEMEX.CarModel.FORD):
+                case (CarModel.FORD):
                     return "Ford";
-                case (DORNEMEX.CarModel.CHEVY):
+                case (CarModel.CHEVY):
                     return "Chevrolet";
-                case (DORNEMEX.CarModel.TOYOTA):
+                case (CarModel.TOYOTA):
                     return "Toyota";
                 default:
                     // Unknown models get an empty name rather than an error.

@@ -233,7 +233,7 @@ namespace DORNEMEX.CharacterManager
         {
             switch (category)
             {
-                case MatMainAndSubCategory.DRIVER_HAT:
+                case MatMainAndSubCategory.MSC_HAT_STYLE:
                 {
                     return MatCategories.Hat;
                 }
