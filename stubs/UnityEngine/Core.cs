@@ -119,6 +119,8 @@ namespace UnityEngine
         public ColorUsageAttribute(bool showAlpha) { }
 
         public ColorUsageAttribute(bool showAlpha, bool hdr) { }
+
+        public ColorUsageAttribute(bool showAlpha, bool hdr, float minBrightness, float maxBrightness, float minExposureValue, float maxExposureValue) { }
     }
 
     public sealed class CreateAssetMenuAttribute : Attribute

@@ -35,6 +35,17 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
+        /// What the hat over the car ahead shows: nothing, the driver's name and position, or those
+        /// and the rival, friend, hot and cold icons.
+        /// </summary>
+        public enum CarHatSetting
+        {
+            OFF,
+            SIMPLE,
+            FULL
+        }
+
+        /// <summary>
         /// The settings each local player keeps for themselves.
         /// </summary>
         [Serializable]
@@ -68,6 +79,18 @@ namespace DORNEMEX.GameState
 
             public PerPlayerSettings[] perPlayerSettings;
 
+            public CarHatSetting carHats;
+
+            /// <summary>
+            /// 0 turns the depth of field of replays off.
+            /// </summary>
+            public int replayDepthOfFieldEnabled;
+
+            /// <summary>
+            /// Scale of the interface on screen; 1 is the layout size.
+            /// </summary>
+            public float screenScaleFactor;
+
             public Data()
             {
                 racePracticeQualify = PQRSetting.OFF;
@@ -77,6 +100,9 @@ namespace DORNEMEX.GameState
                 experience = Experience.Normal;
                 playerAgeIsVerified = false;
                 defaultRating = DEFAULT_RATING;
+                carHats = CarHatSetting.FULL;
+                replayDepthOfFieldEnabled = 1;
+                screenScaleFactor = 1.0f;
 
                 perPlayerSettings = new PerPlayerSettings[Consts.MAX_PLAYERS];
                 for (int i = 0; i < perPlayerSettings.Length; ++i)
