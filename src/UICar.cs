@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using DORNEMEX;
+using DORNEMEX.Types;
 
 /// <summary>
 /// Shows one car per league under the "PlaceCarHere" child; only the current league's cars exist at

@@ -176,7 +176,7 @@ public class UICar_UIGarageCoordinator {
             var cam = UIGScript.GetMainCamera();
             cam.targetTexture = r.garage_driver_selection_texture;
             UIGScript.SwitchToPaintKitLightingAndEffects();
-            UIGScript.SwitchToCarChooserAnim(use_wide_anim(Types.InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType));
+            UIGScript.SwitchToCarChooserAnim(use_wide_anim(DORNEMEX.Types.InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType));
             UIGScript.SetupReflectionCamera(cam);
             set_ppv_profile(cam, r.basic_garage_profile);
             yield break;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DORNEMEX;
 
 namespace RaceCameras {
     /// <summary>

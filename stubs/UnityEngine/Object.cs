@@ -98,6 +98,35 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) { Player.MakePersistent(target); }
 
+        /// <summary>The array is of the asked type, so it can be cast to it.</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Player.AllGameObjects())
+            {
+                if (type.IsInstanceOfType(go))
+                {
+                    found.Add(go);
+                }
+                if (go.activeInHierarchy)
+                {
+                    foreach (Component c in go.m_components)
+                    {
+                        if (type.IsInstanceOfType(c))
+                        {
+                            found.Add(c);
+                        }
+                    }
+                }
+            }
+            Array a = Array.CreateInstance(type, found.Count);
+            for (int i = 0; i < found.Count; ++i)
+            {
+                a.SetValue(found[i], i);
+            }
+            return (Object[])a;
+        }
+
         public static T FindObjectOfType<T>() where T : Object
         {
             T[] all = FindObjectsOfType<T>();

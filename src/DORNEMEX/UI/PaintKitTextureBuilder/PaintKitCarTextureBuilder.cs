@@ -501,7 +501,7 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
                 yield return AssetBundleManager.LoadBundleAsync(bundle);
                 AssetBundleRequest req = AssetBundleManager.GetAssetsFromBundleAsync<Sprite>(bundle);
                 yield return req;
-                Object[] sprites = req.allAssets;
+                UnityEngine.Object[] sprites = req.allAssets;
                 for (int i = 0; i < sprites.Length; i++)
                 {
                     add_decal(b, sprites[i] as Sprite);
