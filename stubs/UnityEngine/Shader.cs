@@ -6,6 +6,7 @@ namespace UnityEngine
 {
     public class Shader : Object, IArtAsset
     {
+        static readonly Dictionary<string, Shader> s_shaders = new Dictionary<string, Shader>();
         static readonly Dictionary<string, int> s_ids = new Dictionary<string, int>();
         static readonly List<string> s_names = new List<string>();
         static readonly Dictionary<int, object> s_globals = new Dictionary<int, object>();
@@ -22,11 +23,16 @@ namespace UnityEngine
             return id;
         }
 
-        /// <summary>Shaders are art: a named one comes back as a blank placeholder.</summary>
+        /// <summary>Shaders are art: a named one comes back as a blank placeholder, the same one for the same name.</summary>
         public static Shader Find(string name)
         {
-            Shader s = new Shader();
-            s.name = name;
+            Shader s;
+            if (!s_shaders.TryGetValue(name, out s))
+            {
+                s = new Shader();
+                s.name = name;
+                s_shaders[name] = s;
+            }
             return s;
         }
 

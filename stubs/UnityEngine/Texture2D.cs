@@ -6,7 +6,25 @@ namespace UnityEngine
 {
     public class Texture2D : Texture
     {
+        static Texture2D s_black;
+
         Color[] m_pixels;
+
+        /// <summary>The engine's shared 4 by 4 black texture.</summary>
+        public static Texture2D blackTexture
+        {
+            get
+            {
+                if (s_black == null)
+                {
+                    s_black = new Texture2D(4, 4);
+                    s_black.name = "UnityBlack";
+                    s_black.SetPixels(new Color[] { Color.black, Color.black, Color.black, Color.black, Color.black, Color.black, Color.black, Color.black,
+                        Color.black, Color.black, Color.black, Color.black, Color.black, Color.black, Color.black, Color.black });
+                }
+                return s_black;
+            }
+        }
 
         public Texture2D() : this(4, 4) { }
 

@@ -1,4 +1,5 @@
-using DORNEMEX.Globals;
+using DORNEMEX;
+using DORNEMEX.Types;
 using Xunit;
 
 namespace Game.Tests
@@ -7,10 +8,25 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void BootRunsInTheGameProject()
+        public void BootLoadsEveryValidLeagueFromContent()
         {
             Boot.Start();
-            Assert.True(AppManager.AppRunModeIsGameProject());
+
+            ILeagueManager lm = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance;
+            string[] names = { "Premier Cup Series", "National Series", "Truck Series" };
+            LeagueType[] leagues = LeagueManager.GetValidLeagues();
+            Assert.Equal(names.Length, leagues.Length);
+            for (int i = 0; i < leagues.Length; ++i)
+            {
+                Assert.Equal(names[i], lm.GetLeagueInfo(leagues[i]).fullName);
+                ILeagueDataProvider data = lm.GetLeagueDataProvider(leagues[i]);
+                Assert.Equal(4, data.eventList.Count);
+                Assert.Equal(3, data.teamList.Count);
+                Assert.Equal(8, data.personaList.Count);
+                Assert.Equal("Pine Valley", data.eventList[0].track.trackName);
+                Assert.Same(data.eventList[2], lm.GetEventInfoFromAnyLeagueByEventId(data.eventList[2].id));
+            }
+            Assert.Equal(LeagueType.CUP, lm.GetCurrentLeagueInfo().leagueType);
         }
     }
 }
