@@ -12,5 +12,7 @@ namespace UnityEngine
         public static void DrawWireSphere(Vector3 center, float radius) { }
 
         public static void DrawLine(Vector3 from, Vector3 to) { }
+
+        public static void DrawMesh(Mesh mesh) { }
     }
 }
