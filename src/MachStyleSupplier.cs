@@ -1,11 +1,9 @@
 using UnityEngine;
-using DORNEMEX.PlatformType;
 using DORNEMEX.UI.Screens;
 using DORNEMEX.UI.Screens.Common_MachTrackSelection;
 using TMPro;
 
 using Platform = DORNEMEX.PlatformType.Platform;
-using DORNEMEX.UI.Components;
 using DORNEMEX.Game;
 
 

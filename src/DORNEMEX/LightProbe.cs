@@ -4,35 +4,37 @@ using UnityEngine.Rendering;
 namespace DORNEMEX
 {
     /// <summary>
-    /// An ambient light probe as the native renderer reads it: the nine spherical harmonics
-    /// coefficients of each colour channel, packed into seven vectors in the engine's shader layout
-    /// (SHAr, SHAg, SHAb, SHBr, SHBg, SHBb, SHC). Passed to native code, so the field order is the
-    /// layout.
+    /// The ambient light of a camera as second-order spherical harmonics, in the seven vectors
+    /// Unity hands its shaders (SHAr, SHAg, SHAb, SHBr, SHBg, SHBb, SHC). Passed to the native
+    /// renderer inside CameraParameters, so the field order is its memory layout.
     /// </summary>
     public struct LightProbe
     {
-        public Vector4 sh_ar;
-        public Vector4 sh_ag;
-        public Vector4 sh_ab;
-        public Vector4 sh_br;
-        public Vector4 sh_bg;
-        public Vector4 sh_bb;
-        public Vector4 sh_c;
+        public Vector4 shAr;
+        public Vector4 shAg;
+        public Vector4 shAb;
+        public Vector4 shBr;
+        public Vector4 shBg;
+        public Vector4 shBb;
+        public Vector4 shC;
 
+        /// <summary>
+        /// Packs the nine coefficients of each colour channel into the shader layout.
+        /// </summary>
         public LightProbe(SphericalHarmonicsL2 sh)
         {
-            sh_ar = pack_a(sh, 0);
-            sh_ag = pack_a(sh, 1);
-            sh_ab = pack_a(sh, 2);
-            sh_br = pack_b(sh, 0);
-            sh_bg = pack_b(sh, 1);
-            sh_bb = pack_b(sh, 2);
-            sh_c = new Vector4(sh[0, 8], sh[1, 8], sh[2, 8], 1.0f);
+            shAr = pack_a(sh, 0);
+            shAg = pack_a(sh, 1);
+            shAb = pack_a(sh, 2);
+            shBr = pack_b(sh, 0);
+            shBg = pack_b(sh, 1);
+            shBb = pack_b(sh, 2);
+            shC = new Vector4(sh[0, 8], sh[1, 8], sh[2, 8], 1.0f);
         }
 
         /// <summary>
-        /// The linear terms and the constant term (with the part of the z-squared term that is
-        /// constant folded in).
+        /// The linear terms and the constant term (with the constant part of the z-squared term
+        /// folded in).
         /// </summary>
         private static Vector4 pack_a(SphericalHarmonicsL2 sh, int c)
         {

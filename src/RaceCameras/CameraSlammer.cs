@@ -1,5 +1,4 @@
 using UnityEngine;
-using DORNEMEX;
 
 namespace RaceCameras {
     /// <summary>

@@ -13,6 +13,9 @@ namespace UnityEngine
         /// <summary>The folder that engine content (resources, scenes) is read from.</summary>
         public static string ContentRoot = "content";
 
+        /// <summary>The folder behind Application.persistentDataPath: where the game keeps its files between runs.</summary>
+        public static string PersistentDataPath = "persistent";
+
         public const string PERSISTENT_SCENE = "DontDestroyOnLoad";
 
         static readonly List<GameObject> s_roots = new List<GameObject>();
@@ -176,10 +179,39 @@ namespace UnityEngine
 
         internal static Component CreateComponent(GameObject go, Type type)
         {
+            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type required in rc.m_types)
+                {
+                    if (go.GetComponent(required) == null && !required.IsAbstract)
+                    {
+                        CreateComponent(go, required);
+                    }
+                }
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_game_object = go;
             go.m_components.Add(c);
             Serialization.FillDefaults(c, false);
+            return c;
+        }
+
+        /// <summary>
+        /// A made-up view for a script whose prefab content does not hold: a live object with the
+        /// script, its serialized references filled with blank objects of their declared types
+        /// made under it (arrays empty), the whole tree woken once filled.
+        /// </summary>
+        public static Component BlankView(Type type, Transform parent)
+        {
+            GameObject go = new GameObject(type.Name);
+            go.m_active_self = false;
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            Component c = CreateComponent(go, type);
+            Serialization.FillDefaults(c, true, 0, go.transform);
+            go.SetActive(true);
             return c;
         }
 
@@ -188,6 +220,14 @@ namespace UnityEngine
         {
             if (!c.gameObject.m_is_asset && c.gameObject.activeInHierarchy)
             {
+                // Components it required were added just before it and wake first.
+                foreach (Component other in c.gameObject.m_components.ToArray())
+                {
+                    if (other != c && !other.m_awoken)
+                    {
+                        wake(other);
+                    }
+                }
                 wake(c);
             }
         }

@@ -7,7 +7,6 @@ using TMPro;
 
 
 using DORNEMEX.GameState;
-using DORNEMEX.UI.Layouts.MenuLayouts;
 using DORNEMEX.Utility.Coroutines;
 
 namespace DORNEMEX.UI.Elements.MachElements
