@@ -58,18 +58,6 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
-        /// Where a platform can send a mixer's sound; a platform's caps combine the outputs it has.
-        /// </summary>
-        [Flags]
-        public enum SpeakerOutput
-        {
-            NONE = 0,
-            SPEAKERS = 1,
-            CONTROLLER = 2,
-            HEADPHONES = 4
-        }
-
-        /// <summary>
         /// The settings each local player keeps for themselves.
         /// </summary>
         [Serializable]
