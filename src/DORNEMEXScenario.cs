@@ -66,4 +66,29 @@ public class DORNEMEXScenario : MonoBehaviour
     {
         return m_winning_finish_position_threshold;
     }
+
+    /// <summary>
+    /// Set by CheckResult once the race's result passes the challenge; cleared as a race begins.
+    /// </summary>
+    private bool m_is_complete;
+
+    /// <summary>
+    /// Forgets a pass from an earlier race, as the race begins.
+    /// </summary>
+    public void FlushCompleteScenario()
+    {
+        m_is_complete = false;
+    }
+
+    /// <summary>
+    /// Called when the race is over, after the race results handler has the player's result:
+    /// true when the player finished at or above the threshold (place 0 is the winner, so a
+    /// threshold of 5 passes places 0 to 4).
+    /// </summary>
+    public bool CheckResult()
+    {
+        int place = DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler().GetPlayerResult().RecentFinishPlace;
+        m_is_complete = place >= 0 && place < m_winning_finish_position_threshold;
+        return m_is_complete;
+    }
 }

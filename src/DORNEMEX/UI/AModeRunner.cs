@@ -23,5 +23,14 @@ namespace DORNEMEX.UI
         {
             return DORNEMEXCoroutine.StartCoroutine(MachUIWindowManager.DoScreen(handler));
         }
+
+        /// <summary>
+        /// Runs another mode inside this one (a challenge picked from quick race); yield the
+        /// result to wait until the player leaves it.
+        /// </summary>
+        protected Coroutine DoRunner(AModeRunner runner)
+        {
+            return DORNEMEXCoroutine.StartCoroutine(runner.Run());
+        }
     }
 }

@@ -1,7 +1,5 @@
-using Game.Season;
 using DORNEMEX.AudioSystem;
 using DORNEMEX.Game;
-using DORNEMEX.Game.Util;
 using DORNEMEX.GameState;
 using DORNEMEX.Platform;
 using DORNEMEX.Platform.PC;
@@ -194,9 +192,9 @@ namespace DORNEMEX.UI
                                 // override. It is reset to NONE right after the race so it does
                                 // not carry into other races.
                                 DORNEMEXAudio.spotterPlayer.phraseOverride =
-                                    (position_threshold == 1) ? SpotterPhraseOverride.FINISH_FIRST  :
-                                    (position_threshold == 5) ? SpotterPhraseOverride.FINISH_FIFTH  :
-                                    (position_threshold == 10)? SpotterPhraseOverride.FINISH_TENTH  : SpotterPhraseOverride.NONE;
+                                    (position_threshold == 1) ? SpotterPhraseOverride.CH_WIN  :
+                                    (position_threshold == 5) ? SpotterPhraseOverride.CH_TOP5  :
+                                    (position_threshold == 10)? SpotterPhraseOverride.CH_TOP10  : SpotterPhraseOverride.NONE;
                             }
 
                             yield return UIRaceEntryPoint.DoRace(race_handler, event_info);

@@ -1,9 +1,5 @@
-using Game.Season;
 using DORNEMEX.AudioSystem;
-using DORNEMEX.Common.Data.Business;
-using DORNEMEX.Common.TypeSafe;
 using DORNEMEX.Game;
-using DORNEMEX.Game.Util;
 using DORNEMEX.GameState;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
@@ -18,7 +14,6 @@ using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_SeasonStandings;
 using DORNEMEX.UI.Screens.Options_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Options_TabRoot;
-using DORNEMEX.UI.Screens.Store_TabRoot;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.Coroutines;
 using DORNEMEX.Utility.MemCard;
@@ -118,7 +113,7 @@ namespace DORNEMEX.UI
 
                         yield return UICar.GetGarageScriptCoordinator().SetMode(UICarCameraMode.DRIVERSELECT);
 
-                        Common_MachDriverSelectionHandler handler = new Common_MachDriverSelectionHandler();
+                        Common_MachDriverSelectionHandler handler = new Common_MachDriverSelectionHandler(0, HandlerAction.HA_PRESENT);
                         yield return MachUIWindowManager.DoScreen(handler);
 
                         Common_MachDriverSelectionReturn.ReturnValue r = handler.GetReturnValue().selection;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
+using DORNEMEX.Types;
 using DORNEMEX.Utility.MemCard;
 using DORNEMEX.AudioSystem;
 using DORNEMEX.UI.MachUI;
@@ -123,7 +124,7 @@ namespace DORNEMEX.UI
 						var handler = new Common_MachLeagueSelectionHandler(state == STATE.LEAGUE_SELECT_FROM_START ? HandlerAction.HA_PRESENT : HandlerAction.HA_BACK);
 						yield return MachUIWindowManager.DoScreen(handler);
 						Common_MachLeagueSelectionReturnValue league_ret = handler.GetReturnValue().selection;
-						if (league_ret == Common_MachLeagueSelectionReturnValue.CANCEL)
+						if (league_ret == Common_MachLeagueSelectionReturnValue.NONE)
 						{
 							state = STATE.EXIT;
 							break;
@@ -360,6 +361,7 @@ namespace DORNEMEX.UI
 			}
 
 			IRollingSeasonTracker t = GSProxy.gameState.GetRollingSeasonTracker();
+			t.StartAddingResults();
 			for (int rank = 0; rank < m_race_return.GetResultCount(); rank++)
 			{
 				RaceResultsHandler.RaceFinishResult res = m_race_return.GetResult(rank);
@@ -373,6 +375,7 @@ namespace DORNEMEX.UI
 				t.AddResult(res.passport.participant_id, m_race_return.TrackId, rank, srh);
 				m_control_player = idx;
 			}
+			t.FinishAddingResults();
 		}
 
 		public static bool is_locked_to_single_track()

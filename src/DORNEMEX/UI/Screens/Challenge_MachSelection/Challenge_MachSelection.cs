@@ -4,6 +4,7 @@ using UnityEngine;
 using TMPro;
 using DORNEMEX.Types;
 using DORNEMEX.Utility;
+using DORNEMEX.Utility.Coroutines;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers;

@@ -377,7 +377,7 @@ namespace DORNEMEX.UI.Screens.Championship_MachSeasonHome
 					var season_progress = get_season_progress();
 					// Backing out of a finished season asks for the next season. Otherwise it
 					// returns to racing.
-					ret.selection = season_progress.IsSeasonFinished() ? Championship_TabRoot.Championship_TabRootReturn.ReturnValue.NEXT_SEASON : Championship_TabRoot.Championship_TabRootReturn.ReturnValue.RACE;
+					ret.selection = season_progress.IsSeasonFinished() ? Championship_TabRoot.Championship_TabRootReturn.ReturnValue.END_SEASON : Championship_TabRoot.Championship_TabRootReturn.ReturnValue.RACE;
 					SetReturnValue(ret);
 					m_should_exit = true;
 				}

@@ -111,19 +111,19 @@ namespace DORNEMEX.UI.Screens.Championship_SeasonScheduleUpdate
 
             var league_type = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
 
-            var series_award = AwardType.CWC_COMPLETED_CHAMPIONSHIP;
+            var series_award = AwardType.SEASON_FINISH_CUP;
             // Unlisted league types keep the Cup award set before the switch; the same fallback
             // applies to the two switches below.
             switch (league_type)
             {
                 case LeagueType.TRUCK:
-                    series_award = AwardType.TRUCK_SERIES_COMPLETED_CHAMPIONSHIP;
+                    series_award = AwardType.SEASON_FINISH_TRUCK;
                     break;
                 case LeagueType.XFINITY:
-                    series_award = AwardType.XFINITY_SERIES_COMPLETED_CHAMPIONSHIP;
+                    series_award = AwardType.SEASON_FINISH_XFINITY;
                     break;
                 case LeagueType.CUP:
-                    series_award = AwardType.CWC_COMPLETED_CHAMPIONSHIP;
+                    series_award = AwardType.SEASON_FINISH_CUP;
                     break;
                 default:
                     break;
@@ -137,17 +137,17 @@ namespace DORNEMEX.UI.Screens.Championship_SeasonScheduleUpdate
             // Player won the championship, give the award
             if (series_pos == 1)
             {
-                var series_win_award = AwardType.WINNER_WINNER_CHICKEN_DINNER;
+                var series_win_award = AwardType.SEASON_WIN_CUP;
                 switch (league_type)
                 {
                     case LeagueType.TRUCK:
-                        series_win_award = AwardType.TRUCK_SERIES_WON_CHAMPIONSHIP;
+                        series_win_award = AwardType.SEASON_WIN_TRUCK;
                         break;
                     case LeagueType.XFINITY:
-                        series_win_award = AwardType.XFINITY_SERIES_WON_CHAMPIONSHIP;
+                        series_win_award = AwardType.SEASON_WIN_XFINITY;
                         break;
                     case LeagueType.CUP:
-                        series_win_award = AwardType.WINNER_WINNER_CHICKEN_DINNER;
+                        series_win_award = AwardType.SEASON_WIN_CUP;
                         break;
                     default:
                         break;
@@ -158,17 +158,17 @@ namespace DORNEMEX.UI.Screens.Championship_SeasonScheduleUpdate
                 // Chase championship
                 if (season_progress.GetSeasonInfo().hasChase)
                 {
-                    var chase_series_win_award = AwardType.CS_WINNER;
+                    var chase_series_win_award = AwardType.SEASON_WIN_CUP_CHAMPIONSHIP;
                     switch (league_type)
                     {
                         case LeagueType.TRUCK:
-                            chase_series_win_award = AwardType.TCS_WINNER;
+                            chase_series_win_award = AwardType.SEASON_WIN_TRUCK_CHAMPIONSHIP;
                             break;
                         case LeagueType.XFINITY:
-                            chase_series_win_award = AwardType.TSX_WINNER;
+                            chase_series_win_award = AwardType.SEASON_WIN_XFINITY_CHAMPIONSHIP;
                             break;
                         case LeagueType.CUP:
-                            chase_series_win_award = AwardType.CS_WINNER;
+                            chase_series_win_award = AwardType.SEASON_WIN_CUP_CHAMPIONSHIP;
                             break;
                         default:
                             break;

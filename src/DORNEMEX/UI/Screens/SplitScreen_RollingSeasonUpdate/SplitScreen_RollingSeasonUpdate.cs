@@ -1,5 +1,4 @@
 using DORNEMEX.GameState;
-using DORNEMEX.Land;
 using DORNEMEX.Types;
 using DORNEMEX.UI.Attach;
 using DORNEMEX.UI.Elements;
@@ -10,6 +9,7 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using DORNEMEX.Utility;
+using DORNEMEX.Utility.Coroutines;
 using DORNEMEX.AudioSystem;
 
 namespace DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate
@@ -141,9 +141,9 @@ namespace DORNEMEX.UI.Screens.SplitScreen_RollingSeasonUpdate
          }
 
          // On a tie in Old totals, neither display starts as winning.
-         m_season_displays[P1].Initialize(player_data[P1], c_is_winning:
+         m_season_displays[P1].Initialize(player_data[P1], is_leader:
             m_totals[P1].Old > m_totals[P2].Old);
-         m_season_displays[P2].Initialize(player_data[P2], c_is_winning:
+         m_season_displays[P2].Initialize(player_data[P2], is_leader:
             m_totals[P1].Old < m_totals[P2].Old);
       }
 
