@@ -1,9 +1,7 @@
 namespace DORNEMEX
 {
     /// <summary>
-    /// Which season's content the game runs on. The game starts in the present year; the future
-    /// year is the season content update, and can be switched to only once its content is
-    /// installed.
+    /// Which season's content the game runs on. The game starts in the present year.
     /// </summary>
     public class GameYearManager
     {
@@ -19,6 +17,23 @@ namespace DORNEMEX
         /// </summary>
         private const string YEAR_CONTENT_RESOURCE = "LeagueInfoWarehouse";
 
+        /// <summary>
+        /// True when the season content update (the future year's content) is installed.
+        /// </summary>
+        public static bool FutureYearIsAvailable()
+        {
+            return DORNEMEXResources.LoadForGameYear(YEAR_CONTENT_RESOURCE, GameYear.FUTURE) != null;
+        }
+
+        /// <summary>
+        /// Only the year is changed here; ApplicationState.SwitchGameYearAndReturnToMainMenu
+        /// reloads the data of the year.
+        /// </summary>
+        public void SetCurrentYear(GameYear year)
+        {
+            m_current_year = year;
+        }
+
         private GameYear m_current_year = GameYear.PRESENT;
 
         public GameYear GetCurrentYear()
@@ -27,36 +42,11 @@ namespace DORNEMEX
         }
 
         /// <summary>
-        /// Only the year is changed here; the data of the year is reloaded by the caller
-        /// (ApplicationState.SwitchGameYearAndReturnToMainMenu).
-        /// </summary>
-        public void SetCurrentYear(GameYear year)
-        {
-            m_current_year = year;
-        }
-
-        /// <summary>
-        /// True when the season content update is installed.
-        /// </summary>
-        public static bool FutureYearIsAvailable()
-        {
-            return DORNEMEXResources.LoadForGameYear(YEAR_CONTENT_RESOURCE, GameYear.FUTURE) != null;
-        }
-
-        /// <summary>
-        /// The season a year stands for, as the menus show it, e.g. "2020" for FUTURE.
+        /// The season's year as the menus show it ("Switch To 2020").
         /// </summary>
         public static string GetYearDisplayString(GameYear year)
         {
-            switch (year)
-            {
-                case GameYear.PRESENT:
-                    return "2019";
-                case GameYear.FUTURE:
-                    return "2020";
-                default:
-                    return string.Empty;
-            }
+            return year == GameYear.FUTURE ? "2020" : "2019";
         }
     }
 }

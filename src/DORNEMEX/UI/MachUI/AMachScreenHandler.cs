@@ -70,19 +70,21 @@ namespace DORNEMEX.UI.MachUI
         public abstract T GetExitValue();
 
         /// <summary>
-        /// The menu sound of an action: forward, alternate and back moves, screens coming and
-        /// going, errors.
+        /// Forgets this frame's input, here and for every screen: the press is taken.
+        /// </summary>
+        protected void ClearInput()
+        {
+            m_input_state.Clear();
+            MachUIWindowManager.GetFocusControls().ClearButtonHits();
+        }
+
+        /// <summary>
+        /// The menu sound that goes with an action: accept, option (alternate), back, error.
         /// </summary>
         protected void play_sound(HandlerAction action)
         {
             switch (action)
             {
-                case HandlerAction.HA_PRESENT:
-                    DORNEMEXAudio.PlayUISound(UISound.Present);
-                    break;
-                case HandlerAction.HA_UNPRESENT:
-                    DORNEMEXAudio.PlayUISound(UISound.Unpresent);
-                    break;
                 case HandlerAction.HA_ACCEPT:
                 case HandlerAction.HA_ACCEPT_NO_ANIM:
                 case HandlerAction.HA_CONFIRM:
@@ -96,18 +98,21 @@ namespace DORNEMEX.UI.MachUI
                     DORNEMEXAudio.PlayUISound(UISound.Back);
                     break;
                 case HandlerAction.HA_ERROR:
-                    DORNEMEXAudio.PlayUISound(UISound.Warning);
+                    DORNEMEXAudio.PlayUISound(UISound.Bonk);
+                    break;
+                default:
                     break;
             }
         }
 
         /// <summary>
-        /// Forgets this frame's input, here and for every screen: the press is taken.
+        /// Hands back routine for the caller to yield, noting in did_yield that this pass of the
+        /// update has waited, so it does not wait a frame more at its end.
         /// </summary>
-        protected void ClearInput()
+        protected IEnumerator update_yield(IEnumerator routine, ref bool did_yield)
         {
-            m_input_state.Clear();
-            MachUIWindowManager.GetFocusControls().ClearButtonHits();
+            did_yield = true;
+            return routine;
         }
 
         #region Overridables

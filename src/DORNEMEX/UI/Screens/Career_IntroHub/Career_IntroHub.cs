@@ -6,6 +6,7 @@ using DORNEMEX.UI.Screens.Career_EventSearch;
 using DORNEMEX.UI.Screens.Career_TeamScouting;
 using DORNEMEX.UI.Screens.Popups;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
+using DORNEMEX.UI.Screens.Popups.SimplePopup;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using UnityEngine;

@@ -6,7 +6,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 {
 	/// <summary>
 	/// Series picker for quick race and multiplayer: every valid series, starting on the current
-	/// one. Left and right move, accept picks the series, cancel backs out with CANCEL.
+	/// one. Left and right move, accept picks the series, cancel backs out with no series (NONE).
 	/// </summary>
 	public class Common_MachLeagueSelectionHandler : AMachScreenHandler<Common_MachLeagueSelectionReturn>
 	{
@@ -45,10 +45,9 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 				}
 				else if( m_input_state.CANCEL_BTN )
 				{
+					// Backing out chooses no series: the selection stays NONE.
 					ClearInput();
-					Common_MachLeagueSelectionReturn return_value = new Common_MachLeagueSelectionReturn( HandlerAction.HA_BACK );
-					return_value.selection = Common_MachLeagueSelectionReturnValue.CANCEL;
-					SetReturnValue( return_value );
+					SetReturnValue( new Common_MachLeagueSelectionReturn( HandlerAction.HA_BACK ) );
 					should_exit = true;
 				}
 				else if( m_input_state.LEFT )

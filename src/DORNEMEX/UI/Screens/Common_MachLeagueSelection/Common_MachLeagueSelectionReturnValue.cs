@@ -1,8 +1,7 @@
 namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 {
 	/// <summary>
-	/// The series a league button stands for. NONE is no series; CANCEL is the player backing out
-	/// of the screen.
+	/// The series a league button stands for; NONE is no series (the player backed out).
 	/// </summary>
 	public enum Common_MachLeagueSelectionReturnValue
 	{
@@ -10,7 +9,6 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 		CUP,
 		XFINITY,
 		TRUCK,
-		DIRT,
-		CANCEL
+		DIRT
 	}
 }

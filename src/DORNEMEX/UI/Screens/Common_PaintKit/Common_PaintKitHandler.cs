@@ -5,6 +5,7 @@ using DORNEMEX.UI.MachUI;
 using DORNEMEX.Input;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.UI.Screens.Common_LoadingAssets;
+using DORNEMEX.UI.Screens.HelpText;
 using DORNEMEX.GameState;
 using DORNEMEX.Diagnostic;
 using DORNEMEX.CarManager;
