@@ -29,6 +29,8 @@ namespace DORNEMEX.Globals
             TRACK_PROJECT
         }
 
+        private const string UI_CAR_PREFAB = "Cars/UICar";
+
         /// <summary>
         /// Split screen is played by two local players.
         /// </summary>
@@ -100,8 +102,8 @@ namespace DORNEMEX.Globals
 
         /// <summary>
         /// The front end's objects: where screens attach, the UI scenes, default art, styles, the
-        /// paint kit's texture builder, the car shown behind the menus (on its attach point) and
-        /// the movie player.
+        /// paint kit's texture builder, the car shown behind the menus (its prefab) and the garage
+        /// it stands in, and the movie player.
         /// </summary>
         private void create_front_end_objects()
         {
@@ -110,8 +112,9 @@ namespace DORNEMEX.Globals
             create_front_end_object<UIAssetWarehouse>();
             create_front_end_object<MachStyleSupplier>();
             create_front_end_object<PaintKitCarTextureBuilder>();
-            UICar ui_car = create_front_end_object<UICar>();
-            new GameObject("PlaceCarHere").transform.SetParent(ui_car.transform, false);
+            Instantiate(Resources.Load<GameObject>(UI_CAR_PREFAB), transform);
+            create_front_end_object<UIGarageScene>();
+            // A plain singleton is made on first use; here it is made in its turn.
             MoviePlayer movie_player = Singleton<MoviePlayer>.Instance;
             CreateSysGameObject("UISceneManager").AddComponent<UISceneManager>();
         }
