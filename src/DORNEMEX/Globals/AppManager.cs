@@ -222,8 +222,8 @@ namespace DORNEMEX.Globals
         }
 
         /// <summary>
-        /// Leaves everything the front end shows; a return to the title signs the user in again
-        /// and loads the user's save before the main menu comes back.
+        /// Leaves everything the front end shows; a return to the title signs the user out and in
+        /// again and loads the user's save before the main menu comes back.
         /// </summary>
         private static IEnumerator return_to_screen()
         {
@@ -231,6 +231,7 @@ namespace DORNEMEX.Globals
             LoadingIndicator.PopAllLoad();
             if (ApplicationState.GetReturnScreen() == ApplicationState.ScreenState.TITLE)
             {
+                yield return PlatformProxy.UserEnd();
                 yield return PlatformProxy.UserBegin();
                 yield return MemCardSystem.Load();
             }
