@@ -2,13 +2,10 @@ using System;
 using UnityEngine;
 using DORNEMEX;
 using DORNEMEX.Globals;
-using DORNEMEX.Diagnostic.SubSys;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.Input;
 using DORNEMEX.UI.Screens.Common_LoadingAssets;
-using DORNEMEX.UI.Screens.HelpText;
-using Damage = DORNEMEXUtility.Damage;
 
 namespace DORNEMEX.UI.Screens.Common_PaintKit {
   /// <summary>
