@@ -97,6 +97,12 @@ namespace DORNEMEX.GameState
         void SubmitLeaderboardData(TrackId track_id, LeagueType league, LeaderboardHelper.DrivingAidsMode driving_aids_mode, float fastest_lap_time, bool fastest_lap_allowed);
 
         /// <summary>
+        /// Coroutine; yields the List of NetLeaderboardEntry of the track, league and driving
+        /// aids: each user's fastest lap, fastest first.
+        /// </summary>
+        IEnumerator GetLeaderboard(TrackId track_id, LeagueType league, LeaderboardHelper.DrivingAidsMode driving_aids_mode);
+
+        /// <summary>
         /// A lobby member's custom car appearance, or null when it is not known.
         /// </summary>
         ICarAppearance GetCarAppearance(CarAppearanceId id);

@@ -588,6 +588,44 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
+        /// Laps sent as not allowed for the fastest lap do not count.
+        /// </summary>
+        public IEnumerator GetLeaderboard(TrackId track_id, LeagueType league, LeaderboardHelper.DrivingAidsMode driving_aids_mode)
+        {
+            ProductiveCoroutine<JObject> call = new ProductiveCoroutine<JObject>(Call("leaderboard", new JObject
+            {
+                ["track_id"] = track_id.ToString(),
+                ["league"] = league.ToString(),
+                ["aids_mode"] = driving_aids_mode.ToString()
+            }));
+            yield return call;
+            if (!call.HasValue())
+            {
+                yield break;
+            }
+
+            Dictionary<string, NetLeaderboardEntry> best = new Dictionary<string, NetLeaderboardEntry>();
+            foreach (JObject e in (JArray)call.Value()["entries"])
+            {
+                if (!(bool)e["fastest_lap_allowed"])
+                {
+                    continue;
+                }
+                string user_id = (string)e["user_id"];
+                float lap_time = (float)e["lap_time"];
+                NetLeaderboardEntry entry;
+                if (!best.TryGetValue(user_id, out entry) || lap_time < entry.lapTime)
+                {
+                    best[user_id] = new NetLeaderboardEntry((string)e["name"], lap_time);
+                }
+            }
+
+            List<NetLeaderboardEntry> entries = new List<NetLeaderboardEntry>(best.Values);
+            entries.Sort((a, b) => a.lapTime.CompareTo(b.lapTime));
+            yield return entries;
+        }
+
+        /// <summary>
         /// Lobby members' own car appearances are not shared, so none is known.
         /// </summary>
         public ICarAppearance GetCarAppearance(CarAppearanceId id)
