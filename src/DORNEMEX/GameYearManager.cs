@@ -17,5 +17,13 @@ namespace DORNEMEX
         {
             return m_current_year;
         }
+
+        /// <summary>
+        /// The season's year as the menus show it ("Switch To 2020").
+        /// </summary>
+        public static string GetYearDisplayString(GameYear year)
+        {
+            return year == GameYear.FUTURE ? "2020" : "2019";
+        }
     }
 }

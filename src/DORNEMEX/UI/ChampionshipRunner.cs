@@ -18,7 +18,6 @@ using DORNEMEX.UI.Screens.Common_MachDriverSelection;
 using DORNEMEX.UI.Screens.Common_SeasonStandings;
 using DORNEMEX.UI.Screens.Options_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Options_TabRoot;
-using DORNEMEX.UI.Screens.Store_TabRoot;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.Coroutines;
 using DORNEMEX.Utility.MemCard;

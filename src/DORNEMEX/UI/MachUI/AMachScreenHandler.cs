@@ -27,6 +27,12 @@ namespace DORNEMEX.UI.MachUI
         /// </summary>
         protected bool m_should_block_on_transtion_off = true;
 
+        /// <summary>
+        /// Cleared while the screen must not be taken from the user (a tab root still waiting on
+        /// its tabs' network calls).
+        /// </summary>
+        protected bool m_interruptible = true;
+
         private readonly string m_screen_id;
         private readonly HandlerAction m_action_to_enter;
         private T m_return_value;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using DORNEMEX.UI.Input;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.Screens.Popups.MachPopup;

@@ -8,6 +8,7 @@ using TMPro;
 
 
 using DORNEMEX.UI.MachUI;
+using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.AudioSystem;
 
@@ -146,6 +147,105 @@ public struct CompetitionPositionDisplayInfo {
 		lastRaceTime = last_race_time;
 	}
 
+}
+
+/// <summary>
+/// A lobby as its users wait in it: its host, the next race's track and settings, the users
+/// with their rolling season points, a status line (what the lobby waits for) and the host's
+/// start and settings buttons.
+/// </summary>
+public class Multiplayer_MachLobbyViewer : AMachScreen {
+	[SerializeField]
+	private TextMeshProUGUI m_host_text;
+	[SerializeField]
+	private TextMeshProUGUI m_track_text;
+	[SerializeField]
+	private TextMeshProUGUI m_settings_text;
+	[SerializeField]
+	private MultiplayerEntryListVerticalMenuController m_entry_list;
+	[SerializeField]
+	private TextMeshProUGUI m_status_text;
+	[SerializeField]
+	private GameObject m_start_button;
+	[SerializeField]
+	private TextMeshProUGUI m_start_button_text;
+	[SerializeField]
+	private GameObject m_settings_button;
+	[SerializeField]
+	private TextMeshProUGUI m_settings_button_text;
+
+	protected override void mach_init() {
+		m_msg_handler_registry.RegisterImmediateAction<VerifiedNameInfo>("SetHost", set_host);
+		m_msg_handler_registry.RegisterImmediateAction<EventSettingsDisplayInfo>("SetEventSettings", set_event_settings);
+		m_msg_handler_registry.RegisterImmediateAction<UserUpdateData>("UpdateUsers", update_users);
+		m_msg_handler_registry.RegisterImmediateAction<CountdownDisplayInfo>("SetCountdown", set_countdown);
+		m_msg_handler_registry.RegisterImmediateAction<ButtonDisplayInfo>("SetStartButton", set_start_button);
+		m_msg_handler_registry.RegisterImmediateAction<ButtonDisplayInfo>("SetSettingsButton", set_settings_button);
+		m_msg_handler_registry.RegisterImmediateAction("SelectUp", m_entry_list.SelectUp);
+		m_msg_handler_registry.RegisterImmediateAction("SelectDown", m_entry_list.SelectDown);
+	}
+
+	private void set_host(VerifiedNameInfo host) {
+		m_host_text.SetText(host.name + "'s Lobby", host.isVerified);
+	}
+
+	/// <summary>
+	/// An event the game data does not hold shows no track.
+	/// </summary>
+	private void set_event_settings(EventSettingsDisplayInfo info) {
+		IEventInfo event_info = info.eventId != EventId.NONE_EVENT_ID ? DORNEMEX.GameState.EventListUtil.GetEventInfo(info.eventId) : null;
+		m_track_text.text = event_info != null ? event_info.track.trackName : string.Empty;
+		m_settings_text.text = string.Format("Race length {0}, tire wear {1}, damage {2}",
+			TrackSettingsConfig.GetRaceLengthInfo(info.raceLength).displayText,
+			TrackSettingsConfig.GetWearFactorInfo(info.wearFactor).displayText,
+			DORNEMEX.Utility.MultiplayerUtil.DAMAGE_LABELS[info.hasDamage ? 1 : 0]);
+	}
+
+	/// <summary>
+	/// One row a user, in the lobby's order; the selected user stays selected while still in
+	/// the lobby. A user talks in voice chat when the chat activity names them.
+	/// </summary>
+	private void update_users(UserUpdateData data) {
+		List<MultiplayerEntryListDataElement> rows = new List<MultiplayerEntryListDataElement>();
+		string previous = m_entry_list.GetSelectableElementCount() > 0 ? m_entry_list.GetCurrentSelectedID() : null;
+		string selected = null;
+		for (int i = 0; i < data.userList.Count; ++i) {
+			DORNEMEX.GameState.INetUser user = data.userList[i];
+			MultiplayerEntryListDataElement row = new MultiplayerEntryListDataElement();
+			row.id = user.userId;
+			row.name = user.name;
+			row.position = i;
+			row.rollingPoints = user.rollingPoints;
+			row.hasChat = data.chatActivity != null && data.chatActivity.talkingUserIds.Contains(user.userId);
+			rows.Add(row);
+			if (selected == null || row.id == previous) {
+				selected = row.id;
+			}
+		}
+		m_entry_list.Initialize(rows, selected, m_anim_system);
+	}
+
+	private void set_countdown(CountdownDisplayInfo info) {
+		m_status_text.text = info.countdownText;
+		if (info.countdownFont != null) {
+			m_status_text.font = info.countdownFont;
+		}
+	}
+
+	private void set_start_button(ButtonDisplayInfo info) {
+		set_button(m_start_button, m_start_button_text, info);
+	}
+
+	private void set_settings_button(ButtonDisplayInfo info) {
+		set_button(m_settings_button, m_settings_button_text, info);
+	}
+
+	private static void set_button(GameObject button, TextMeshProUGUI text, ButtonDisplayInfo info) {
+		button.SetActive(info.show);
+		if (info.show) {
+			text.text = info.title;
+		}
+	}
 }
 
 }

@@ -5,7 +5,6 @@ using UnityEngine;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
-using DORNEMEX.UI.Screens.Multiplayer_User;
 using DORNEMEX.Utility;
 
 namespace DORNEMEX.UI.Screens.Multiplayer_RollingSeasonUpdate

@@ -11,7 +11,6 @@ using DORNEMEX.UI.Screens.Multiplayer_ESports;
 using DORNEMEX.UI.Screens.Multiplayer_Leaderboards;
 
 
-using DORNEMEX.GameState.DataTracking;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.GameState;
 

@@ -5,14 +5,11 @@ using UnityEngine;
 
 using DORNEMEX.UI;
 using DORNEMEX.GameState;
-using DORNEMEX.Game.Character;
 using DORNEMEX.UI.ElementControllers;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.Utility;
-using DORNEMEX.Utility.Debug;
-using DORNEMEX.Utility.Localization;
 
 namespace DORNEMEX.UI.Screens.Popups.Multiplayer_AdjustSettings
 {
