@@ -19,6 +19,12 @@ namespace DORNEMEX
         public const int SHADES = 15;
         public const int BASE_SHADE = 7;
 
+        /// <summary>
+        /// The colour picker's names for SHADES and BASE_SHADE.
+        /// </summary>
+        public const int SHADE_COUNT = SHADES;
+        public const int DEFAULT_SHADE = BASE_SHADE;
+
         public int color_idx;
         public int shading_idx;
         public PaletteType palette;
@@ -39,6 +45,32 @@ namespace DORNEMEX
         public DORNEMEXColorPickerColor(DORNEMEXColorPickerColor other)
             : this(other.color_idx, other.shading_idx, other.palette, other.rainbow_color)
         {
+        }
+
+        /// <summary>
+        /// Takes the other's colour; the palette stays.
+        /// </summary>
+        public void CopyColor(DORNEMEXColorPickerColor other)
+        {
+            color_idx = other.color_idx;
+            shading_idx = other.shading_idx;
+            rainbow_color = other.rainbow_color;
+        }
+
+        /// <summary>
+        /// The colours a picker of the palette offers, one a column.
+        /// </summary>
+        public static Color[] GetPalette(PaletteType palette)
+        {
+            switch (palette)
+            {
+                case PaletteType.Hair: return MachStyleSupplier.hairDefaultsPalette;
+                case PaletteType.Skin: return MachStyleSupplier.skinPalette;
+                case PaletteType.Eye: return MachStyleSupplier.eyeDefaultsPalette;
+                case PaletteType.Outfit: return MachStyleSupplier.outfitDefaultsPalette;
+                case PaletteType.Car: return MachStyleSupplier.carDefaultsPalette;
+                default: return MachStyleSupplier.paintKitPalette;
+            }
         }
 
         public bool IsEqual(DORNEMEXColorPickerColor other)
@@ -84,6 +116,14 @@ namespace DORNEMEX
         /// The colour a swatch shows; the same as the paint colour.
         /// </summary>
         public Color GetColorDisplay()
+        {
+            return GetColorBasement();
+        }
+
+        /// <summary>
+        /// The colour the picker and the list rows show; the same as the paint colour.
+        /// </summary>
+        public Color GetColor()
         {
             return GetColorBasement();
         }

@@ -83,6 +83,39 @@ namespace DORNEMEX.UI.MachUI
             MachUIWindowManager.GetFocusControls().ClearButtonHits();
         }
 
+        /// <summary>
+        /// Runs the action with the menus taking no input until it has ended.
+        /// </summary>
+        protected IEnumerator DoBlockingAction(IEnumerator action)
+        {
+            bool was_enabled = InputSys.Global().IsUIEnabled();
+            InputSys.Global().SetUIEnabled(false);
+            yield return action;
+            InputSys.Global().SetUIEnabled(was_enabled);
+        }
+
+        /// <summary>
+        /// Plays the menu sound of a choice: accepting, going back, or an alternative option.
+        /// </summary>
+        protected void play_sound(HandlerAction action)
+        {
+            switch (action)
+            {
+                case HandlerAction.HA_ACCEPT:
+                case HandlerAction.HA_ACCEPT_NO_ANIM:
+                case HandlerAction.HA_CONFIRM:
+                    DORNEMEX.AudioSystem.DORNEMEXAudio.PlayUISound(DORNEMEX.AudioSystem.UISound.Action);
+                    break;
+                case HandlerAction.HA_BACK:
+                case HandlerAction.HA_BACK_ALT:
+                    DORNEMEX.AudioSystem.DORNEMEXAudio.PlayUISound(DORNEMEX.AudioSystem.UISound.Back);
+                    break;
+                case HandlerAction.HA_OPTION:
+                    DORNEMEX.AudioSystem.DORNEMEXAudio.PlayUISound(DORNEMEX.AudioSystem.UISound.AltAction);
+                    break;
+            }
+        }
+
         #region Overridables
 
         protected virtual void mach_init()

@@ -480,11 +480,11 @@ namespace DORNEMEX.UI.Screens.Common_CharacterCreator
             // Career mode adds the name fields to the first page. Outside career mode, that page
             // shows only the preset.
             if (m_career_mode)
-                m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Primary Options", new string[] { "FirstName", "LastName", "Preset" }));
+                m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Primary Options", new string[] { "FirstName", "LastName", "Preset" }, new string[0]));
             else
-                m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Primary Options", new string[] { "Preset" }));
-            m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Helmet Coloring", new string[] { "Hat Pinstripe", "Hat Color 1", "Hat Color 2", "  Helmet Decal" }));
-            m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Outfit Coloring", new string[] { "Outfit Style", "Outfit Color 1", "Outfit Color 2", "  Chest", "  Right Shoulder", "  Left Shoulder", "  Back" }));
+                m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Primary Options", new string[] { "Preset" }, new string[0]));
+            m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Helmet Coloring", new string[] { "Hat Pinstripe", "Hat Color 1", "Hat Color 2", "  Helmet Decal" }, new string[0]));
+            m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(true, "Outfit Coloring", new string[] { "Outfit Style", "Outfit Color 1", "Outfit Color 2", "  Chest", "  Right Shoulder", "  Left Shoulder", "  Back" }, new string[0]));
             PaintKitCarTextureBuilder pkb = BaseMonoSingleton<PaintKitCarTextureBuilder, PaintKitCarTextureBuilder>.Instance;
             // The paint kit must finish enabling before the live texture is created.
             // set_outfit_override builds only once ReadyToBuildOutfit is true.

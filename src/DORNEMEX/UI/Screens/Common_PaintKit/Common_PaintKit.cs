@@ -654,7 +654,7 @@ namespace DORNEMEX.UI.Screens.Common_PaintKit
 
       // Any real league hides decal slots 2 and 3. Career mode then also hides 1 and 5, leaving
       // only slot 4, which get_screen_ready titles "Secondary Sponsor".
-      if (m_our_paint_kit_def.league != LeagueType.LEAGUE_NONE)
+      if (m_our_paint_kit_def.league != LeagueType.INVALID)
       {
         set_as_hidden("Decal 2");
         set_as_hidden("Decal 3");
@@ -1068,14 +1068,15 @@ namespace DORNEMEX.UI.Screens.Common_PaintKit
 
       m_title_bar.Init(m_anim_system, m_menu_controller);
       m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(
-        name: "Series"
-        , enable: !is_career_mode
-        , selectables: new string[] { "Series / Manufacturer" }
+        page_title: "Series"
+        , page_enabled: !is_career_mode
+        , page_options: new string[] { "Series / Manufacturer" }
+        , page_categories: new string[0]
       ));
       m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(
-        name: "Style"
-        , enable: true
-        , selectables: new string[] { "Paint Scheme"
+        page_title: "Style"
+        , page_enabled: true
+        , page_options: new string[] { "Paint Scheme"
                                     , "Base Paint"
                                     , "Stripe 1 Start"
                                     , "Stripe 1 End"
@@ -1088,15 +1089,17 @@ namespace DORNEMEX.UI.Screens.Common_PaintKit
                                     , "Number Outline"
                                     , "Number Accent"
                                     , "Rim Style"}
+        , page_categories: new string[0]
       ));
       m_title_bar.AddPage(new VL_TitleBarPages.PageDisplayInfo(
-        name: "Decals"
-        , enable: true
-        , selectables: new string[] { "Decal 1"
+        page_title: "Decals"
+        , page_enabled: true
+        , page_options: new string[] { "Decal 1"
                                     , "Decal 2"
                                     , "Decal 3"
                                     , "Decal 4"
                                     , "Decal 5"}
+        , page_categories: new string[0]
       ));
 
       // Page indexes follow the order pages were added, so 1 is "Style". The series page is

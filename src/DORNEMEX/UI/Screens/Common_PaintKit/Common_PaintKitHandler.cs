@@ -8,6 +8,8 @@ using DORNEMEX.UI.Screens.Common_LoadingAssets;
 using DORNEMEX.GameState;
 using DORNEMEX.CarManager;
 using DORNEMEX.Utility;
+using DORNEMEX.Utility.MemCard;
+using DORNEMEX.Types;
 using DORNEMEX;
 using DORNEMEX.UI.PaintKitTextureBuilder;
 using DORNEMEX.Globals;
@@ -458,8 +460,8 @@ namespace DORNEMEX.UI.Screens.Common_PaintKit {
         }
         // Runs only after exit: stops the texture copying and resets the camera offsets to zero.
         m_screen.DoImmediateAction("DontCopyCarTextureAnymore");
-        UICar.GetMovement().SetCameraRotation(Vector3.zero);
-        UICar.GetMovement().SetCameraPosition(Vector3.zero);
+        UICar.GetMovement().SetCameraRotation(Vector3.zero, false);
+        UICar.GetMovement().SetCameraPosition(Vector3.zero, false);
       }
       /// <summary>
       /// MAIN_MODE shows Cancel outside career and Alt1 in career. Every sub mode shows Cancel
@@ -492,67 +494,67 @@ namespace DORNEMEX.UI.Screens.Common_PaintKit {
             case CameraViews.HOOD: {
               // XFINITY uses its own hood position, and every other league uses the shared one.
               if (m_league_type == LeagueType.XFINITY) {
-                move_script.SetCameraPosition(new Vector3(-0.41f, 0.39f, 4.36f));
+                move_script.SetCameraPosition(new Vector3(-0.41f, 0.39f, 4.36f), false);
               }
               else {
-                move_script.SetCameraPosition(new Vector3(-0.77f, 0.04f, 3.65f));
+                move_script.SetCameraPosition(new Vector3(-0.77f, 0.04f, 3.65f), false);
               }
-              move_script.SetCarRotation(167f);
-              move_script.SetCameraRotation(new Vector3(16.07f, 36.95f, -9.68f));
+              move_script.SetCarRotation(167f, false);
+              move_script.SetCameraRotation(new Vector3(16.07f, 36.95f, -9.68f), false);
               break;
             }
             case CameraViews.FRONT_WHEEL: {
-              if (m_league_type == LeagueType.CUP_SERIES) {
-                move_script.SetCameraPosition(new Vector3(2.61f, 1.43f, 4.41f));
+              if (m_league_type == LeagueType.CUP) {
+                move_script.SetCameraPosition(new Vector3(2.61f, 1.43f, 4.41f), false);
               }
               else {
-                move_script.SetCameraPosition(new Vector3(2f, 0.42f, 5.07f));
+                move_script.SetCameraPosition(new Vector3(2f, 0.42f, 5.07f), false);
               }
-              move_script.SetCarRotation(150f);
-              move_script.SetCameraRotation(new Vector3(12.75f, -39.07f, 1.51f));
+              move_script.SetCarRotation(150f, false);
+              move_script.SetCameraRotation(new Vector3(12.75f, -39.07f, 1.51f), false);
               break;
             }
             case CameraViews.REAR_WHEEL: {
-              move_script.SetCarRotation(80f);
-              move_script.SetCameraPosition(new Vector3(1.85f, 0.43f, 4.82f));
-              move_script.SetCameraRotation(new Vector3(4.36f, -30.16f, 2.11f));
+              move_script.SetCarRotation(80f, false);
+              move_script.SetCameraPosition(new Vector3(1.85f, 0.43f, 4.82f), false);
+              move_script.SetCameraRotation(new Vector3(4.36f, -30.16f, 2.11f), false);
               break;
             }
             case CameraViews.DECKLID: {
-              move_script.SetCarRotation(126f);
-              move_script.SetCameraPosition(new Vector3(-1.40f, 1.98f, 4.18f));
-              move_script.SetCameraRotation(new Vector3(16.07f, 36.95f, -9.68f));
+              move_script.SetCarRotation(126f, false);
+              move_script.SetCameraPosition(new Vector3(-1.40f, 1.98f, 4.18f), false);
+              move_script.SetCameraRotation(new Vector3(16.07f, 36.95f, -9.68f), false);
               break;
             }
             case CameraViews.REAR_TV: {
-              move_script.SetCarRotation(15f);
-              move_script.SetCameraPosition(new Vector3(1.56f, 0.99f, 3.99f));
-              move_script.SetCameraRotation(new Vector3(-5.12f, -21.9f, 6.44f));
+              move_script.SetCarRotation(15f, false);
+              move_script.SetCameraPosition(new Vector3(1.56f, 0.99f, 3.99f), false);
+              move_script.SetCameraRotation(new Vector3(-5.12f, -21.9f, 6.44f), false);
               break;
             }
             case CameraViews.NUMBER: {
-              if (m_league_type == LeagueType.CUP_SERIES) {
-                move_script.SetCameraPosition(new Vector3(1.35f, 0.51f, 2.34f));
+              if (m_league_type == LeagueType.CUP) {
+                move_script.SetCameraPosition(new Vector3(1.35f, 0.51f, 2.34f), false);
               }
               else {
-                move_script.SetCameraPosition(new Vector3(2.17f, 0.07f, 4.17f));
+                move_script.SetCameraPosition(new Vector3(2.17f, 0.07f, 4.17f), false);
               }
               // -280 degrees, the same heading as 80.
-              move_script.SetCarRotation(-280f);
-              move_script.SetCameraRotation(new Vector3(-0.07f, -7.47f, 1.41f));
+              move_script.SetCarRotation(-280f, false);
+              move_script.SetCameraRotation(new Vector3(-0.07f, -7.47f, 1.41f), false);
               break;
             }
             case CameraViews.RIM: {
-              move_script.SetCarRotation(105f);
-              move_script.SetCameraPosition(new Vector3(-0.73f, -0.24f, 3.77f));
-              move_script.SetCameraRotation(new Vector3(-6.4f, 6.58f, -1.03f));
+              move_script.SetCarRotation(105f, false);
+              move_script.SetCameraPosition(new Vector3(-0.73f, -0.24f, 3.77f), false);
+              move_script.SetCameraRotation(new Vector3(-6.4f, 6.58f, -1.03f), false);
               break;
             }
             // NONE and any other view restart the idle rotation and clear the offsets.
             default: {
               move_script.StartRotatingImmediateAnim();
-              move_script.SetCameraPosition(Vector3.zero);
-              move_script.SetCameraRotation(Vector3.zero);
+              move_script.SetCameraPosition(Vector3.zero, false);
+              move_script.SetCameraRotation(Vector3.zero, false);
               break;
             }
 
