@@ -251,7 +251,7 @@ namespace DORNEMEX.UI.Screens.Multiplayer_MachCreateLobby
 
         private IEnumerator adjust_race_settings()
         {
-            var settings_handler = new Multiplayer_AdjustSettingsHandler(m_race_settings, "Race Settings");
+            var settings_handler = new Multiplayer_AdjustSettingsHandler(m_race_settings);
             yield return MachUIWindowManager.DoScreen(settings_handler);
             Multiplayer_AdjustSettingsReturn ret = settings_handler.GetReturnValue();
             if (ret.accept)

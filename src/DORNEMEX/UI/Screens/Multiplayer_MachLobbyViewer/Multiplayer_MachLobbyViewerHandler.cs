@@ -230,7 +230,7 @@ namespace DORNEMEX.UI.Screens.Multiplayer_MachLobbyViewer
             settings.stage = info.stageCfg.stage_cnt > 1;
             settings.damage = info.damageMode;
 
-            var settings_handler = new Multiplayer_AdjustSettingsHandler(settings, "Race Settings");
+            var settings_handler = new Multiplayer_AdjustSettingsHandler(settings);
             yield return MachUIWindowManager.DoScreen(settings_handler);
             Multiplayer_AdjustSettingsReturn ret = settings_handler.GetReturnValue();
             if (!ret.accept || GSProxy.gameState.GetNetGameModel().Connection() != conn)

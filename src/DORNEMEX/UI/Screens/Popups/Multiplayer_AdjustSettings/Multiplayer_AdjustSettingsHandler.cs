@@ -20,13 +20,11 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_AdjustSettings
         private const string DAMAGE_ID = "Damage";
 
         private readonly PartialTrackSettings m_settings;
-        private readonly string m_title;
 
-        public Multiplayer_AdjustSettingsHandler(PartialTrackSettings settings, string title) :
+        public Multiplayer_AdjustSettingsHandler(PartialTrackSettings settings) :
             base(typeof(Multiplayer_AdjustSettings).ToString(), HandlerAction.HA_PRESENT)
         {
             m_settings = settings;
-            m_title = title;
         }
 
         /// <summary>
@@ -45,7 +43,6 @@ namespace DORNEMEX.UI.Screens.Popups.Multiplayer_AdjustSettings
         protected override void mach_init()
         {
             m_screen.DoImmediateAction("InitializeButtons", m_settings);
-            m_screen.DoImmediateAction("SetTitle", m_title);
             update_flags_row();
         }
 
