@@ -1,3 +1,4 @@
+using DORNEMEX.UI.PaintKitTextureBuilder;
 using UnityEngine;
 
 namespace DORNEMEX.UI.Elements.MachElements
