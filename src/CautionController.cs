@@ -186,7 +186,7 @@ public class CautionPitStatusBoxController : ACautionController, IVisualRequirin
 		var flag = m_gm.GetRaceFlag();
 
 		// On green the pit status is replaced by the going-green panel.
-		if (flag == PhysType.RaceFlag.RACE_FLAG_GREEN)
+		if (flag == PhysType.RaceFlag.RF_GREEN)
 		{
 			m_going_green.SetActive(true);
 			m_open.SetActive(false);

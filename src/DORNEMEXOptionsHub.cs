@@ -43,7 +43,7 @@ public class DORNEMEXOptionsHub
             // Every race part starts at 10 laps until SetRaceLaps replaces the counts.
             lap_counts.SetAll(10);
             ghost_type = GhostCarType.GC_NONE;
-            damage_mode = DamageMode.DMG_OFF;
+            damage_mode = DamageMode.DM_DISABLED;
             breakdown_mode = BreakdownMode.BKDN_OFF;
             rules = Rules.FLAGS_NONE;
 

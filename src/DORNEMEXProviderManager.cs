@@ -1,11 +1,8 @@
 using DORNEMEX;
-using DORNEMEX.IO;
-using DORNEMEX.IO.Models;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using DLLBridge;
 using UnityEngine;
-using PhysDLLExt;
 using NHostData;
 
 /// <summary>

@@ -52,7 +52,7 @@ public class DORNEMEXRaceResultsDetailsPresenter : MonoBehaviour {
 				int stage_participated = 0;
 				// Scans from the highest stage index down so the latest stage the car took part in
 				// wins; stays 0 if none match.
-				for(int stage=PhysDLL.HMGetStageCount();stage>=0;stage--)
+				for(int stage=PhysDLL.HMGetStageCount()-1;stage>=0;stage--)
 				{				
 					if ( PhysDLL.HMIsCarParticipatingInStage(stage, i) )
 					{
@@ -169,9 +169,8 @@ public class DORNEMEXRaceResultsDetailsPresenter : MonoBehaviour {
 				var handlerHeats = DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler();
 				var player_pos = handlerHeats.GetResultByParticipantId(playerId).pos;
 				
-				// A zero-based pos of 0, meaning first place, hides the group here, as do negative
-				// values.
-				if(player_pos > 0)
+				// A negative pos means the player has no result, which hides the group.
+				if(player_pos >= 0)
 				{					
 					m_your_position_group.SetActive(true);
 					// Zero-based pos 2 shows as the ordinal of 3.
@@ -217,14 +216,14 @@ public class DORNEMEXRaceResultsDetailsPresenter : MonoBehaviour {
 			m_list_scroller.ScrollUp();
 			update_rows(VSResultsPagingHelper.GetResultWindowByTopIdx<ContestResult>(m_results,m_window_size,m_list_scroller.GetTopIdx()));
 			// Locked sound plays when the scroll did not move, for example already at the top.
-			OverlayHelper.PlaySound(previous_sound_index != m_list_scroller.GetTopIdx()?UISound.ButtonUpPS3:UISound.ButtonLocked); 
+			OverlayHelper.PlaySound(previous_sound_index != m_list_scroller.GetTopIdx()?UISound.Select:UISound.Bonk); 
 			break;
 		case Message.Down:
 		case Message.AnalogDown:
 			var previous_sound_index1 = m_list_scroller.GetTopIdx ();
 			m_list_scroller.ScrollDown();
 			update_rows(VSResultsPagingHelper.GetResultWindowByTopIdx<ContestResult>(m_results,m_window_size,m_list_scroller.GetTopIdx()));
-			OverlayHelper.PlaySound(previous_sound_index1 != m_list_scroller.GetTopIdx()?UISound.ButtonUpPS3:UISound.ButtonLocked);
+			OverlayHelper.PlaySound(previous_sound_index1 != m_list_scroller.GetTopIdx()?UISound.Select:UISound.Bonk);
 			break;
 		} // switch
 	} // ButtonPress

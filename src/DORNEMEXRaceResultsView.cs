@@ -4,7 +4,6 @@ using TMPro;
 using DORNEMEX.Game;
 using DORNEMEX.AudioSystem;
 using DORNEMEX;
-using Localizing;
 
 /// <summary>
 /// Holds the finish position labels and the animator state names the presenter plays.

@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DORNEMEX;
-using DORNEMEX.Data.Races;
-using DORNEMEX.Data.Teams;
-using DORNEMEX.Data.Vehicles;
 using TMPro;
-using BlueprintReality.MarvinsBlindSpot;
 using DORNEMEX.Types;
 
 /// <summary>

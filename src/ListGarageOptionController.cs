@@ -34,13 +34,13 @@ public class ListGarageOptionController : AFloatGarageOptionController
 	}
 
 	/// <summary>
-	/// Takes the serialized list, then a per-league override for the DIRT league if one is set;
+	/// Takes the serialized list, then a per-league override for the race's league if one is set;
 	/// when several overrides match, the last one wins.
 	/// </summary>
 	private void Awake()
 	{
 		m_list_object = (IGarageItem)list_to_import;
-		LeagueType league = LeagueType.DIRT;
+		LeagueType league = DORNEMEXOptionsHub.GetGlobal().GetLeague();
 
 		for (int i = 0; i < m_override_garage_list.Count; i++)
 		{

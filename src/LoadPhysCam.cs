@@ -1,4 +1,3 @@
-using DORNEMEX.Land;
 using RaceCameras;
 using UnityEngine;
 

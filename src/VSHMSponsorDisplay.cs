@@ -5,9 +5,7 @@ using TMPro;
 
 
 using DORNEMEX;
-using Metaverse;
 
-using ProdType;
 
 public class VSHMSponsorDisplay : MonoBehaviour
 {

@@ -5,9 +5,7 @@ using TMPro;
 
 
 using DORNEMEX;
-using Metaverse;
 
-using ProdType;
 
 /// <summary>
 /// One panel of the race-flow strip for the stage of the given type and sequence, coloured past,

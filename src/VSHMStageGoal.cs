@@ -4,9 +4,7 @@ using TMPro;
 
 
 using DORNEMEX;
-using Metaverse;
 
-using ProdType;
 
 [RequireComponent(typeof(TextMeshProUGUI))]
 public class VSHMStageGoal : MonoBehaviour

@@ -6,9 +6,7 @@ using TMPro;
 
 using DORNEMEX;
 using DORNEMEX.Utility;
-using Metaverse;
 
-using ProdType;
 
 /// <summary>
 /// Shows the player's finishing place in a stage once that stage is over, or "Not Involved".

@@ -5,9 +5,7 @@ using UnityEngine.UI;
 
 
 using DORNEMEX;
-using Metaverse;
 
-using ProdType;
 
 /// <summary>
 /// Shows the results root only once the chosen stage lies before the pending stage.

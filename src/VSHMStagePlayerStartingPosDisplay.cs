@@ -6,9 +6,7 @@ using UnityEngine.UI;
 
 using DORNEMEX;
 using DORNEMEX.Utility;
-using Metaverse;
 
-using ProdType;
 
 public class VSHMStagePlayerStartingPosDisplay : MonoBehaviour
 {

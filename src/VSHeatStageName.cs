@@ -5,7 +5,6 @@ using TMPro;
 
 
 using DORNEMEX;
-using Metaverse;
 
 public class VSHeatStageName : MonoBehaviour
 {

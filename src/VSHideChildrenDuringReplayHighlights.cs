@@ -5,7 +5,6 @@ using TMPro;
 
 
 using DORNEMEX;
-using Metaverse;
 
 /// <summary>
 /// Keeps every direct child hidden while the replay is showing highlights and visible otherwise.

@@ -4,7 +4,6 @@ using TMPro;
 
 
 using DORNEMEX;
-using Metaverse;
 
 /// <summary>
 /// Shows direct children only while season standings exist; checked on enable only, not every

@@ -84,7 +84,7 @@ public class VSPracticeTimes : MonoBehaviour {
 
     /// <summary>
     /// Returns the index of the last lap shown, one below the valid-lap count, e.g. 2 for three
-    /// valid laps; with no gap it returns the row count.
+    /// valid laps.
     /// </summary>
     int get_total_valid_laps() {
         int     car_idx                                                                 = 0;
@@ -93,7 +93,7 @@ public class VSPracticeTimes : MonoBehaviour {
             if (!is_plausible_laptime(player_best_times[i].time))
                 return i - 1;
         }
-        return m_rows.Length;
+        return player_best_times.Length - 1;
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ public class VSPracticeTimes : MonoBehaviour {
                     m_rows[i].time_val.text = time;
                     m_rows[i].rank_val.text = rank_text;
                     m_rows[i].lap.text      = lap_text;
-                    m_rows[i].checkmark.SetActive(player_best_times[li].time <= m_goal_time);
+                    m_rows[i].checkmark.SetActive(time != string.Empty && player_best_times[li].time <= m_goal_time);
                 }
             }
 

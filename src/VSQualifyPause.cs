@@ -26,10 +26,9 @@ public class VSQualifyPause : MonoBehaviour, IVisualRequiringViewport {
     }
 
     /// <summary>
-    /// Not a Unity message name, so it runs only if called directly; Update already refreshes each
-    /// frame.
+    /// Fills the option as soon as the menu shows; Update keeps it current.
     /// </summary>
-    void Enable() {
+    void OnEnable() {
         update_menu();
     }
 

@@ -24,7 +24,7 @@ public class VSRaceDayShowcase : MonoBehaviour
             root.SetActive(true);
 
             ICareerProgress cp = DORNEMEX.GameState.GSProxy.gameState.GetCareerProgress();
-            LeagueType league = DORNEMEX.Types.InterfaceSingleton<LeagueManager, DORNEMEX.Types.ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
+            LeagueType league = DORNEMEX.Types.InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
             EventId event_id = DORNEMEXOptionsHub.GetGlobal().GetEventInfo().id;
 
             ShowcaseDisplay sd = cp.GetShowcaseByEventId(league, event_id);
@@ -87,7 +87,7 @@ public class VSRaceDayShowcase : MonoBehaviour
             // The next-series title uses the next harder league after the current one.
             LeagueType nextHarder = LeagueManager.NextHarderLeague(curLeagueInfo.leagueType);
             TextMeshProUGUI next_series_name = VSUtil.FindChildComponent<TextMeshProUGUI>(gameObject, "NextSeriesName");
-            next_series_name.text = DORNEMEX.Types.InterfaceSingleton<LeagueManager, DORNEMEX.Types.ILeagueManager>.Instance.GetLeagueInfo(nextHarder).shortName;
+            next_series_name.text = DORNEMEX.Types.InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetLeagueInfo(nextHarder).shortName;
             for (int i = 0; i < m_next_series_sponsors.Length; ++i)
             {
                 if (i < num_next_series_sponsors)

@@ -187,3 +187,70 @@ namespace CalmeNo
         }
     }
 }
+
+/// <summary>
+/// Scene lookups for the race objects a track scene holds.
+/// </summary>
+public static class DORNEMEXUtil
+{
+    public enum FindObjectComponentVerbosity
+    {
+        QUIET,
+        VERBOSE
+    }
+
+    /// <summary>
+    /// The first T on a child of t, searching the whole tree below t; null when t is null or holds
+    /// none.
+    /// </summary>
+    public static T GetChildComponent<T>(UnityEngine.Transform t) where T : class
+    {
+        if (t == null)
+        {
+            return null;
+        }
+        T[] found = t.GetComponentsInChildren<T>(true);
+        for (int i = 0; i < found.Length; ++i)
+        {
+            if (!ReferenceEquals((found[i] as UnityEngine.Component).transform, t))
+            {
+                return found[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Every T on the children of t, in tree order; an empty list when t is null.
+    /// </summary>
+    public static System.Collections.Generic.List<T> GetChildComponents<T>(UnityEngine.Transform t) where T : class
+    {
+        System.Collections.Generic.List<T> l = new System.Collections.Generic.List<T>();
+        if (t == null)
+        {
+            return l;
+        }
+        foreach (T c in t.GetComponentsInChildren<T>(true))
+        {
+            if (!ReferenceEquals((c as UnityEngine.Component).transform, t))
+            {
+                l.Add(c);
+            }
+        }
+        return l;
+    }
+
+    /// <summary>
+    /// The T on the active object with this name, or null. VERBOSE logs when it is missing.
+    /// </summary>
+    public static T FindObjectComponent<T>(string name, FindObjectComponentVerbosity v) where T : class
+    {
+        UnityEngine.GameObject g = UnityEngine.GameObject.Find(name);
+        T c = g == null ? null : g.GetComponent<T>();
+        if (c == null && v == FindObjectComponentVerbosity.VERBOSE)
+        {
+            UnityEngine.Debug.Log("Can't find " + typeof(T).Name + " on " + name);
+        }
+        return c;
+    }
+}

@@ -5,15 +5,11 @@
 
 using UnityEngine;
 
-using A2QResources;
 using NHostData;
 
 using DORNEMEX;
-using DORNEMEXPhysics;
 
-using apstring = DORNEMEXUtility.apstring;
 
-using D2DCarSetupUtilities;
 
 namespace D2DConvertedDataWarehouse
 {

@@ -5,12 +5,9 @@
 
 using UnityEngine;
 
-using A2QResources;
 
 using DORNEMEX;
-using DORNEMEXPhysics;
 
-using apstring = DORNEMEXUtility.apstring;
 
 namespace D2DConvertedDataWarehouse
 {

@@ -1,6 +1,4 @@
-using StateShared;
 using NHostData;
-using GUBeds;
 
 namespace D2DConvertedDataWarehouse
 {

@@ -1,4 +1,3 @@
-using StateShared;
 using NHostData;
 
 namespace D2DConvertedDataWarehouse

@@ -42,7 +42,7 @@ namespace Overlay
             {
                 // The lap counter exists only in practice. Update reads it only inside
                 // practice-only branches.
-                m_lc = new LapCounter(JalvoTixMaster.GetGlobal().GetDefaultFocusCar());
+                m_lc = new LapCounter(JalvoTixMaster.GetGlobal().GetDefaultFocusCar(0));
             }
         }
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using signal_slot;
 
-using PhysType = PhysicsSDK.PhysicsDataTypes;
 
 using DORNEMEX.Types;
 using DORNEMEX.Utility.Coroutines;

@@ -47,6 +47,8 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; private set; }
+        /// <summary>One fixed step a frame, so a fixed step lasts a frame.</summary>
+        public static float fixedDeltaTime { get { return FRAME; } }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }

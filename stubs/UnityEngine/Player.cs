@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. It keeps the objects, calls the script messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), runs the coroutines and the
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), runs the coroutines and the
 // deferred destroys. A host calls Frame() once a frame.
 using System;
 using System.Collections;
@@ -48,7 +48,8 @@ namespace UnityEngine
             s_quit = false;
         }
 
-        /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, end-of-frame, destroys.</summary>
+        /// <summary>Runs one frame: Start, one fixed step (unless time is stopped), Update, coroutines,
+        /// LateUpdate, end-of-frame, destroys.</summary>
         public static void Frame()
         {
             Time.Advance();
@@ -58,6 +59,16 @@ namespace UnityEngine
                 {
                     b.m_started = true;
                     CallMessage(b, "Start");
+                }
+            }
+            if (Time.timeScale > 0f)
+            {
+                foreach (MonoBehaviour b in live_behaviours())
+                {
+                    if (b.m_started && b.isActiveAndEnabled && !b.m_destroyed)
+                    {
+                        CallMessage(b, "FixedUpdate");
+                    }
                 }
             }
             foreach (MonoBehaviour b in live_behaviours())
