@@ -182,4 +182,16 @@ namespace NHostData
         void LogString(string s);
         void AbnormallyTerminate();
     }
+
+    /// <summary>
+    /// Option values the engine asks the host for: per game, per player and per controller. The
+    /// current value passed in is the default the host keeps when it has none of its own.
+    /// </summary>
+    public interface IOptionsProvider
+    {
+        bool GetGameBool(string item, bool current_value);
+        bool GetPlayerBool(int player_idx, string item, bool current_value);
+        bool GetControllerBool(int controller_idx, string item, bool current_value);
+        float GetControllerReal(int controller_idx, string item, float current_value);
+    }
 }

@@ -395,6 +395,10 @@ namespace PhysicsSDK
                     c.qual_time = lap_time;
                     c.on_track = false;
                     rank_qualifying();
+                    if (s_record != null)
+                    {
+                        s_record.NotifyCarFinished(c.idx, c.qual_place, 0, lap_time);
+                    }
                 }
                 if (all_on_track_done())
                 {

@@ -1,0 +1,7 @@
+// SKELETON
+namespace DORNEMEX
+{
+    public static class CompetitionMode
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// SKELETON
+namespace DORNEMEX
+{
+    public class PreRaceAnimations : DORNEMEX.Types.BaseSingleton<PreRaceAnimations>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// SKELETON
+namespace DORNEMEX
+{
+    public class RaceDayAnimations : DORNEMEX.Types.BaseMonoSingleton<RaceDayAnimations, RaceDayAnimations>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// SKELETON
+namespace DORNEMEX
+{
+    public class RaceIntroCutScene : DORNEMEX.Types.BaseSingleton<RaceIntroCutScene>
+    {
+    }
+}

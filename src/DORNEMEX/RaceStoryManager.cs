@@ -1,0 +1,7 @@
+// SKELETON
+namespace DORNEMEX
+{
+    public class RaceStoryManager : DORNEMEX.Types.BaseSingleton<RaceStoryManager>
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// SKELETON
+namespace DORNEMEX.TrackSupport
+{
+    public class GenericMessageRestrictor : IMGIRaceMessageRelayRestrictor
+    {
+    }
+}

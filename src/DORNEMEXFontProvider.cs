@@ -1,0 +1,4 @@
+// SKELETON
+public class DORNEMEXFontProvider : DORNEMEX.Types.BaseMonoSingleton<DORNEMEXFontProvider, DORNEMEXFontProvider>
+{
+}

@@ -1,0 +1,7 @@
+// SKELETON
+namespace NHostData
+{
+    public interface IDiagnosticGFXProvider
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// SKELETON
+namespace RaceCameras
+{
+    public class RaceCameraPackage : UnityEngine.MonoBehaviour
+    {
+    }
+}
