@@ -78,6 +78,12 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
 
+        /// <summary>The folder the game keeps its files in between runs; the host or a test sets it (Player.PersistentDataPath).</summary>
+        public static string persistentDataPath { get { return Player.PersistentDataPath; } }
+
+        /// <summary>The StreamingAssets folder of the content folder.</summary>
+        public static string streamingAssetsPath { get { return System.IO.Path.Combine(Player.ContentRoot, "StreamingAssets"); } }
+
         public static void Quit() { Player.s_quit = true; }
     }
 
@@ -133,9 +139,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public RequireComponent(Type requiredComponent) { }
+        internal readonly Type[] m_types;
 
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { }
+        public RequireComponent(Type requiredComponent) { m_types = new[] { requiredComponent }; }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_types = new[] { requiredComponent, requiredComponent2 }; }
     }
 
     public sealed class ExecuteInEditMode : Attribute

@@ -23,6 +23,18 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
+        /// Where sound can be played; a platform's caps may hold several.
+        /// </summary>
+        [Flags]
+        public enum SpeakerOutput
+        {
+            NONE = 0,
+            SPEAKERS = 1,
+            CONTROLLER = 2,
+            HEADPHONES = 4
+        }
+
+        /// <summary>
         /// The player's skill preset; it picks the default track settings (see
         /// TrackSettingsDefaults).
         /// </summary>
@@ -32,6 +44,18 @@ namespace DORNEMEX.GameState
             Normal,
             Skilled,
             Expert
+        }
+
+        /// <summary>
+        /// Where a platform can send a mixer's sound; a platform's caps combine the outputs it has.
+        /// </summary>
+        [Flags]
+        public enum SpeakerOutput
+        {
+            NONE = 0,
+            SPEAKERS = 1,
+            CONTROLLER = 2,
+            HEADPHONES = 4
         }
 
         /// <summary>
@@ -68,6 +92,15 @@ namespace DORNEMEX.GameState
 
             public PerPlayerSettings[] perPlayerSettings;
 
+            /// <summary>
+            /// Audio levels, each 0 (silent) to 10: music in the menus, music while racing, the
+            /// sound effects and the spotter.
+            /// </summary>
+            public int musicVolume;
+            public int raceMusicVolume;
+            public int effectsVolume;
+            public int spotterVolume;
+
             public Data()
             {
                 racePracticeQualify = PQRSetting.OFF;
@@ -77,6 +110,11 @@ namespace DORNEMEX.GameState
                 experience = Experience.Normal;
                 playerAgeIsVerified = false;
                 defaultRating = DEFAULT_RATING;
+
+                musicVolume = 10;
+                raceMusicVolume = 10;
+                effectsVolume = 10;
+                spotterVolume = 10;
 
                 perPlayerSettings = new PerPlayerSettings[Consts.MAX_PLAYERS];
                 for (int i = 0; i < perPlayerSettings.Length; ++i)

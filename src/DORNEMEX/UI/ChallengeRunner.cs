@@ -8,7 +8,6 @@ using DORNEMEX.Platform.PC;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
 using DORNEMEX.UI.Attach;
-using DORNEMEX.UI.Controls;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Challenge_MachSelection;
@@ -228,7 +227,7 @@ namespace DORNEMEX.UI
                         state = STATE.CHALLENGE_SELECTION;
                         break;
 
-                    case STATE.STORE: state = STATE.SOURCE_SELECTION; break;
+                    case STATE.STORE: yield return StoreRunner.RunStore(); state = STATE.SOURCE_SELECTION; break;
                 }
                 // Waits a frame between every state change.
                 yield return null;

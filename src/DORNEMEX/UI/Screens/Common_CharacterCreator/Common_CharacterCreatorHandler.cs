@@ -12,7 +12,6 @@ using DORNEMEX.UI.Attach;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.UI.PaintKitTextureBuilder;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.InputOverrider;
 
 using System;
 using System.IO;
@@ -746,7 +745,7 @@ namespace DORNEMEX.UI.Screens.Common_CharacterCreator
                                     var keyboard = PlatformProxy.platformUserFeatures.GetKeyboard();
                                     yield return keyboard.ShowKeyboard("Name Entry", "Please enter your name for Career", NAME_SIZE_LIMIT);
 
-                                    if (keyboard.GetLastResult().exit_state == PlatformKeyboardExitState.OK)
+                                    if (keyboard.GetLastResult().exit_state == PlatformKeyboardExitState.ACCEPTED)
                                     {
                                         name = keyboard.GetLastResult().text;
 
