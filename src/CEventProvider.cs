@@ -1,4 +1,6 @@
-// SKELETON
+/// <summary>
+/// Where the physics engine reports race incidents (spins, contacts, cautions caused) to the host.
+/// </summary>
 public class CEventProvider
 {
 }

@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 using DLLBridge;
 using UnityEngine;
 using NHostData;
+using GameState = DORNEMEX.GameState;
 
 /// <summary>
 /// Owns the race-session services for one track; do_awake builds them, do_start starts the race,

@@ -1,4 +1,8 @@
-// SKELETON
-public class DORNEMEXRumbleController : UnityEngine.MonoBehaviour
+using UnityEngine;
+
+/// <summary>
+/// Controller rumble in a race run outside the game (a track project).
+/// </summary>
+public class DORNEMEXRumbleController : MonoBehaviour
 {
 }

@@ -1,4 +1,6 @@
-// SKELETON
+/// <summary>
+/// The track surface the physics engine drives on, offered to it for the race.
+/// </summary>
 public class DORNEMEXTerrainProvider
 {
 }

@@ -1,4 +1,6 @@
-// SKELETON
+/// <summary>
+/// The pit road the physics engine reads: its lines and each car's stall.
+/// </summary>
 public interface IPitInfoProvider
 {
 }

@@ -1,4 +1,8 @@
-// SKELETON
-public class MGISFLine : UnityEngine.MonoBehaviour
+using UnityEngine;
+
+/// <summary>
+/// The track's start/finish line, placed where laps are counted.
+/// </summary>
+public class MGISFLine : MonoBehaviour
 {
 }

@@ -1,6 +1,5 @@
 using DORNEMEX;
 using UnityEngine;
-using signal_slot;
 
 /// <summary>
 /// One chassis entry, found by chassis_name through GetChassisData.

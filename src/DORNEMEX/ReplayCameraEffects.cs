@@ -78,7 +78,7 @@ public class ReplayCameraEffects {
     /// Any mode other than PLAYING detaches the effect and puts back the camera's original DOF.
     /// </summary>
     void cb_replay_status( DORNEMEXReplayController.Mode mode ) {
-        if( mode == DORNEMEXReplayController.Mode.PLAYING ) {
+        if( mode == DORNEMEXReplayController.Mode.Playback ) {
             enable();
         } else {
             disable();

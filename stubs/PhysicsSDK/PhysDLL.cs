@@ -376,6 +376,15 @@ public static class PhysDLL
     {
     }
 
+    /// <summary>
+    /// A player car's level (0 to 1) of one driving aid. The plain race drives every car alike, so
+    /// the levels are only kept.
+    /// </summary>
+    public static void PlayerCarSetDrivingAid(int car, int aid, float level)
+    {
+        RaceSim.s_driving_aids[car * 8 + aid] = level;
+    }
+
     public static void PlayerCarSetLitePhysics(bool b)
     {
     }

@@ -246,6 +246,13 @@ namespace PhysType
         public float last_laptime;
         public float elapsed_lap_time;
         public float race_time;
+        /// <summary>
+        /// How far round the current lap the car is, 0 at the line to 1; laps_per_second is its
+        /// pace.
+        /// </summary>
+        public float lap_fraction;
+        public float laps_per_second;
+        public bool on_track;
         public bool is_pit_open;
         public bool is_finished;
     }

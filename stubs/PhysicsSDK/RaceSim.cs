@@ -100,6 +100,7 @@ namespace PhysicsSDK
         public static NHostData.IValueFileObjectCollectionProvider s_value_files;
 
         public static readonly int[] s_focus = new int[4];
+        public static readonly Dictionary<int, float> s_driving_aids = new Dictionary<int, float>();
 
         public static void Reset()
         {
@@ -114,6 +115,7 @@ namespace PhysicsSDK
             s_qstatus = new QualifyStatus();
             s_goal_place = 0;
             s_lap_time = DEFAULT_LAP_TIME;
+            s_driving_aids.Clear();
             HeatManager.Reset();
         }
 
@@ -802,6 +804,10 @@ namespace PhysicsSDK
             s.last_laptime = c.last_lap;
             s.elapsed_lap_time = (s_contest_active && c.on_track && !c.finished) ? Math.Max(0f, s_time - c.lap_start) : 0f;
             s.race_time = c.finished ? c.race_time : Math.Max(0f, s_time - c.start_offset);
+            float pos = c.Position(s_time);
+            s.lap_fraction = c.finished ? 0f : pos - (float)Math.Floor(pos);
+            s.laps_per_second = (c.on_track && !c.finished && s_contest_active && s_time > c.start_offset && c.pit_status == PitStopStatus.Inactive) ? 1f / c.pace : 0f;
+            s.on_track = c.on_track;
             s.is_pit_open = s_flag == RaceFlag.RF_YELLOW && s_time - s_yellow_started > 5f;
             s.is_finished = c.finished;
             return s;

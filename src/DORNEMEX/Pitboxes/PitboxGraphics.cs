@@ -1,9 +1,4 @@
 using UnityEngine;
-using SystemInitialization;
-using DORNEMEX.Driver;
-using DORNEMEX.Avatar;
-using DORNEMEX.Avatar.Import;
-using DORNEMEX.UI.Pitbox;
 
 namespace DORNEMEX.Pitboxes
 {

@@ -1,0 +1,11 @@
+namespace Overlay
+{
+    /// <summary>
+    /// How a visual changes: at once, or through its animation.
+    /// </summary>
+    public enum TransitionType
+    {
+        Instant,
+        Animated
+    }
+}

@@ -1,0 +1,11 @@
+namespace Overlay
+{
+    /// <summary>
+    /// Whether a visual is to be shown or hidden.
+    /// </summary>
+    public enum Vis
+    {
+        Off,
+        On
+    }
+}
