@@ -82,7 +82,7 @@ public static class VSDrivingAids
         {
             return PRESET_LEVELS[(int)p];
         }
-        float[] custom = settings().drivingAids;
+        float[] custom = settings().customDrivingAids;
         return (custom != null && (int)d < custom.Length) ? custom[(int)d] : PRESET_LEVELS[(int)Preset.BEGINNER];
     }
 
@@ -103,11 +103,11 @@ public static class VSDrivingAids
         {
             return true;
         }
-        if (sd.drivingAidPreset != Preset.CUSTOM || sd.drivingAids == null)
+        if (sd.drivingAidPreset != Preset.CUSTOM || sd.customDrivingAids == null)
         {
             return false;
         }
-        foreach (float level in sd.drivingAids)
+        foreach (float level in sd.customDrivingAids)
         {
             if (level > 0f)
             {

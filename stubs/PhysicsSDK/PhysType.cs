@@ -285,13 +285,4 @@ namespace PhysType
         public const int Player1 = 0;
         public const int Player2 = 1;
     }
-
-    /// <summary>
-    /// Bits of LWheelPacket.wheel_flags.
-    /// </summary>
-    public static class LWheelFlags
-    {
-        public const int kOnGround = 1 << 0;
-        public const int kFullLock = 1 << 1;
-    }
 }

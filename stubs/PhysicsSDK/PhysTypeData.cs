@@ -198,7 +198,7 @@ namespace PhysType
         public float lat_terrain_speed;
         public float skid_amount;
         public SurfaceType surface;
-        public int wheel_flags;
+        public LWheelFlags wheel_flags;
     }
 
     /// <summary>

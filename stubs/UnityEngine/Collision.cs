@@ -13,5 +13,11 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; }
         public Vector3 relativeVelocity { get; set; }
         public GameObject gameObject { get; set; }
+
+        /// <summary>The collider hit; null when nothing set it.</summary>
+        public Collider collider { get; set; }
+
+        /// <summary>The rigidbody hit; null for static scenery such as a wall.</summary>
+        public Rigidbody rigidbody { get; set; }
     }
 }

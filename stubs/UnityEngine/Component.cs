@@ -21,6 +21,14 @@ namespace UnityEngine
             set { m_game_object.name = value; }
         }
 
+        public string tag
+        {
+            get { return m_game_object.tag; }
+            set { m_game_object.tag = value; }
+        }
+
+        public bool CompareTag(string tag) { return m_game_object.CompareTag(tag); }
+
         public T GetComponent<T>() { return m_game_object.GetComponent<T>(); }
 
         public Component GetComponent(Type type) { return m_game_object.GetComponent(type); }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: engine content (resources, prefabs, scenes) read from plain JSON
 // files under Player.ContentRoot:
 //   Resources/<path>.json   {"$type": "<component or ScriptableObject type>", "<field>": value, ...}
-//                           or a prefab {"$type": "GameObject", "name": .., "active": .., "components": [..], "children": [..]}
+//                           or a prefab {"$type": "GameObject", "name": .., "active": .., "tag": .., "components": [..], "children": [..]}
 //   Scenes/<name>.json      {"roots": [ <GameObject>, ... ]}
 //   AssetBundles/<bundle>/<asset>.json   an asset of an asset bundle, in the same form
 // A reference to another asset is its resource path. Art that the folder does not hold comes back
@@ -202,6 +202,10 @@ namespace UnityEngine
             if (spec.TryGetProperty("active", out JsonElement a))
             {
                 go.m_active_self = a.GetBoolean();
+            }
+            if (spec.TryGetProperty("tag", out JsonElement tg))
+            {
+                go.tag = tg.GetString();
             }
             if (parent != null)
             {

@@ -46,6 +46,11 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        /// <summary>The object's tag ("tag" in content); "Untagged" unless set.</summary>
+        public string tag { get; set; } = "Untagged";
+
+        public bool CompareTag(string tag) { return this.tag == tag; }
+
         public bool activeSelf { get { return m_active_self; } }
 
         public bool activeInHierarchy

@@ -10,6 +10,8 @@ namespace UnityEngine
         Vector3[] m_normals = new Vector3[0];
         Vector2[] m_uv = new Vector2[0];
         Color[] m_colors = new Color[0];
+        Vector4[] m_tangents = new Vector4[0];
+        Vector2[] m_uv2 = new Vector2[0];
         readonly List<int[]> m_submeshes = new List<int[]> { new int[0] };
         readonly List<MeshTopology> m_topologies = new List<MeshTopology> { MeshTopology.Triangles };
 
@@ -35,6 +37,25 @@ namespace UnityEngine
         {
             get { return (Color[])m_colors.Clone(); }
             set { m_colors = (Color[])value.Clone(); }
+        }
+
+        /// <summary>The colors as bytes; the same colors as colors.</summary>
+        public Color32[] colors32
+        {
+            get { return System.Array.ConvertAll(m_colors, c => (Color32)c); }
+            set { m_colors = System.Array.ConvertAll(value, c => (Color)c); }
+        }
+
+        public Vector4[] tangents
+        {
+            get { return (Vector4[])m_tangents.Clone(); }
+            set { m_tangents = (Vector4[])value.Clone(); }
+        }
+
+        public Vector2[] uv2
+        {
+            get { return (Vector2[])m_uv2.Clone(); }
+            set { m_uv2 = (Vector2[])value.Clone(); }
         }
 
         public int[] triangles
@@ -111,6 +132,8 @@ namespace UnityEngine
             m_normals = (Vector3[])src.m_normals.Clone();
             m_uv = (Vector2[])src.m_uv.Clone();
             m_colors = (Color[])src.m_colors.Clone();
+            m_tangents = (Vector4[])src.m_tangents.Clone();
+            m_uv2 = (Vector2[])src.m_uv2.Clone();
             m_submeshes.Clear();
             m_topologies.Clear();
             for (int i = 0; i < src.m_submeshes.Count; ++i)
@@ -131,6 +154,8 @@ namespace UnityEngine
             m_normals = new Vector3[0];
             m_uv = new Vector2[0];
             m_colors = new Color[0];
+            m_tangents = new Vector4[0];
+            m_uv2 = new Vector2[0];
             for (int i = 0; i < m_submeshes.Count; ++i)
             {
                 m_submeshes[i] = new int[0];

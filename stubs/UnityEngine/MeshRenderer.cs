@@ -3,5 +3,9 @@ namespace UnityEngine
 {
     public class MeshRenderer : Renderer
     {
+        public MotionVectorGenerationMode motionVectorGenerationMode { get; set; } = MotionVectorGenerationMode.Object;
+
+        /// <summary>A mesh whose per-vertex data is drawn over the filter's mesh.</summary>
+        public Mesh additionalVertexStreams { get; set; }
     }
 }

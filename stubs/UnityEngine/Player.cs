@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. It keeps the objects, calls the script messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), runs the coroutines and the
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), runs the coroutines and the
 // deferred destroys. A host calls Frame() once a frame.
 using System;
 using System.Collections;
@@ -53,7 +53,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs one frame: Start, one fixed step (unless time is stopped), Update, coroutines,
-        /// LateUpdate, end-of-frame, destroys.</summary>
+        /// LateUpdate, OnGUI, end-of-frame, destroys.</summary>
         public static void Frame()
         {
             Time.Advance();
@@ -90,6 +90,7 @@ namespace UnityEngine
                     CallMessage(b, "LateUpdate");
                 }
             }
+            on_gui();
             run_coroutines(true);
             for (int i = 0; i < s_destroy_queue.Count; ++i)
             {
@@ -400,6 +401,8 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(original.name);
             copy.m_active_self = original.m_active_self;
+            copy.tag = original.tag;
+            copy.layer = original.layer;
             map[original] = copy;
             map[original.transform] = copy.transform;
             copy.transform.localPosition = original.transform.localPosition;
@@ -451,6 +454,38 @@ namespace UnityEngine
                 s_methods[key] = found;
             }
             return found;
+        }
+
+        /// <summary>OnGUI: one KeyDown event per key pressed this frame, then one Repaint.</summary>
+        static void on_gui()
+        {
+            GUI.BeginFrame();
+            List<KeyCode> keys = new List<KeyCode>();
+            foreach (KeyValuePair<KeyCode, int> k in Input.s_pressed)
+            {
+                if (k.Value == Time.frameCount)
+                {
+                    keys.Add(k.Key);
+                }
+            }
+            List<Event> events = new List<Event>();
+            foreach (KeyCode k in keys)
+            {
+                events.Add(new Event(EventType.KeyDown, k));
+            }
+            events.Add(new Event(EventType.Repaint, KeyCode.None));
+            foreach (Event e in events)
+            {
+                Event.current = e;
+                foreach (MonoBehaviour b in live_behaviours())
+                {
+                    if (b.m_started && b.isActiveAndEnabled && !b.m_destroyed)
+                    {
+                        CallMessage(b, "OnGUI");
+                    }
+                }
+            }
+            Event.current = null;
         }
 
         public static void CallMessage(object target, string name, params object[] args)
