@@ -31,4 +31,30 @@ public class CamTypeProperties
     {
         return m_type != PhysType.CameraTypeEnum.CAMERA_BUMPER;
     }
+
+    /// <summary>
+    /// The chase and TV cameras aim at the focus car from outside it; the cockpit and hood cameras
+    /// ride in it, and the finish-line camera watches the line.
+    /// </summary>
+    public bool IsCamFocusedOnCar()
+    {
+        return m_type == PhysType.CameraTypeEnum.CAMERA_NEAR_CHASE || m_type == PhysType.CameraTypeEnum.CAMERA_TV;
+    }
+
+    /// <summary>
+    /// The wheels show wherever the shell does: from every camera but the cockpit's.
+    /// </summary>
+    public bool AreFocusCarWheelsVisible()
+    {
+        return IsFocusCarShellVisible();
+    }
+
+    /// <summary>
+    /// The cameras outside the car (chase, TV, finish line) see the dust the tires throw, so
+    /// extra dust is made for them.
+    /// </summary>
+    public bool ShouldGenerateExtraDustParticles()
+    {
+        return m_type == PhysType.CameraTypeEnum.CAMERA_NEAR_CHASE || IsTVCamera();
+    }
 }

@@ -211,6 +211,8 @@ public class DORNEMEXPhysXProvider
         p.speed = speed;
         p.gear = speed > 0f ? 1 : 0;
         p.status_flags = speed > 0f ? 0 : PhysType.LCarPacket.STATUS_STOPPED;
+        p.place = s.place;
+        p.alpha = 1f;
         p.wheel_lf = make_wheel(pos, q, -HALF_TRACK, HALF_WHEELBASE, speed);
         p.wheel_rf = make_wheel(pos, q, HALF_TRACK, HALF_WHEELBASE, speed);
         p.wheel_lr = make_wheel(pos, q, -HALF_TRACK, -HALF_WHEELBASE, speed);
@@ -228,7 +230,7 @@ public class DORNEMEXPhysXProvider
         w.contact_normal = to_l(Vector3.up);
         w.speed = speed;
         w.surface = PhysType.SurfaceType.TERRAIN_TRACK_DIRT;
-        w.wheel_flags = PhysType.LWheelFlags.kOnGround;
+        w.wheel_flags = PhysType.LWheelFlags.kOnGround | PhysType.LWheelFlags.kTouchingTerrain;
         return w;
     }
 

@@ -121,6 +121,14 @@ public class DORNEMEXPhysicsPrefabWarehouse
         return p != null ? Object.Instantiate(p) : new GameObject("RaceCameraPackage").AddComponent<RaceCameras.RaceCameraPackage>();
     }
 
+    /// <summary>
+    /// A material of its own for the night track lights, copied from the resources' template.
+    /// </summary>
+    public Material InstantiateMultiLightMaterial()
+    {
+        return m_res == null || m_res.m_multilight_mat == null ? null : new Material(m_res.m_multilight_mat);
+    }
+
     public void InstantiateTrainingLine(Transform parent)
     {
         if (m_res != null)

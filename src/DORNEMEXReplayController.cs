@@ -21,9 +21,11 @@ public class DORNEMEXReplayController
 
     private Mode m_mode = Mode.Recording;
     private float m_playback_time;
+    private float m_record_start;
 
     private DORNEMEXReplayController()
     {
+        m_record_start = UnityEngine.Time.time;
         StatusListener += m => { };
         PlaybackRestartedListener += () => { };
         ShuttleListener += dt => { };
@@ -67,6 +69,15 @@ public class DORNEMEXReplayController
     public float GetPlaybackTime()
     {
         return m_playback_time;
+    }
+
+    /// <summary>
+    /// Seconds recorded so far: the time since the replay was made, on the replay's own clock
+    /// (where playback time 0 is the start of the recording).
+    /// </summary>
+    public float GetRecordingTime()
+    {
+        return UnityEngine.Time.time - m_record_start;
     }
 
     public void StartPlayback()

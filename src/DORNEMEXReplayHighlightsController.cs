@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The race's highlights: a replay of chosen moments (the start, the finish of the leader), each
-/// clip introduced by the highlights overlay and faded in and out by the replay fader. Outside the
-/// highlights the replay plays in full.
+/// The race's highlights: a replay of chosen moments (the start, each stage's win, the finish of
+/// the leader), each clip introduced by the highlights overlay and faded in and out by the replay
+/// fader. Outside the highlights the replay plays in full.
 /// </summary>
 public class DORNEMEXReplayHighlightsController
 {
@@ -12,6 +12,7 @@ public class DORNEMEXReplayHighlightsController
     private bool m_highlights;
     private int m_clip;
     private List<VSReplay.HighlightOverlayParams> m_clips = new List<VSReplay.HighlightOverlayParams>();
+    private List<KeyValuePair<int, int>> m_stage_wins = new List<KeyValuePair<int, int>>();
 
     public void SetReplayHighlightsOverlays(VSReplay overlays)
     {
@@ -50,16 +51,31 @@ public class DORNEMEXReplayHighlightsController
     }
 
     /// <summary>
-    /// Starts the highlights from the first clip: the race start, then the winner taking the flag.
+    /// A stage has ended with car in front: its win becomes a highlight, at the lap it was won.
+    /// </summary>
+    public void NotifyStageComplete(int car)
+    {
+        CRecordProvider rec = DORNEMEXProviderManager.GetGlobal().GetRecordProvider();
+        m_stage_wins.Add(new KeyValuePair<int, int>(car, rec.GetLapsAccruedByCar(car)));
+    }
+
+    /// <summary>
+    /// Starts the highlights from the first clip: the race start, each stage's winner, then the
+    /// winner taking the flag.
     /// </summary>
     public void StartHighlights()
     {
         JalvoTixMaster gm = JalvoTixMaster.GetGlobal();
         CRecordProvider rec = DORNEMEXProviderManager.GetGlobal().GetRecordProvider();
         int winner = rec.GetCarByPlace(0);
+        int cnt = m_stage_wins.Count + 2;
         m_clips.Clear();
-        m_clips.Add(make_clip("Race Start", 0, gm.GetPlayerCarOrAnyCar(0), 0, 2));
-        m_clips.Add(make_clip("Checkered Flag", gm.GetNumLaps(), winner, 1, 2));
+        m_clips.Add(make_clip("Race Start", 0, gm.GetPlayerCarOrAnyCar(0), 0, cnt));
+        for (int i = 0; i < m_stage_wins.Count; ++i)
+        {
+            m_clips.Add(make_clip("Stage " + (i + 1), m_stage_wins[i].Value, m_stage_wins[i].Key, i + 1, cnt));
+        }
+        m_clips.Add(make_clip("Checkered Flag", gm.GetNumLaps(), winner, cnt - 1, cnt));
         m_clip = 0;
         m_highlights = true;
         play_clip();

@@ -8,7 +8,8 @@ using UnityEngine;
 /// Runs the race day's overlays: it holds the current one, hands it each frame a Tick and the
 /// players' menu buttons as messages, and when an overlay answers with another one, hides the old
 /// one's visuals, shows the new one's and activates it. It owns the pause controller, which it polls
-/// each frame. The first overlay is the menu of the day's first session.
+/// each frame. The first overlay is the menu of the day's first session. Its life is the race
+/// day's: made, the day's exit flag clears; destroyed, the race's replay and message relayer go.
 /// </summary>
 public class OverlaySys : MonoBehaviour
 {
@@ -52,9 +53,15 @@ public class OverlaySys : MonoBehaviour
         return m_lib;
     }
 
+    public IVisualLibrary GetVisualLibrary()
+    {
+        return m_vl;
+    }
+
     private void Awake()
     {
         s_global = this;
+        RaceDayExit.Reset();
         m_pause = new DORNEMEXPauseController();
     }
 
@@ -72,6 +79,11 @@ public class OverlaySys : MonoBehaviour
         {
             m_pause.Destroy();
             m_pause = null;
+        }
+        DORNEMEXReplayController.Destroy();
+        if (DORNEMEX.TrackSupport.DORNEMEXRaceMessageRelayer.IsInstantiated)
+        {
+            Destroy(DORNEMEX.TrackSupport.DORNEMEXRaceMessageRelayer.Instance.gameObject);
         }
         if (s_global == this)
         {

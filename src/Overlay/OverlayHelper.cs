@@ -211,11 +211,21 @@ namespace Overlay
         // Starting sessions.
 
         /// <summary>
+        /// The race display has a movie player in its "RaceIntro" package.
+        /// </summary>
+        static bool has_race_intro_movie()
+        {
+            OverlaySys os = OverlaySys.GetGlobal();
+            return os != null && os.GetVisualLibrary() != null
+                && GetComponentFromVisualPackage<VSMoviePlayer>(os.GetVisualLibrary()["RaceIntro"]) != null;
+        }
+
+        /// <summary>
         /// The intro movie plays before a race that is not a heat, when the display has one.
         /// </summary>
         public static bool ShouldPlayRaceIntroMovie(PhysType.RaceMode rm)
         {
-            return rm == PhysType.RaceMode.RM_RACE && !PhysDLL.HMHeatsAreActive() && !IsSplitscreen() && VSMoviePlayer.TryGlobal() != null;
+            return rm == PhysType.RaceMode.RM_RACE && !PhysDLL.HMHeatsAreActive() && !IsSplitscreen() && has_race_intro_movie();
         }
 
         /// <summary>

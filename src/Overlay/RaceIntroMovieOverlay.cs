@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace Overlay
 {
     /// <summary>
-    /// The race's intro movie, shown until it ends or the player skips it with Primary or Start;
-    /// then the race's own overlay.
+    /// The race's intro movie (started by the race-day overlay's restart), shown until the player
+    /// skips it with Primary or Start; then the race's own overlay.
     /// </summary>
     class RaceIntroMovieOverlay : IOverlay
     {
@@ -23,17 +23,14 @@ namespace Overlay
             switch (k.msg)
             {
                 case Message.Tick:
-                    if (mp == null || !mp.IsMoviePlayingOK())
+                    if (mp == null)
                     {
                         return m_lib[OverlayPolicy.GetInGameOverlay(PhysType.RaceMode.RM_RACE)];
                     }
                     break;
                 case Message.PrimarySelect:
                 case Message.Start:
-                    if (mp != null)
-                    {
-                        mp.StopPlaying();
-                    }
+                    // Leaving hides the package, and the hidden player stops its movie.
                     return m_lib[OverlayPolicy.GetInGameOverlay(PhysType.RaceMode.RM_RACE)];
             }
             return this;

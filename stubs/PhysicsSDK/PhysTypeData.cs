@@ -219,6 +219,16 @@ namespace PhysType
         public float speed;
         public float rpm;
         public float ui_damage_redline_adjusted_rpm;
+
+        /// <summary>
+        /// The car's place in the running order, one-based as in LCarStats.
+        /// </summary>
+        public int place;
+
+        /// <summary>
+        /// How solid the car is drawn: 1 for a racing car, less for a see-through one.
+        /// </summary>
+        public float alpha;
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ namespace DORNEMEX.TrackSupport
     /// <summary>
     /// Hands the race scene's frame messages to the race's services, but only once every
     /// restrictor allows it: then awake once, start once on the next frame, and from then on
-    /// every fixed update, update and GUI pass. Restrictors can be added only before the awake.
+    /// every fixed update, update, late update and GUI pass. Restrictors can be added only before the awake.
     /// </summary>
     public class DORNEMEXRaceMessageRelayer : MonoBehaviour
     {
@@ -18,6 +18,7 @@ namespace DORNEMEX.TrackSupport
         public event Action e_OnFixedUpdate;
         public event Action e_OnGUI;
         public event Action e_OnUpdate;
+        public event Action e_OnLateUpdate;
 
         private List<IMGIRaceMessageRelayRestrictor> m_restrictors = new List<IMGIRaceMessageRelayRestrictor>();
         private bool m_awoken;
@@ -36,6 +37,14 @@ namespace DORNEMEX.TrackSupport
                 }
                 return s_instance;
             }
+        }
+
+        /// <summary>
+        /// A race scene's relayer exists (the game is at the track).
+        /// </summary>
+        public static bool IsInstantiated
+        {
+            get { return s_instance != null; }
         }
 
         /// <summary>
@@ -60,6 +69,7 @@ namespace DORNEMEX.TrackSupport
             e_OnFixedUpdate += () => { };
             e_OnGUI += () => { };
             e_OnUpdate += () => { };
+            e_OnLateUpdate += () => { };
         }
 
         private void OnDestroy()
@@ -108,6 +118,14 @@ namespace DORNEMEX.TrackSupport
                 return;
             }
             e_OnUpdate();
+        }
+
+        private void LateUpdate()
+        {
+            if (m_started)
+            {
+                e_OnLateUpdate();
+            }
         }
 
         private void OnGUI()
