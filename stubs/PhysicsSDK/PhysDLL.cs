@@ -8,9 +8,14 @@ public static class PhysDLL
 {
     // Lifetime.
 
+    /// <summary>
+    /// Starts a race weekend; the stages configured before it are kept.
+    /// </summary>
     public static void PhysicsBegin(GameOptions go, string track_name, string driving_backwards_rule, int random_seed)
     {
+        StageConfiguration sc = RaceSim.s_stage_cfg;
         RaceSim.Reset();
+        RaceSim.s_stage_cfg = sc;
         RaceSim.Begin(go, track_name, random_seed);
     }
 
