@@ -1,0 +1,6 @@
+/// <summary>
+/// The players' driving controls as the physics engine reads them.
+/// </summary>
+public class CMGIInputControlProvider
+{
+}
