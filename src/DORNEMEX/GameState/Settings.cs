@@ -65,11 +65,28 @@ namespace DORNEMEX.GameState
         public class PerPlayerSettings
         {
             public PhysType.CameraTypeEnum cameraType;
+
+            public bool automaticTransmission;
+            public PhysType.ABSBraking absBraking;
+
+            /// <summary>
+            /// Degrees the wheel turns lock to lock (one of the wheel rotation ranges the controller
+            /// settings offer).
+            /// </summary>
+            public int steeringRange;
+
+            public PerPlayerSettings()
+            {
+                automaticTransmission = true;
+                absBraking = PhysType.ABSBraking.AB_LOW;
+                steeringRange = 900;
+            }
         }
 
         /// <summary>
         /// The player's settings as saved: the session choice of each mode, the skill preset, the
-        /// age check and one PerPlayerSettings per local player.
+        /// age check, the audio levels, the driving aids, the AI and draft settings and one
+        /// PerPlayerSettings per local player.
         /// </summary>
         [Serializable]
         public class Data
@@ -101,6 +118,40 @@ namespace DORNEMEX.GameState
             public int effectsVolume;
             public int spotterVolume;
 
+            /// <summary>
+            /// The driving aid preset in use, and the levels (0 to 1 in steps of 0.05, one per
+            /// VSDrivingAids.DrivingAid) of the CUSTOM preset.
+            /// </summary>
+            public VSDrivingAids.Preset drivingAidPreset;
+            public float[] customDrivingAids;
+
+            /// <summary>
+            /// How strongly the draft pulls, on superspeedways and on the other tracks.
+            /// </summary>
+            public PhysType.DraftInfluenceFactor draftFactorSuperSpeedway;
+            public PhysType.DraftInfluenceFactor draftFactorOther;
+
+            /// <summary>
+            /// How the AI drivers race.
+            /// </summary>
+            public PhysType.AIPackSpread aiPackSpread;
+            public PhysType.AIStability aiStability;
+            public PhysType.AIRecovery aiRecovery;
+            public PhysType.AIStartingGridSpread aiStartingGridSpread;
+            public PhysType.AIMechanicalFailures aiMechanicalFailures;
+            public PhysType.AITireWear aiTireWear;
+            public PhysType.AIFuelConsumption aiFuelConsumption;
+
+            /// <summary>
+            /// How much the player's car is helped to recover from an impact.
+            /// </summary>
+            public PhysType.PlayerCollisionRecoveryAid playerCollisionRecoveryAid;
+
+            /// <summary>
+            /// Whether AI drivers pair up with the player in the draft.
+            /// </summary>
+            public bool enableDraftBuddies;
+
             public Data()
             {
                 racePracticeQualify = PQRSetting.OFF;
@@ -115,6 +166,25 @@ namespace DORNEMEX.GameState
                 raceMusicVolume = 10;
                 effectsVolume = 10;
                 spotterVolume = 10;
+
+                drivingAidPreset = VSDrivingAids.Preset.INTERMEDIATE;
+                customDrivingAids = new float[(int)VSDrivingAids.DrivingAid.Num];
+                for (int i = 0; i < customDrivingAids.Length; ++i)
+                {
+                    customDrivingAids[i] = VSDrivingAids.GetDrivingAid(VSDrivingAids.Preset.INTERMEDIATE, (VSDrivingAids.DrivingAid)i);
+                }
+
+                draftFactorSuperSpeedway = PhysType.DraftInfluenceFactor.DIF_NORMAL;
+                draftFactorOther = PhysType.DraftInfluenceFactor.DIF_NORMAL;
+                aiPackSpread = PhysType.AIPackSpread.AIPS_NORMAL;
+                aiStability = PhysType.AIStability.Normal;
+                aiRecovery = PhysType.AIRecovery.Normal;
+                aiStartingGridSpread = PhysType.AIStartingGridSpread.Normal;
+                aiMechanicalFailures = PhysType.AIMechanicalFailures.Normal;
+                aiTireWear = PhysType.AITireWear.ATW_NORMAL;
+                aiFuelConsumption = PhysType.AIFuelConsumption.AFC_NORMAL;
+                playerCollisionRecoveryAid = PhysType.PlayerCollisionRecoveryAid.PCRA_NORMAL;
+                enableDraftBuddies = true;
 
                 perPlayerSettings = new PerPlayerSettings[Consts.MAX_PLAYERS];
                 for (int i = 0; i < perPlayerSettings.Length; ++i)

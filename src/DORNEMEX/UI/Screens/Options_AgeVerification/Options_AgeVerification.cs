@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using UnityEngine;
 using UnityEngine.Timeline;
@@ -114,7 +115,7 @@ namespace DORNEMEX.UI.Screens.Options_AgeVerification
             var birthdate = AgeGate.GetDefaultBirthday();
             // The initial Month selection is the zero-based index of the default birthday's month,
             // stored as a string.
-            my_data.Add(MachDataElementUtil.MakeVListSubDataElement(MONTH_ID, MachDataElementUtil.CreateControlNodes(month_displays), (birthdate.Month - 1).ToString()));
+            my_data.Add(MachDataElementUtil.MakeVListSubDataElement(MONTH_ID, MachDataElementUtil.CreateControlNodes(Enumerable.Range(0, month_displays.Length).ToArray(), month_displays), (birthdate.Month - 1).ToString()));
             my_data.Add(MachDataElementUtil.MakeVListSubDataElement(DAY_ID, MachDataElementUtil.CreateControlNodes(1, 31, 1), birthdate.Day.ToString()));
             // Years run from 125 before the default birthday's year up to that year inclusive,
             // which gives 126 choices.

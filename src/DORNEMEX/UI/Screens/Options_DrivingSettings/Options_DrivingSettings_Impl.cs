@@ -126,7 +126,7 @@ namespace DORNEMEX.UI.Screens.Options_DrivingSettings
                 else
                 {
                     // Get scalars from their preset values.
-                    get_value = delegate(VSDrivingAids.DrivingAid d) {return VSDrivingAids.GetDrivingAid(VSDrivingAids.Preset.CUSTOM, d); };
+                    get_value = delegate(VSDrivingAids.DrivingAid d) {return VSDrivingAids.GetDrivingAid(preset, d); };
                 }
 
                 // Fills every aid slot, indexed by the enum value.
@@ -411,14 +411,14 @@ namespace DORNEMEX.UI.Screens.Options_DrivingSettings
         }
 
         /// <summary>
-        /// Runs on "SetDrivingSettings"; the backup comes after the rows are set so CUSTOM later
-        /// restores these incoming values.
+        /// Runs on "SetDrivingSettings"; the backup comes before the rows are set, since with CUSTOM
+        /// the aid rows are set from it, and so CUSTOM later restores these incoming values.
         /// </summary>
         private void set_drivingsettings(DrivingSettings gs)
         {
-            set_driving_aids(gs);
-
             backup_custom_driver_aid_values(gs);
+
+            set_driving_aids(gs);
         }
 
         private void set_driving_aids(DrivingSettings gs)
@@ -634,9 +634,8 @@ namespace DORNEMEX.UI.Screens.Options_DrivingSettings
         /// </summary>
         public static MachVListBasicControlNode make_percent_control_node(float percent)
         {
-            // Depends on float formatting: a value like 0.15f times 100 may not print as a whole
-            // number.
-            String id = (percent * 100f).ToString();
+            // Rounded, since a value like 0.15f times 100 does not print as a whole number.
+            String id = Mathf.RoundToInt(percent * 100f).ToString();
             return new MachVListBasicControlNode(id, id, percent);
         }
     }

@@ -10,14 +10,14 @@ using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using TMPro;
 
-using TrackAIFactorType = TrackSettingsConfig.AIFactorType;
-using TrackWearFactorType = TrackSettingsConfig.WearFactorType;
-using TrackRaceLengthType = TrackSettingsConfig.RaceLengthType;
-using TrackDamageType = TrackSettingsConfig.DamageSettings;
-using TrackFlagType = TrackSettingsConfig.FlagSettingsType;
+using TrackAIFactorType = DORNEMEX.TrackSettingsConfig.AIFactorType;
+using TrackWearFactorType = DORNEMEX.TrackSettingsConfig.WearFactorType;
+using TrackRaceLengthType = DORNEMEX.TrackSettingsConfig.RaceLengthType;
+using TrackDamageType = DORNEMEX.TrackSettingsConfig.DamageSettings;
+using TrackFlagType = DORNEMEX.TrackSettingsConfig.FlagSettingsType;
 using TrackPlayerTireWear = PhysType.PlayerTireWear;
 using TrackPlayerTireWearGripFalloff = PhysType.PlayerTireWearGripFalloff;
-using TrackStageType = TrackSettingsConfig.EnableStagesType;
+using TrackStageType = DORNEMEX.TrackSettingsConfig.EnableStagesType;
 
 using Debug = UnityEngine.Debug;
 
