@@ -47,15 +47,14 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
-        /// Where a platform can send a mixer's sound; a platform's caps combine the outputs it has.
+        /// What the hat over the car ahead shows: nothing, the driver's name and position, or those
+        /// and the rival, friend, hot and cold icons.
         /// </summary>
-        [Flags]
-        public enum SpeakerOutput
+        public enum CarHatSetting
         {
-            NONE = 0,
-            SPEAKERS = 1,
-            CONTROLLER = 2,
-            HEADPHONES = 4
+            OFF,
+            SIMPLE,
+            FULL
         }
 
         /// <summary>
@@ -109,6 +108,18 @@ namespace DORNEMEX.GameState
 
             public PerPlayerSettings[] perPlayerSettings;
 
+            public CarHatSetting carHats;
+
+            /// <summary>
+            /// 0 turns the depth of field of replays off.
+            /// </summary>
+            public int replayDepthOfFieldEnabled;
+
+            /// <summary>
+            /// Scale of the interface on screen; 1 is the layout size.
+            /// </summary>
+            public float screenScaleFactor;
+
             /// <summary>
             /// Audio levels, each 0 (silent) to 10: music in the menus, music while racing, the
             /// sound effects and the spotter.
@@ -161,6 +172,9 @@ namespace DORNEMEX.GameState
                 experience = Experience.Normal;
                 playerAgeIsVerified = false;
                 defaultRating = DEFAULT_RATING;
+                carHats = CarHatSetting.FULL;
+                replayDepthOfFieldEnabled = 1;
+                screenScaleFactor = 1.0f;
 
                 musicVolume = 10;
                 raceMusicVolume = 10;
