@@ -1,5 +1,4 @@
 using System.Collections;
-using DORNEMEX.AudioSystem;
 using DORNEMEX.Utility.Coroutines;
 using UnityEngine;
 
@@ -27,6 +26,12 @@ namespace DORNEMEX.UI.MachUI
         /// the transition has played.
         /// </summary>
         protected bool m_should_block_on_transtion_off = true;
+
+        /// <summary>
+        /// Cleared while the screen must not be taken from the user (a tab root still waiting on
+        /// its tabs' network calls).
+        /// </summary>
+        protected bool m_interruptible = true;
 
         private readonly string m_screen_id;
         private readonly HandlerAction m_action_to_enter;
@@ -79,7 +84,18 @@ namespace DORNEMEX.UI.MachUI
         }
 
         /// <summary>
-        /// The menu sound that goes with an action: accept, option (alternate), back, error.
+        /// Runs the action with the menus taking no input until it has ended.
+        /// </summary>
+        protected IEnumerator DoBlockingAction(IEnumerator action)
+        {
+            bool was_enabled = InputSys.Global().IsUIEnabled();
+            InputSys.Global().SetUIEnabled(false);
+            yield return action;
+            InputSys.Global().SetUIEnabled(was_enabled);
+        }
+
+        /// <summary>
+        /// Plays the menu sound of a choice: accepting, going back, or an alternative option.
         /// </summary>
         protected void play_sound(HandlerAction action)
         {
@@ -88,31 +104,16 @@ namespace DORNEMEX.UI.MachUI
                 case HandlerAction.HA_ACCEPT:
                 case HandlerAction.HA_ACCEPT_NO_ANIM:
                 case HandlerAction.HA_CONFIRM:
-                    DORNEMEXAudio.PlayUISound(UISound.Action);
-                    break;
-                case HandlerAction.HA_OPTION:
-                    DORNEMEXAudio.PlayUISound(UISound.AltAction);
+                    DORNEMEX.AudioSystem.DORNEMEXAudio.PlayUISound(DORNEMEX.AudioSystem.UISound.Action);
                     break;
                 case HandlerAction.HA_BACK:
                 case HandlerAction.HA_BACK_ALT:
-                    DORNEMEXAudio.PlayUISound(UISound.Back);
+                    DORNEMEX.AudioSystem.DORNEMEXAudio.PlayUISound(DORNEMEX.AudioSystem.UISound.Back);
                     break;
-                case HandlerAction.HA_ERROR:
-                    DORNEMEXAudio.PlayUISound(UISound.Bonk);
-                    break;
-                default:
+                case HandlerAction.HA_OPTION:
+                    DORNEMEX.AudioSystem.DORNEMEXAudio.PlayUISound(DORNEMEX.AudioSystem.UISound.AltAction);
                     break;
             }
-        }
-
-        /// <summary>
-        /// Hands back routine for the caller to yield, noting in did_yield that this pass of the
-        /// update has waited, so it does not wait a frame more at its end.
-        /// </summary>
-        protected IEnumerator update_yield(IEnumerator routine, ref bool did_yield)
-        {
-            did_yield = true;
-            return routine;
         }
 
         #region Overridables
