@@ -8,7 +8,6 @@ using DORNEMEX.Game;
 using DORNEMEX.CarManager;
 using DORNEMEX.Utility.MemCard;
 using DORNEMEX.Types;
-using DORNEMEX.UI.Screens.Garage;
 
 namespace DORNEMEX.GameState
 {
