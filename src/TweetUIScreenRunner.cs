@@ -6,7 +6,6 @@ using DORNEMEX.UI.Attach;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Popups.Career_TweetFeed_Popup;
-using DORNEMEX.UI.Screens.Popups.Career_TweetFeed_Single_Popup;
 using DORNEMEX.Utility;
 using DORNEMEX.Utility.MemCard;
 using System.Collections;
@@ -81,7 +80,7 @@ public class TweetUIScreenRunner
 
          // Save() is called only after every tweet is marked viewed, so that saved state includes
          // them.
-         var tweetFeedHandler = new Career_TweetFeed_PopupHandler(tweet_messages, useAccept: true);
+         var tweetFeedHandler = new Career_TweetFeed_PopupHandler(tweet_messages, is_last_popup: true);
          yield return MachUIWindowManager.DoScreen(tweetFeedHandler, MemCardSystem.Save());
       }
    }

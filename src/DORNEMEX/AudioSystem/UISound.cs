@@ -37,6 +37,9 @@ namespace DORNEMEX.AudioSystem {
         CountFast,
         InRaceUI,
         PracticeGoalHit,
+        Tiktok,
+        TikTokEnd,
+        PositionPoint,
         /// <summary>
         /// MAX must stay last; it marks the entry count, so new sounds go above it or every loop
         /// and array sized by MAX misses them.

@@ -21,7 +21,6 @@ using DORNEMEX.UI.Screens.Career_IntroHub;
 using DORNEMEX.UI.Screens.Career_SponsorSelection;
 using DORNEMEX.UI.Screens.Career_TabRoot;
 using DORNEMEX.UI.Screens.Career_Agent;
-using DORNEMEX.UI.Screens.Career_Agent.Spawnables;
 using DORNEMEX.UI.Screens.Common_CharacterCreator;
 using DORNEMEX.UI.Screens.Common_PaintKit;
 using DORNEMEX.Utility;
@@ -32,7 +31,6 @@ using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Attach;
 using DORNEMEX.UI.Screens.Options_MachAdjustSettings;
 using DORNEMEX.UI.Screens.Options_TabRoot;
-using DORNEMEX.GameState.Ext;
 using DORNEMEX.UI.Screens.Common_SeasonStandings;
 
 namespace DORNEMEX.UI
@@ -801,7 +799,7 @@ namespace DORNEMEX.UI
 						// shown. Otherwise a variant is shown that also offers adding a series.
 						if( career_progress_pre.AreSeriesAvailableToRace() || Policy.IsDemoBuild() )
 						{
-							Career_PostSeasonConfirmHandler screen = new Career_PostSeasonConfirmHandler( HandlerAction.HA_PRESENT );
+							Career_PostSeasonConfirmHandler screen = new Career_PostSeasonConfirmHandler( HandlerAction.HA_PRESENT, false );
 							List<IEnumerator> screenParams = new List<IEnumerator>();
 							screenParams.Add( maybe_stop_loading_in_transition() );
 

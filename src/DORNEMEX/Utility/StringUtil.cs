@@ -123,9 +123,13 @@ namespace DORNEMEX.Utility
 			}
 		}
 
-		public static string ConvertWeekdayToString(DayOfWeek day)
+		/// <summary>
+		/// The career calendar's day as it reads in a sentence, e.g. SATURDAY gives "Saturday".
+		/// </summary>
+		public static string ConvertWeekdayToString(DORNEMEX.GameState.DayOfWeek day)
 		{
-			return day.ToString();
+			string name = day.ToString();
+			return name.Substring(0, 1) + name.Substring(1).ToLowerInvariant();
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.AudioSystem;
 using DORNEMEX.Utility.Coroutines;
 using UnityEngine;
 
@@ -75,6 +76,43 @@ namespace DORNEMEX.UI.MachUI
         {
             m_input_state.Clear();
             MachUIWindowManager.GetFocusControls().ClearButtonHits();
+        }
+
+        /// <summary>
+        /// The menu sound that goes with an action: accept, option (alternate), back, error.
+        /// </summary>
+        protected void play_sound(HandlerAction action)
+        {
+            switch (action)
+            {
+                case HandlerAction.HA_ACCEPT:
+                case HandlerAction.HA_ACCEPT_NO_ANIM:
+                case HandlerAction.HA_CONFIRM:
+                    DORNEMEXAudio.PlayUISound(UISound.Action);
+                    break;
+                case HandlerAction.HA_OPTION:
+                    DORNEMEXAudio.PlayUISound(UISound.AltAction);
+                    break;
+                case HandlerAction.HA_BACK:
+                case HandlerAction.HA_BACK_ALT:
+                    DORNEMEXAudio.PlayUISound(UISound.Back);
+                    break;
+                case HandlerAction.HA_ERROR:
+                    DORNEMEXAudio.PlayUISound(UISound.Bonk);
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Hands back routine for the caller to yield, noting in did_yield that this pass of the
+        /// update has waited, so it does not wait a frame more at its end.
+        /// </summary>
+        protected IEnumerator update_yield(IEnumerator routine, ref bool did_yield)
+        {
+            did_yield = true;
+            return routine;
         }
 
         #region Overridables

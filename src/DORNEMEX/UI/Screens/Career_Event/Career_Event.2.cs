@@ -4,15 +4,12 @@ using DORNEMEX.GameState;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
 using DORNEMEX.UI.Elements;
-using DORNEMEX.UI.Legacy;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Career_Garage;
 using DORNEMEX.UI.Screens.Popups;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
 using DORNEMEX.Utility;
 using UnityEngine;
-using DORNEMEX.UI.Screens.Career_Calendar;
-using DORNEMEX.UI.Screens.Career_TeamScouting;
 using TMPro;
 
 namespace DORNEMEX.UI.Screens.Career_Event

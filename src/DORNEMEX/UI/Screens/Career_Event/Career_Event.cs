@@ -242,6 +242,14 @@ namespace DORNEMEX.UI.Screens.Career_Event
             }
         }
 
+        /// <summary>
+        /// Makes the display's object live, so its present animation is seen.
+        /// </summary>
+        private void show_screen()
+        {
+            m_animator.gameObject.SetActive(true);
+        }
+
         private IEnumerator animate_display_off()
         {
             // The flag is cleared before the sequence plays, so a second hide request that arrives

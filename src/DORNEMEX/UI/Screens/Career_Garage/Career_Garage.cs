@@ -2,7 +2,6 @@ using DORNEMEX.GameState;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
-using DORNEMEX.UI.Legacy;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.UI.Screens.Career_Inventory;
 using DORNEMEX.UI.Screens.Career_PartCatalog;
@@ -12,7 +11,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX.Types;
 using DORNEMEX.UI.Screens.Career_TabRoot;
-using DORNEMEX.UI.Screens.Career_TeamScouting;
+using DORNEMEX.AudioSystem;
 using TMPro;
 
 namespace DORNEMEX.UI.Screens.Career_Garage
@@ -347,7 +346,9 @@ namespace DORNEMEX.UI.Screens.Career_Garage
           car_part_packet = m_screen.GetValue<CarPartPacket>("GetSelectedPayload");
 
           inventory_handler = new Career_InventoryHandler(car_part_packet.carPart.partType, HandlerAction.HA_ACCEPT);
+          m_is_subscreen_popup_active = true;
           yield return MachUIWindowManager.DoScreen(inventory_handler);
+          m_is_subscreen_popup_active = false;
 
           if (inventory_handler.GetReturnValue().actionToExit == HandlerAction.HA_ACCEPT)
           {

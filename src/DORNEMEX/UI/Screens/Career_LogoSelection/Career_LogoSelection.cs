@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using DORNEMEX.GameState;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
-using DORNEMEX.UI.Screens.Career_Launch;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.MachUI;

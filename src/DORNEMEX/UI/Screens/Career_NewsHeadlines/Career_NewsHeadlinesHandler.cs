@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-using DORNEMEX.Common.Visual;
 using DORNEMEX.Types;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
@@ -58,7 +57,7 @@ namespace DORNEMEX.UI.Screens.Career_NewsHeadlines
 				set_subtitle(m_desired_series, m_news_display_info.subHeadline);
 
 				// Only the generic-photo style swaps the main driver image for the news persona.
-				if (m_news_display_info.newsMessageStyle == NewsMessageStyle.GENERIC_PHOTO)
+				if (m_news_display_info.newsMessageStyle == NewsMessageStyle.SINGLE)
 				{
 					if (m_news_display_info.persona != null)
 					{

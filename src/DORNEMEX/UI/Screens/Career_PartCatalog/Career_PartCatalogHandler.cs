@@ -119,7 +119,7 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 
 							// Only the ACCEPT option also installs the part; plain purchase leaves
 							// it uninstalled.
-							if (confirm_popup.retval.option == MachPopupReturn.MachPopupOptions.ACCEPT)
+							if (confirm_popup.retval.option == OptionChosen.OPTION1)
 							{ 
 								cp.InstallCarPart(league, player_bay_idx, m_car_part_type, car_part_catalog_packet.carPart.id);
 							}
@@ -279,7 +279,7 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 			// Equal performance falls through to the name comparison.
 			if (a.carPart.performanceSkillMax != b.carPart.performanceSkillMax)
 			{
-				return sort_by_performance(b, a);
+				return sort_by_performance(a, b);
 			}
 
 			return sort_by_name(a, b);

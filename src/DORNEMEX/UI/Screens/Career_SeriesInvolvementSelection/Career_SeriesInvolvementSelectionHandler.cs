@@ -1,9 +1,7 @@
-using PROFILE;
 using System.Collections;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.GameState;
-using Analytics.CareerEvents;
 
 using DORNEMEX.Utility;
 

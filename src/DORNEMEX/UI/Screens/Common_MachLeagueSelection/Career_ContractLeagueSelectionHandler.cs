@@ -1,5 +1,3 @@
-using Game.SceneManagerImplementation;
-using MenuPageIOC;
 using DORNEMEX;
 using DORNEMEX.Types;
 using DORNEMEX.UI.Screens.Popups.MachPopup;
@@ -108,7 +106,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 							"Are you sure you want to sign with a different team?",
 							"View Contracts",
 							"Cancel",
-							isLarge: true );
+							is_last_popup: true );
 
 						yield return MachUIWindowManager.DoScreen( sign_again_popup );
 

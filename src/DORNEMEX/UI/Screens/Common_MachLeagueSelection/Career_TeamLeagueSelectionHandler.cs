@@ -1,9 +1,6 @@
-using Game.SceneManagerImplementation;
-using MenuPageIOC;
 using DORNEMEX;
 using DORNEMEX.Types;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Data.AccessibilityUtil;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.Elements.MachElements;
 using System.Collections;

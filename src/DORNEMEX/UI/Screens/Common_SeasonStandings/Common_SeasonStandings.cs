@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 using TMPro;
-using DORNEMEX.Assets.LegendsResource;
 
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.Elements.MachElements;

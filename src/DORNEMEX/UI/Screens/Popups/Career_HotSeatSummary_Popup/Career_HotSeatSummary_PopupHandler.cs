@@ -6,6 +6,7 @@ using DORNEMEX.GameState;
 using DORNEMEX.UI;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.Utility;
+using DORNEMEX.Utility.Coroutines;
 
 namespace DORNEMEX.UI.Screens.Popups.Career_HotSeatSummary_Popup
 {

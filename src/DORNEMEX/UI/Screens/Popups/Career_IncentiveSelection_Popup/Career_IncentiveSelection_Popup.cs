@@ -7,7 +7,6 @@ using DORNEMEX.UI.Screens;
 using DORNEMEX.UI.Elements.MachElements;
 using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.MachUI;
-using DORNEMEX.UI.Screens.Popups._5Office_Conversation_Popup;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.Utility;
 using DORNEMEX.GameState;

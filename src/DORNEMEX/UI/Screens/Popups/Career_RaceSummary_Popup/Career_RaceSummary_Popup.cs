@@ -6,6 +6,7 @@ using DORNEMEX.GameState;
 using DORNEMEX.UI.Elements;
 using DORNEMEX.UI.MachUI;
 using DORNEMEX.Utility;
+using DORNEMEX.Utility.Coroutines;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;

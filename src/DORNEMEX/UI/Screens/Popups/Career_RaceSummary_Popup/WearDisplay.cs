@@ -67,7 +67,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_RaceSummary_Popup
             if (currentNumber > -1)
             {
                 var thresholdColor = CareerProgressUtil.GetPartConditionThresholdColor(startCondition);
-                m_warning.SetActive(startCondition >= CarPartConditionStatus.Low);
+                m_warning.SetActive(startCondition >= CarPartConditionStatus.CPCS_POOR);
 
 
                 m_max_stat = maxNumber;
@@ -211,7 +211,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_RaceSummary_Popup
 
             // This runs whether or not an animation played, so the warning always reflects the
             // returned condition.
-            m_warning.SetActive(return_status >= CarPartConditionStatus.Low);
+            m_warning.SetActive(return_status >= CarPartConditionStatus.CPCS_POOR);
         }
         #endregion
     }
