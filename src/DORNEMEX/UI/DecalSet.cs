@@ -1,0 +1,11 @@
+namespace DORNEMEX.UI
+{
+    /// <summary>
+    /// The decal sets of the main decal bundle a career car takes its decals from (a sprite
+    /// finder's set): the sponsor logos a career team runs.
+    /// </summary>
+    public enum DecalSet
+    {
+        DECAL_SET_CAREER_SPONSORSHIP
+    }
+}
