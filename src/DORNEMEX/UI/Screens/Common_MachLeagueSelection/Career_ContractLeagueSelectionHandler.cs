@@ -105,8 +105,7 @@ namespace DORNEMEX.UI.Screens.Common_MachLeagueSelection
 							"Sign Different Contract",
 							"Are you sure you want to sign with a different team?",
 							"View Contracts",
-							"Cancel",
-							is_last_popup: true );
+							"Cancel" );
 
 						yield return MachUIWindowManager.DoScreen( sign_again_popup );
 
