@@ -40,6 +40,8 @@ namespace DORNEMEX.AudioSystem {
         Tiktok,
         TikTokEnd,
         PositionPoint,
+        Uh_Oh_001,
+        Cosmetic_Scanner_Pulse_001,
         /// <summary>
         /// MAX must stay last; it marks the entry count, so new sounds go above it or every loop
         /// and array sized by MAX misses them.

@@ -44,7 +44,7 @@ namespace DORNEMEX.UI.Elements.MachElements
                 m_current_performance.text = "+" + cp_display_info.performanceSkill.ToString();
                 m_max_performance.text = " / " + cp_display_info.performanceSkillMax.ToString();
                 // The warning shows at ThresholdCrit and at any status ordered above it.
-                m_warning.SetActive(cp_display_info.conditionStatus >= CarPartCondition.ThresholdCrit);
+                m_warning.SetActive(cp_display_info.conditionStatus >= DORNEMEX.Game.CarPartConditionStatus.CPCS_POOR);
                 Color text_color = CareerProgressUtil.GetPartConditionThresholdColor(cp_display_info.conditionStatus);
                 m_status.color = text_color;
                 m_current_performance.color = text_color;
