@@ -1,12 +1,10 @@
 using DORNEMEX;
-using DORNEMEX.IO;
-using DORNEMEX.IO.Models;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using DLLBridge;
 using UnityEngine;
-using PhysDLLExt;
 using NHostData;
+using GameState = DORNEMEX.GameState;
 
 /// <summary>
 /// Owns the race-session services for one track; do_awake builds them, do_start starts the race,
