@@ -998,6 +998,7 @@ namespace DORNEMEX.UI
 			{
 				if (i != (int)DecalSlot.SLOT_NUMBER)
 				{
+					paint_kit_def.decals[i] = paint_kit_def.decals[i] ?? new PaintKitCarTextureBuilder.SpriteFinderData();
 					paint_kit_def.decals[i].asset_bundle_idx = (int)(DecalAssetBundleIndex.DECAL_ASSET_NGMP_MAIN);
 					paint_kit_def.decals[i].set = (int)(DecalSet.DECAL_SET_CAREER_SPONSORSHIP);
 					paint_kit_def.decals[i].idx_in_set = team.sponsor.paintKitSponsorLogoIdx;
