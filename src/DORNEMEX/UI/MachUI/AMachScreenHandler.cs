@@ -116,6 +116,16 @@ namespace DORNEMEX.UI.MachUI
             }
         }
 
+        /// <summary>
+        /// Hands back routine for the caller to yield, noting in did_yield that this pass of the
+        /// update has waited, so it does not wait a frame more at its end.
+        /// </summary>
+        protected IEnumerator update_yield(IEnumerator routine, ref bool did_yield)
+        {
+            did_yield = true;
+            return routine;
+        }
+
         #region Overridables
 
         protected virtual void mach_init()
