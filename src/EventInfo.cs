@@ -102,6 +102,10 @@ public class EventInfo : ScriptableObject, IEventInfo {
 
 	public EventId id { get { return _id_asset.id; } }
 
+	public bool IsEventFromBaseSet() {
+		return string.IsNullOrEmpty( _unlockKey );
+	}
+
 	/// <summary>
 	/// Explicit interface implementation, so it is callable only through IEventInfo.
 	/// </summary>

@@ -51,4 +51,8 @@ public interface IEventInfo: IIdResourceType<EventId>
    string unlockKey { get; }
 
    bool IsPresentInMultiplayerEventSet(EventSetType t);
+   /// <summary>
+   /// An event of the base game, not one a DLC unlocks.
+   /// </summary>
+   bool IsEventFromBaseSet();
 }

@@ -51,7 +51,7 @@ public class LeagueManager : InterfaceSingleton<LeagueManager, ILeagueManager>, 
     /// </summary>
     private static IEnumerator load_warehouse(GameYearManager.GameYear y)
     {
-        GameObject appman_go = Globals.AppManager.GetAppManagerGameObject();
+        GameObject appman_go = DORNEMEX.Globals.AppManager.GetAppManagerGameObject();
         ResourceRequest req = DORNEMEXResources.LoadAsyncForGameYear("LeagueInfoWarehouse", y);
         yield return req;
 

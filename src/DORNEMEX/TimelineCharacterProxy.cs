@@ -126,7 +126,7 @@ namespace DORNEMEX
 
 			if (m_cast_member_object == null)
 			{
-				DebugUtilities.DebugLogError("Could not find a character named " + m_cast_member_name);
+				Log.Error("Could not find a character named " + m_cast_member_name);
 			}
 		}
 

@@ -339,7 +339,7 @@ namespace DORNEMEX.GameState
             if( u.hasPrerequisite )
             {
                 // Only asserts; the upgrade is still added even when its prerequisite is missing.
-                DORNEMEX.SuperLog.Assert( upgrades_contains( u.prerequisite ), $"Error - cannot apply {upgrade} until {u.prerequisite} has been applied!" );
+                DORNEMEX.Log.AssertSlow( upgrades_contains( u.prerequisite ), $"Error - cannot apply {upgrade} until {u.prerequisite} has been applied!" );
             }
 
             m_data.upgrades.Add( new ScaledUpgrade( upgrade, upgrade_mod_amount ) );

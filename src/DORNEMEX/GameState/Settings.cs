@@ -58,6 +58,15 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
+        /// How a wheel player changes gear: with the paddles, or with a shifter (free shifting).
+        /// </summary>
+        public enum ShiftType
+        {
+            PADDLES,
+            SHIFTER
+        }
+
+        /// <summary>
         /// The settings each local player keeps for themselves.
         /// </summary>
         [Serializable]
@@ -74,11 +83,22 @@ namespace DORNEMEX.GameState
             /// </summary>
             public int steeringRange;
 
+            public ShiftType wheelShiftType;
+            public bool wheelClutchOn;
+
+            /// <summary>
+            /// How fast the pedals reach full throttle and brake, as the physics reads them.
+            /// </summary>
+            public float throttleRate;
+            public float brakeRate;
+
             public PerPlayerSettings()
             {
                 automaticTransmission = true;
                 absBraking = PhysType.ABSBraking.AB_LOW;
                 steeringRange = 900;
+                throttleRate = 1.0f;
+                brakeRate = 1.0f;
             }
         }
 

@@ -11,7 +11,7 @@ namespace DORNEMEX.Platform.Null
     {
         public IEnumerator DisplayMessage(string msg)
         {
-            Debug.Log(msg);
+            UnityEngine.Debug.Log(msg);
             yield break;
         }
 

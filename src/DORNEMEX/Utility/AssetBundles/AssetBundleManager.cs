@@ -55,7 +55,7 @@ namespace DORNEMEX.Utility.AssetBundles
 
             if (lb.bundle == null)
             {
-                Debug.LogError("AssetBundleManager: could not load bundle " + bundle_name);
+                UnityEngine.Debug.LogError("AssetBundleManager: could not load bundle " + bundle_name);
             }
         }
 
@@ -64,7 +64,7 @@ namespace DORNEMEX.Utility.AssetBundles
             LoadedBundle lb;
             if (!s_bundles.TryGetValue(bundle_name, out lb) || lb.bundle == null)
             {
-                Debug.LogError("AssetBundleManager: bundle " + bundle_name + " is not loaded");
+                UnityEngine.Debug.LogError("AssetBundleManager: bundle " + bundle_name + " is not loaded");
                 return null;
             }
             return lb.bundle;

@@ -182,7 +182,7 @@ namespace DORNEMEX.Utility.MemCard
             IMemCardTransport transport = get_transport();
             if (transport == null)
             {
-                Debug.LogError("MemCardSystem: no memory card transport, nothing saved");
+                UnityEngine.Debug.LogError("MemCardSystem: no memory card transport, nothing saved");
                 yield break;
             }
 
@@ -216,7 +216,7 @@ namespace DORNEMEX.Utility.MemCard
 
             if (!read.HasValue())
             {
-                Debug.Log("MemCardSystem: no save " + save_id);
+                UnityEngine.Debug.Log("MemCardSystem: no save " + save_id);
                 yield break;
             }
 
@@ -227,13 +227,13 @@ namespace DORNEMEX.Utility.MemCard
             }
             catch (Exception e)
             {
-                Debug.LogError("MemCardSystem: save " + save_id + " cannot be read: " + e.Message);
+                UnityEngine.Debug.LogError("MemCardSystem: save " + save_id + " cannot be read: " + e.Message);
                 yield break;
             }
 
             if (file == null || file.fileVersion != FILE_VERSION || file.blocks == null)
             {
-                Debug.LogError("MemCardSystem: save " + save_id + " is not of this game's layout");
+                UnityEngine.Debug.LogError("MemCardSystem: save " + save_id + " is not of this game's layout");
                 yield break;
             }
 
@@ -243,7 +243,7 @@ namespace DORNEMEX.Utility.MemCard
                 blocks[b.name] = b;
             }
 
-            Debug.Log("MemCardSystem: loaded save " + save_id);
+            UnityEngine.Debug.Log("MemCardSystem: loaded save " + save_id);
             yield return blocks;
         }
 
@@ -274,11 +274,11 @@ namespace DORNEMEX.Utility.MemCard
             IMemCardTransport transport = get_transport();
             if (transport == null)
             {
-                Debug.LogError("MemCardSystem: no memory card transport, nothing loaded");
+                UnityEngine.Debug.LogError("MemCardSystem: no memory card transport, nothing loaded");
                 yield break;
             }
 
-            Debug.Log("MemCardSystem: looking for a save");
+            UnityEngine.Debug.Log("MemCardSystem: looking for a save");
 
             ProductiveCoroutine<Dictionary<string, Block>> agnostic = new ProductiveCoroutine<Dictionary<string, Block>>(read_file(transport, GAME_YEAR_AGNOSTIC_SAVE_ID));
             yield return agnostic;
@@ -307,7 +307,7 @@ namespace DORNEMEX.Utility.MemCard
 
             if (new_profile)
             {
-                Debug.Log("MemCardSystem: no save found, saving a new profile");
+                UnityEngine.Debug.Log("MemCardSystem: no save found, saving a new profile");
                 yield return save();
             }
         }
