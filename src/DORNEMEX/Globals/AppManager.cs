@@ -29,6 +29,7 @@ namespace DORNEMEX.Globals
             TRACK_PROJECT
         }
 
+        private const string CAR_MANAGER_PREFAB = "Cars/CarManager";
         private const string UI_CAR_PREFAB = "Cars/UICar";
 
         /// <summary>
@@ -77,9 +78,29 @@ namespace DORNEMEX.Globals
         {
             LoadingIndicator.PushLoad("Boot");
 
+            // The platform first: the Steam features make their system object here.
+            yield return PlatformProxy.PlatformInit();
+
+            // Every game state registers its save block as it is made.
+            Util.Ignore(BaseSingleton<MemCardSystem>.Instance);
+
             // The league data: every other system reads its league, events and personas.
             LeagueManager league_manager = (LeagueManager)InterfaceSingleton<LeagueManager, ILeagueManager>.Instance;
             yield return league_manager.Init();
+            BaseSingleton<GameDataManager>.Instance.InitializeGameData();
+
+            CreateSysGameObject("GSProxy").AddComponent<GSProxy>();
+            while (!GSProxy.IsInited())
+            {
+                yield return null;
+            }
+
+            // The cars after the league data; the UI car waits for them.
+            Instantiate(Resources.Load<GameObject>(CAR_MANAGER_PREFAB), transform);
+            yield return CarAppearanceManager.Instance.SetupManager();
+
+            yield return PlatformProxy.UserBegin();
+            yield return MemCardSystem.Load();
 
             create_front_end_objects();
 
