@@ -1,4 +1,8 @@
+using System;
+using System.IO;
+using System.Reflection;
 using DORNEMEX.Globals;
+using DORNEMEX.Types;
 using UnityEngine;
 using Xunit;
 
@@ -6,25 +10,65 @@ namespace Game.Tests
 {
     /// <summary>
     /// Starts the program as the host does: the boot object on a fresh player, frames until the
-    /// boot is done.
+    /// boot is done. Each start is a new run of the program: the game's singletons are dropped
+    /// first. The game keeps its files in the given folder (a new one when none is given), so a
+    /// second start on the same folder finds what the first one saved.
     /// </summary>
     public static class Boot
     {
-        public static void Start()
+        public static string Start(string data_dir = null)
         {
             Player.Reset();
+            drop_singletons();
+            Steamworks.SteamStandIn.Reset();
+            data_dir = data_dir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Player.ContentRoot = Program.FindContent();
+            Player.PersistentDataPath = Path.Combine(data_dir, "persistent");
+            Steamworks.SteamStandIn.UserDataPath = Path.Combine(data_dir, "steam");
             new GameObject("AppManager").AddComponent<AppManager>();
             RunUntil(AppManager.IsInited, 600);
+            return data_dir;
         }
 
-        public static void RunUntil(System.Func<bool> done, int max_frames)
+        public static void RunUntil(Func<bool> done, int max_frames)
         {
             for (int i = 0; i < max_frames && !done(); ++i)
             {
                 Player.Frame();
             }
             Assert.True(done(), "not done after " + max_frames + " frames");
+        }
+
+        /// <summary>Frames, pressing each key in turn with a few frames between them.</summary>
+        public static void Press(params KeyCode[] keys)
+        {
+            foreach (KeyCode k in keys)
+            {
+                Player.PressKey(k);
+                Frames(30);
+            }
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; ++i)
+            {
+                Player.Frame();
+            }
+        }
+
+        private static void drop_singletons()
+        {
+            foreach (Type t in typeof(AppManager).Assembly.GetTypes())
+            {
+                for (Type b = t.BaseType; b != null; b = b.BaseType)
+                {
+                    if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(BaseSingleton<>) && !b.ContainsGenericParameters)
+                    {
+                        b.GetField("s_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                    }
+                }
+            }
         }
     }
 
