@@ -1,12 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DORNEMEX.CompetitionModels;
-using DORNEMEX.GameStateModels;
-using DORNEMEX.GarageStateModels;
-using NHostCarData;
-using NHostCarData.Helpers;
-using NHostTrackReqs;
-using NHostTrackReqs.Helpers;
 using UnityEngine;
 
 namespace DORNEMEX

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DORNEMEX.CompetitionModels;
 using DORNEMEX.GameState;
-using DORNEMEX.GameStateModels;
 using NHostData;
 
 

@@ -1,6 +1,4 @@
 // CarUpgrades is found through the same usings as UpgradeCollection, the implementation.
-using DORNEMEX.CompetitionModels;
-using DORNEMEX.GameStateModels;
 using NHostData;
 
 namespace DORNEMEX.GameState
