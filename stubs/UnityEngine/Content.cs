@@ -87,6 +87,10 @@ namespace UnityEngine
                     return go.transform;
                 }
                 o = Player.CreateComponent(go, t);
+                if (parent != null)
+                {
+                    AddViewParts((Component)o);
+                }
                 parent = parent != null ? go.transform : null;
             }
             else
@@ -112,7 +116,9 @@ namespace UnityEngine
         /// the path of a serialized field of the view's script (field names joined by dots, through
         /// the blank objects it references) to the parts made there, each a blank object
         /// {"$type": .., "name": .., "position": [x, y]}. A Transform or GameObject field gets them
-        /// as its children; an array or list field is filled with them.
+        /// as its children; an array or list field is filled with them. The empty path names the
+        /// view's own object: its parts are components added to it (an element script's prefab
+        /// carries them beside it). A blank element of a view gets the parts of its script too.
         /// </summary>
         internal static void AddViewParts(Component view)
         {
@@ -125,6 +131,14 @@ namespace UnityEngine
             {
                 foreach (JsonProperty p in doc.RootElement.EnumerateObject())
                 {
+                    if (p.Name.Length == 0)
+                    {
+                        foreach (JsonElement e in p.Value.EnumerateArray())
+                        {
+                            Player.CreateComponent(view.gameObject, FindType(e.GetProperty("$type").GetString()));
+                        }
+                        continue;
+                    }
                     object owner = view;
                     System.Reflection.FieldInfo field = null;
                     foreach (string name in p.Name.Split('.'))

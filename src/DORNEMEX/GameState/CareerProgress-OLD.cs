@@ -322,7 +322,7 @@ namespace DORNEMEX.GameState
 
             LeagueType league = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueInfo().leagueType;
             TeamChassis chassis = get_race_chassis();
-            float pRating = get_chassis_rating(chassis) * 100.0f / TeamChassis.STAT_MAX;
+            float pRating = get_chassis_rating(chassis);
             ISimRaceModel race_model = new SimpleSimRaceModel(season_progress, roster, pRating);
             IStandingsResultsHandler standings_handler = this;
             // Results are submitted before they are committed through the model's handler.

@@ -159,10 +159,14 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
             {
             }
 
+            /// <summary>
+            /// A new paint kit: white paint and number, the first number of the game data.
+            /// </summary>
             public PaintKitDefinition(CarModel model, LeagueType league)
             {
                 this.model = model;
                 this.league = league;
+                car_number = BaseSingleton<GameDataManager>.Instance.careerCarNumberList[0].id;
             }
 
             private static DORNEMEXColorPickerColor default_color()
