@@ -19,6 +19,8 @@ namespace Game.Tests
         public static string Start(string data_dir = null)
         {
             Player.Reset();
+            DORNEMEX.UI.MachUI.MachUIWindowManager.CloseAllScreens();
+            typeof(DORNEMEX.InputSys).GetField("s_global", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             drop_singletons();
             Steamworks.SteamStandIn.Reset();
             data_dir = data_dir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using DORNEMEX;
+using DORNEMEX.Globals;
+using DORNEMEX.GameState;
+using DORNEMEX.UI;
+using DORNEMEX.UI.MachUI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The quick race, championship and challenge modes as a user runs them from the main menu.
+    /// </summary>
+    [Collection("Player")]
+    public class ModesTests
+    {
+        private static bool is_open(string screen)
+        {
+            foreach (AMachScreen s in MachUIWindowManager.GetOpenScreens())
+            {
+                if (s.GetType().Name == screen && s.gameObject.activeInHierarchy)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static void press_until_open(string screen, params KeyCode[] keys)
+        {
+            Boot.Press(keys);
+            Boot.RunUntil(() => is_open(screen), 300);
+            Boot.Frames(90);
+        }
+
+        /// <summary>The program started and its main menu up, as the host has it before the first key.</summary>
+        private static void start()
+        {
+            Boot.Start();
+            DORNEMEXOptionsHub.GetGlobal()?.Destroy();
+            Boot.RunUntil(() => is_open("Common_GridMainMenu"), 300);
+            Boot.Frames(90);
+        }
+
+        [Fact]
+        public void QuickRaceReachesTheRaceEntryForTheTrackPicked()
+        {
+            start();
+
+            press_until_open("Common_MachLeagueSelection", KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.Return);
+            press_until_open("Common_MachDriverSelection", KeyCode.Return);
+            press_until_open("Common_MachTrackSelection", KeyCode.Return);
+            Boot.Press(KeyCode.Return);
+            Boot.RunUntil(() => DORNEMEXOptionsHub.GetGlobal() != null, 300);
+
+            Assert.Equal(GSProxy.GameMode.QUICK_RACE, GSProxy.GetCurrentGameMode());
+            Assert.Equal("Pine Valley", DORNEMEXOptionsHub.GetGlobal().GetEventInfo().track.trackName);
+            Assert.Equal(LeagueType.CUP, DORNEMEXOptionsHub.GetGlobal().GetLeague());
+        }
+            [Fact]
+        public void ChampionshipStartsOnItsSeasonHomeAndShowsItsStandings()
+        {
+            start();
+
+            press_until_open("Championship_MachChampionshipSelection", KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.Return);
+            press_until_open("Championship_TypePopup", KeyCode.Return);
+            press_until_open("Common_MachDriverSelection", KeyCode.Return);
+            press_until_open("Championship_MachSeasonHome", KeyCode.Return);
+
+            ISeasonProgress season = GSProxy.gameState.GetSeasonProgress();
+            Assert.Equal(GSProxy.GameMode.CHAMPIONSHIP, GSProxy.GetCurrentGameMode());
+            Assert.Equal(LeagueType.CUP, season.GetSeasonInfo().leagueType);
+            Assert.Equal(0, season.GetCurrentEventIdx());
+            Assert.False(season.IsSeasonFinished());
+
+            press_until_open("Common_SeasonStandings", KeyCode.E);
+        }
+
+        [Fact]
+        public void ChallengesOpenTheListOfThePackPicked()
+        {
+            start();
+
+            // The main menu hides its Challenges entry; the mode runs as the menu's entry would start it.
+            AppManager.GetAppManagerGameObject().GetComponent<AppManager>().StartCoroutine(new ChallengeRunner().Run());
+            Boot.RunUntil(() => is_open("Challenge_MachSourceSelection"), 300);
+            Boot.Frames(90);
+            press_until_open("Challenge_MachSelection", KeyCode.Return);
+
+            Assert.Equal(GSProxy.GameMode.CHALLENGES, GSProxy.GetCurrentGameMode());
+            Assert.Equal("Standard Challenges", GSProxy.gameState.GetScenarioManager().GetCurrentPack().packName);
+        }
+    }
+}
