@@ -147,9 +147,8 @@ namespace DORNEMEX
 
 			for (int i = 0; i < (int)TrackData.TrackType.NUM_TRACK_TYPES; ++i)
 			{
-				// A type qualifies only when every one of its tracks has a win; types with no
-				// tracks match 0 == 0 and also trigger.
-				if (num_in_type[i] != num_wins_in_type[i])
+				// A type qualifies only when it has tracks and every one of them has a win.
+				if (num_in_type[i] == 0 || num_in_type[i] != num_wins_in_type[i])
 				{
 					continue;
 				}

@@ -2,27 +2,30 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using DORNEMEX.Types;
 
 namespace DORNEMEX
 {
     /// <summary>
     /// Mounts the DLC the platform finds the user owns and hands its files to every registered
     /// loadable. A DLC path is either a folder, whose files (in all its subfolders) belong to the
-    /// DLC, or a single file.
+    /// DLC, or a single file. The loadables and the files belong to the one instance, so they
+    /// last as long as the program's run.
     /// </summary>
-    public static class DLCManager
+    public class DLCManager : Singleton<DLCManager>
     {
-        private static readonly List<IDLCLoadable> s_loadables = new List<IDLCLoadable>();
-        private static readonly Dictionary<DLCType, List<string>> s_files = new Dictionary<DLCType, List<string>>();
+        private readonly List<IDLCLoadable> m_loadables = new List<IDLCLoadable>();
+        private readonly Dictionary<DLCType, List<string>> m_files = new Dictionary<DLCType, List<string>>();
 
         /// <summary>
         /// The loadable gets its LoadDLC at every UpdateDLC from now on.
         /// </summary>
         public static void AddDLCLoadable(IDLCLoadable loadable)
         {
-            if (!s_loadables.Contains(loadable))
+            List<IDLCLoadable> loadables = Instance.m_loadables;
+            if (!loadables.Contains(loadable))
             {
-                s_loadables.Add(loadable);
+                loadables.Add(loadable);
             }
         }
 
@@ -35,9 +38,9 @@ namespace DORNEMEX
             IPlatformDLCLoader loader = PlatformProxy.platformFeatures.GetDLCLoader();
             yield return loader.MountAllDLC();
 
-            index_files(loader.GetAllDLCPaths());
+            Instance.index_files(loader.GetAllDLCPaths());
 
-            foreach (IDLCLoadable loadable in s_loadables.ToArray())
+            foreach (IDLCLoadable loadable in Instance.m_loadables.ToArray())
             {
                 yield return loadable.LoadDLC();
             }
@@ -49,7 +52,7 @@ namespace DORNEMEX
         public static List<string> GetAllFiles(DLCType type)
         {
             List<string> files;
-            if (!s_files.TryGetValue(type, out files))
+            if (!Instance.m_files.TryGetValue(type, out files))
             {
                 return new List<string>();
             }
@@ -57,12 +60,12 @@ namespace DORNEMEX
             return new List<string>(files);
         }
 
-        private static void index_files(string[] dlc_paths)
+        private void index_files(string[] dlc_paths)
         {
-            s_files.Clear();
+            m_files.Clear();
             foreach (DLCType t in Enum.GetValues(typeof(DLCType)))
             {
-                s_files[t] = new List<string>();
+                m_files[t] = new List<string>();
             }
 
             foreach (string path in dlc_paths)
@@ -80,17 +83,17 @@ namespace DORNEMEX
                 }
             }
 
-            foreach (List<string> l in s_files.Values)
+            foreach (List<string> l in m_files.Values)
             {
                 l.Sort(StringComparer.Ordinal);
             }
         }
 
-        private static void add_file(string path)
+        private void add_file(string path)
         {
             if (string.Equals(Path.GetExtension(path), ".txt", StringComparison.OrdinalIgnoreCase))
             {
-                s_files[DLCType.UNLOCK].Add(path);
+                m_files[DLCType.UNLOCK].Add(path);
             }
         }
     }

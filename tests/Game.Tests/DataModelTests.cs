@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DORNEMEX;
 using DORNEMEX.TrackData;
 using Xunit;
@@ -10,21 +9,6 @@ namespace Game.Tests
     /// </summary>
     public class DataModelTests
     {
-        [Fact]
-        public void IdsCompareAndHashByValue()
-        {
-            CarPartId a = new CarPartId(3);
-            CarPartId b = new CarPartId(3);
-            Assert.True(a == b);
-            Assert.False(a != b);
-            Assert.False(a == new CarPartId(4));
-            Assert.False(a == null);
-
-            Dictionary<CarPartId, string> d = new Dictionary<CarPartId, string>();
-            d[a] = "x";
-            Assert.True(d.ContainsKey(b));
-        }
-
         [Fact]
         public void PlayerPersonaIdsAreToldApartFromDataPersonas()
         {

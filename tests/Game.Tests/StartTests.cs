@@ -1,5 +1,8 @@
 using DORNEMEX;
+using DORNEMEX.GameState;
 using DORNEMEX.Types;
+using DORNEMEX.UI.MachUI;
+using DORNEMEX.UI.Screens.Common_GridMainMenu;
 using Xunit;
 
 namespace Game.Tests
@@ -27,6 +30,11 @@ namespace Game.Tests
                 Assert.Same(data.eventList[2], lm.GetEventInfoFromAnyLeagueByEventId(data.eventList[2].id));
             }
             Assert.Equal(LeagueType.CUP, lm.GetCurrentLeagueInfo().leagueType);
+
+            // Then the main menu.
+            Boot.Frames(30);
+            Assert.Equal(GSProxy.GameMode.MAIN_MENU, GSProxy.GetCurrentGameMode());
+            Assert.Contains(MachUIWindowManager.GetOpenScreens(), s => s is Common_GridMainMenu);
         }
     }
 }

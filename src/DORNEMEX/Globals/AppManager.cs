@@ -101,6 +101,7 @@ namespace DORNEMEX.Globals
 
             yield return PlatformProxy.UserBegin();
             yield return MemCardSystem.Load();
+            yield return update_dlc();
 
             create_front_end_objects();
 
@@ -109,6 +110,16 @@ namespace DORNEMEX.Globals
 
             GSProxy.SetCurrentGameMode(GSProxy.GameMode.MAIN_MENU);
             yield return run_main_menu_loop();
+        }
+
+        /// <summary>
+        /// The DLC the signed-in user owns: its unlocks count from the main menu on. The unlock
+        /// manager is made first, as it joins the DLC update when it is made.
+        /// </summary>
+        private static IEnumerator update_dlc()
+        {
+            Util.Ignore(BaseSingleton<DLCUnlockManager>.Instance);
+            yield return DLCManager.UpdateDLC();
         }
 
         /// <summary>
@@ -255,6 +266,7 @@ namespace DORNEMEX.Globals
                 yield return PlatformProxy.UserEnd();
                 yield return PlatformProxy.UserBegin();
                 yield return MemCardSystem.Load();
+                yield return update_dlc();
             }
             yield return ApplicationState.CompleteReturnToScreen();
         }
