@@ -8,6 +8,8 @@ using DORNEMEX.Game;
 using DORNEMEX.GameState;
 using DORNEMEX.Platform.PC;
 using DORNEMEX.Types;
+using DORNEMEX.UI.MachUI;
+using DORNEMEX.UI.Screens.Common_GridMainMenu;
 using DORNEMEX.Utility.Coroutines;
 using DORNEMEX.Utility.MemCard;
 using Steamworks;
@@ -140,6 +142,22 @@ namespace Game.Tests
             int wins;
             Assert.True(SteamUserStats.GetStat("wins", out wins));
             Assert.Equal(1, wins);
+        }
+
+        [Fact]
+        public void AReturnToTheTitleSignsInAgainAndReloadsTheSave()
+        {
+            Boot.Start();
+            first_cup_record().wins = 2;
+            run(MemCardSystem.Save());
+            first_cup_record().wins = 6;
+
+            ApplicationState.ReturnToScreen(ApplicationState.ScreenState.TITLE);
+            Boot.RunUntil(() => !ApplicationState.ShouldReturnToScreen(), 600);
+            Boot.Frames(30);
+            Assert.True(PlatformProxy.hasUserBegun);
+            Assert.Equal(2, first_cup_record().wins);
+            Assert.Contains(MachUIWindowManager.GetOpenScreens(), s => s is Common_GridMainMenu);
         }
 
         [Fact]
