@@ -247,7 +247,7 @@ namespace DORNEMEX.UI.MachUI
                 yield return null;
             }
 
-            MachUIWindowManager.CoroutineStepper update = new MachUIWindowManager.CoroutineStepper(mach_update());
+            MachUIWindowManager.CoroutineStepper update = new MachUIWindowManager.CoroutineStepper(mach_update(), true);
             while (true)
             {
                 if (MachUIWindowManager.IsTopScreen(this))
@@ -311,7 +311,7 @@ namespace DORNEMEX.UI.MachUI
             m_screen.gameObject.SetActive(true);
             if (m_child_update == null)
             {
-                m_child_update = new MachUIWindowManager.CoroutineStepper(mach_update());
+                m_child_update = new MachUIWindowManager.CoroutineStepper(mach_update(), true);
             }
             child_screen_activated();
         }

@@ -27,13 +27,20 @@ namespace DORNEMEX.UI.MachUI
         {
             private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
             private bool m_waiting;
+            private bool m_frame_after_nested;
 
-            public CoroutineStepper(IEnumerator routine)
+            /// <summary>
+            /// With frame_after_nested, the routine goes on a frame after a routine it yielded has
+            /// ended, as a handler's update does: each pass of its loop that yielded reads the
+            /// input of a new frame.
+            /// </summary>
+            public CoroutineStepper(IEnumerator routine, bool frame_after_nested = false)
             {
                 if (routine != null)
                 {
                     m_stack.Push(routine);
                 }
+                m_frame_after_nested = frame_after_nested;
             }
 
             /// <summary>
@@ -51,6 +58,10 @@ namespace DORNEMEX.UI.MachUI
                     if (!top.MoveNext())
                     {
                         m_stack.Pop();
+                        if (m_frame_after_nested && m_stack.Count == 1)
+                        {
+                            return true;
+                        }
                         continue;
                     }
                     object yielded = top.Current;
