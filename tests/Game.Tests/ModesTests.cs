@@ -90,6 +90,72 @@ namespace Game.Tests
 
             Assert.Equal(GSProxy.GameMode.CHALLENGES, GSProxy.GetCurrentGameMode());
             Assert.Equal("Standard Challenges", GSProxy.gameState.GetScenarioManager().GetCurrentPack().packName);
+
+            // Backing out goes to the pack picker, then out of challenges.
+            press_until_open("Challenge_MachSourceSelection", KeyCode.Escape);
+            Boot.Press(KeyCode.Escape);
+            Boot.RunUntil(() => !is_open("Challenge_MachSourceSelection"), 300);
+        }
+
+        private static AMachScreen screen(string name)
+        {
+            return MachUIWindowManager.GetOpenScreens().Find(s => s.GetType().Name == name);
+        }
+
+        [Fact]
+        public void QuickRaceChoicesSetTheLeagueAndDriverAndBackingOutLeavesTheMode()
+        {
+            start();
+            press_until_open("Common_MachLeagueSelection", KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.Return);
+            press_until_open("Common_MachDriverSelection", KeyCode.RightArrow, KeyCode.Return);
+            Assert.Equal(LeagueType.XFINITY, LeagueManager.Instance.GetCurrentLeagueInfo().leagueType);
+
+            // The driver picked is kept for the league and the player.
+            Boot.Press(KeyCode.DownArrow);
+            IPersona picked = screen("Common_MachDriverSelection").GetValue<IPersona>("GetSelectedPayload");
+            CarAppearanceId car = screen("Common_MachDriverSelection").GetValue<CarAppearanceId>("GetSelectedCarAppearance");
+            press_until_open("Common_MachTrackSelection", KeyCode.Return);
+            ISelectedDriverInfo kept = GSProxy.gameState.GetSelectedDrivers().GetForLeague(LeagueType.XFINITY, 0);
+            Assert.Equal(picked.id, kept.base_persona_id);
+            Assert.Equal(car, kept.appearance_id);
+
+            // Backing out goes through the driver and league screens to the main menu.
+            press_until_open("Common_MachDriverSelection", KeyCode.Escape);
+            press_until_open("Common_MachLeagueSelection", KeyCode.Escape);
+            press_until_open("Common_GridMainMenu", KeyCode.Escape);
+            Assert.Equal(GSProxy.GameMode.MAIN_MENU, GSProxy.GetCurrentGameMode());
+        }
+
+        [Fact]
+        public void ChampionshipSlotIsContinuedWhereItWasLeftOrDeleted()
+        {
+            start();
+            press_until_open("Championship_MachChampionshipSelection", KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.Return);
+            press_until_open("Championship_TypePopup", KeyCode.Return);
+            press_until_open("Common_MachDriverSelection", KeyCode.Return);
+            press_until_open("Championship_MachSeasonHome", KeyCode.Return);
+            ISeasonProgress season = GSProxy.gameState.GetSeasonProgress();
+
+            // Leaving the home keeps the championship in its slot, no longer current.
+            IChampionship champ = GSProxy.gameState.GetChampionship();
+            press_until_open("Championship_MachChampionshipSelection", KeyCode.Escape);
+            Assert.Null(GSProxy.gameState.GetSeasonProgress());
+            Assert.True(champ.SaveContainsDataForChampionship(0));
+            ChampionshipPeekStats header = champ.PeekAtChampionshipStats(0);
+            Assert.Equal(season.GetSeasonInfo().id, header.seasonInfo.id);
+            Assert.Equal(0, header.currentEvent);
+            Assert.False(header.isSeasonFinished);
+
+            // Picking it again continues the same season, without the season picker.
+            press_until_open("Championship_MachSeasonHome", KeyCode.Return);
+            Assert.Same(season, GSProxy.gameState.GetSeasonProgress());
+
+            // Deleting it, once confirmed, empties the slot.
+            press_until_open("Championship_MachChampionshipSelection", KeyCode.Escape);
+            press_until_open("MachPopup", KeyCode.Y);
+            Boot.Press(KeyCode.Return);
+            Boot.Frames(60);
+            Assert.False(champ.SaveContainsDataForChampionship(0));
         }
     }
 }
