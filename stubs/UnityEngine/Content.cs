@@ -87,10 +87,6 @@ namespace UnityEngine
                     return go.transform;
                 }
                 o = Player.CreateComponent(go, t);
-                if (parent != null)
-                {
-                    AddViewParts((Component)o);
-                }
                 parent = parent != null ? go.transform : null;
             }
             else
@@ -106,6 +102,10 @@ namespace UnityEngine
             if (depth < BLANK_REF_DEPTH)
             {
                 Serialization.FillDefaults(o, true, depth + 1, parent);
+            }
+            if (parent != null && o is Component c)
+            {
+                AddViewParts(c);
             }
             return o;
         }
@@ -146,6 +146,10 @@ namespace UnityEngine
                         if (field != null)
                         {
                             owner = field.GetValue(owner);
+                            if (owner == null)
+                            {
+                                break;
+                            }
                         }
                         field = Serialization.Fields(owner.GetType()).Find(x => x.Name == name);
                         if (field == null)
@@ -154,9 +158,17 @@ namespace UnityEngine
                             return;
                         }
                     }
+                    if (owner == null)
+                    {
+                        continue;
+                    }
                     Type ft = field.FieldType;
                     bool is_collection = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
                     Transform parent = is_collection ? view.transform : Player.TransformOf((Object)field.GetValue(owner));
+                    if (parent == null)
+                    {
+                        continue;
+                    }
                     List<Object> parts = new List<Object>();
                     foreach (JsonElement e in p.Value.EnumerateArray())
                     {

@@ -10,9 +10,10 @@ namespace Game.Tests
 {
     /// <summary>
     /// Starts the program as the host does: the boot object on a fresh player, frames until the
-    /// boot is done. Each start is a new run of the program: the game's singletons are dropped
-    /// first. The game keeps its files in the given folder (a new one when none is given), so a
-    /// second start on the same folder finds what the first one saved.
+    /// boot is done. Each start is a new run of the program: the game's singletons, screens,
+    /// input system and loaded asset bundles are dropped first. The game keeps its files in the
+    /// given folder (a new one when none is given), so a second start on the same folder finds
+    /// what the first one saved.
     /// </summary>
     public static class Boot
     {
@@ -21,6 +22,7 @@ namespace Game.Tests
             Player.Reset();
             DORNEMEX.UI.MachUI.MachUIWindowManager.CloseAllScreens();
             typeof(DORNEMEX.InputSys).GetField("s_global", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            ((System.Collections.IDictionary)typeof(DORNEMEX.Utility.AssetBundles.AssetBundleManager).GetField("s_bundles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             drop_singletons();
             Steamworks.SteamStandIn.Reset();
             data_dir = data_dir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using DORNEMEX;
 using DORNEMEX.Globals;
 using DORNEMEX.GameState;
@@ -27,11 +28,21 @@ namespace Game.Tests
             return false;
         }
 
+        /// <summary>
+        /// The keys pressed, then frames until the screen is open and has taken its place: a
+        /// screen takes no keys while it comes on, and the driver screens come on once the UI
+        /// car shows the driver's car.
+        /// </summary>
         private static void press_until_open(string screen, params KeyCode[] keys)
         {
             Boot.Press(keys);
-            Boot.RunUntil(() => is_open(screen), 300);
+            Boot.RunUntil(() => is_open(screen) && !ui_car_busy(), 300);
             Boot.Frames(90);
+        }
+
+        private static bool ui_car_busy()
+        {
+            return (bool)typeof(UICar).GetField("m_is_actively_setting_car_appearance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UICar.Instance);
         }
 
         /// <summary>The program started and its main menu up, as the host has it before the first key.</summary>
