@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using DORNEMEX;
+using DORNEMEX.Game;
 using DORNEMEX.Globals;
 using DORNEMEX.GameState;
 using DORNEMEX.UI;
@@ -138,7 +139,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChampionshipSlotIsContinuedWhereItWasLeftOrDeleted()
+        public void ChampionshipSlotIsContinuedWhereItWasLeftRenewedOnceFinishedOrDeleted()
         {
             start();
             press_until_open("Championship_MachChampionshipSelection", KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.Return);
@@ -161,8 +162,23 @@ namespace Game.Tests
             press_until_open("Championship_MachSeasonHome", KeyCode.Return);
             Assert.Same(season, GSProxy.gameState.GetSeasonProgress());
 
-            // Deleting it, once confirmed, empties the slot.
+            // Once its events are raced (by the sim race, results handed in as a race does), the
+            // slot offers a new season instead.
+            for (int e = 0; e < 4; ++e)
+            {
+                IRosterGenerator roster = new SimpleRosterGenerator();
+                ISimRaceModel race = new SimpleSimRaceModel(season, roster.CreateRosterWithPlayers(season));
+                GSProxy.gameState.GetStandingsResultsHandler().SubmitRaceResults(race.GetResults());
+                GSProxy.gameState.GetStandingsResultsHandler().CommitRaceResults(race.GetRaceResultsHandler());
+            }
             press_until_open("Championship_MachChampionshipSelection", KeyCode.Escape);
+            Assert.True(champ.PeekAtChampionshipStats(0).isSeasonFinished);
+            press_until_open("Championship_TypePopup", KeyCode.Return);
+
+            // Deleting it, once confirmed, empties the slot.
+            Boot.Press(KeyCode.Escape);
+            Boot.RunUntil(() => !is_open("Championship_TypePopup"), 300);
+            Boot.Frames(90);
             press_until_open("MachPopup", KeyCode.Y);
             Boot.Press(KeyCode.Return);
             Boot.Frames(60);
