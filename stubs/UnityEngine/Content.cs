@@ -88,6 +88,12 @@ namespace UnityEngine
                 }
                 o = Player.CreateComponent(go, t);
                 parent = parent != null ? go.transform : null;
+                if (depth < BLANK_REF_DEPTH)
+                {
+                    Serialization.FillDefaults(o, true, depth + 1, parent);
+                }
+                AddViewParts((Component)o);
+                return o;
             }
             else
             {
@@ -108,11 +114,15 @@ namespace UnityEngine
 
         /// <summary>
         /// The parts of a made-up view that blank references can't give: the buttons a list lays
-        /// out from its attach point's children, the pages of a slideshow. Views/&lt;script&gt;.json maps
-        /// the path of a serialized field of the view's script (field names joined by dots, through
-        /// the blank objects it references) to the parts made there, each a blank object
-        /// {"$type": .., "name": .., "position": [x, y]}. A Transform or GameObject field gets them
-        /// as its children; an array or list field is filled with them.
+        /// out from its attach point's children, the pages of a slideshow, the components an
+        /// object carries beside the one referenced. Views/&lt;script&gt;.json (for a screen's view
+        /// and for every blank object of the script) maps the path of a serialized field of the
+        /// script (field names joined by dots, through the blank objects it references) to the
+        /// parts made there, each a blank object {"$type": .., "name": .., "position": [x, y]}. A
+        /// Transform or GameObject field gets them as its children; an array or list field is
+        /// filled with them. A path mapped to {"components": [{"$type": ..}, ..]} gives the
+        /// referenced object those components (blank, woken with it); the key "components" gives
+        /// them to the script's own object.
         /// </summary>
         internal static void AddViewParts(Component view)
         {
@@ -125,6 +135,11 @@ namespace UnityEngine
             {
                 foreach (JsonProperty p in doc.RootElement.EnumerateObject())
                 {
+                    if (p.Name == "components")
+                    {
+                        add_components(view.gameObject, p.Value);
+                        continue;
+                    }
                     object owner = view;
                     System.Reflection.FieldInfo field = null;
                     foreach (string name in p.Name.Split('.'))
@@ -141,6 +156,11 @@ namespace UnityEngine
                         }
                     }
                     Type ft = field.FieldType;
+                    if (p.Value.ValueKind == JsonValueKind.Object)
+                    {
+                        add_components(Player.TransformOf((Object)field.GetValue(owner)).gameObject, p.Value.GetProperty("components"));
+                        continue;
+                    }
                     bool is_collection = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
                     Transform parent = is_collection ? view.transform : Player.TransformOf((Object)field.GetValue(owner));
                     List<Object> parts = new List<Object>();
@@ -176,6 +196,21 @@ namespace UnityEngine
                         }
                         field.SetValue(owner, items);
                     }
+                }
+            }
+        }
+
+        /// <summary>Blank components of the listed types on the object, those it lacks, their references blanks too.</summary>
+        static void add_components(GameObject go, JsonElement list)
+        {
+            foreach (JsonElement e in list.EnumerateArray())
+            {
+                Type t = FindType(e.GetProperty("$type").GetString());
+                if (go.GetComponent(t) == null)
+                {
+                    Component c = Player.CreateComponent(go, t);
+                    Serialization.FillDefaults(c, true, 1, go.transform);
+                    AddViewParts(c);
                 }
             }
         }

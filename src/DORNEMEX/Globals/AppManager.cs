@@ -31,6 +31,7 @@ namespace DORNEMEX.Globals
 
         private const string CAR_MANAGER_PREFAB = "Cars/CarManager";
         private const string UI_CAR_PREFAB = "Cars/UICar";
+        private const string FRONT_END_PREFABS = "FrontEnd/";
 
         /// <summary>
         /// Split screen is played by two local players.
@@ -113,17 +114,23 @@ namespace DORNEMEX.Globals
 
         /// <summary>
         /// A front-end object under the app manager. The front-end scene that holds them is not
-        /// in content, so each is made as a blank view of its script, as UI_Attach makes its
-        /// missing points.
+        /// in content: each is made from its own prefab (Resources/FrontEnd/&lt;script&gt;) where
+        /// content has one, else as a blank view of its script, as UI_Attach makes its missing
+        /// points.
         /// </summary>
         private T create_front_end_object<T>() where T : Component
         {
+            GameObject prefab = Resources.Load<GameObject>(FRONT_END_PREFABS + typeof(T).Name);
+            if (prefab != null)
+            {
+                return Instantiate(prefab, transform).GetComponent<T>();
+            }
             return (T)Player.BlankView(typeof(T), transform);
         }
 
         /// <summary>
         /// The front end's objects: where screens attach, the UI scenes, default art, styles, the
-        /// paint kit's texture builder, the car shown behind the menus (its prefab) and the garage
+        /// paint kit's texture builder, the driver's portrait camera, the car shown behind the menus (its prefab) and the garage
         /// it stands in, and the movie player.
         /// </summary>
         private void create_front_end_objects()
@@ -133,6 +140,7 @@ namespace DORNEMEX.Globals
             create_front_end_object<UIAssetWarehouse>();
             create_front_end_object<MachStyleSupplier>();
             create_front_end_object<PaintKitCarTextureBuilder>();
+            create_front_end_object<CharacterSnapshotCamera>();
             Instantiate(Resources.Load<GameObject>(UI_CAR_PREFAB), transform);
             create_front_end_object<UIGarageScene>();
             // A plain singleton is made on first use; here it is made in its turn.

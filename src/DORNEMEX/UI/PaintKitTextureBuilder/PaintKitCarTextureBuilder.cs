@@ -159,10 +159,28 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
             {
             }
 
+            /// <summary>
+            /// A new paint kit carries the lowest car number the game data offers.
+            /// </summary>
             public PaintKitDefinition(CarModel model, LeagueType league)
             {
                 this.model = model;
                 this.league = league;
+                car_number = lowest_car_number();
+            }
+
+            private static CareerCarNumberId lowest_car_number()
+            {
+                ICareerCarNumberList numbers = BaseSingleton<GameDataManager>.Instance.careerCarNumberList;
+                ICareerCarNumberInfo lowest = null;
+                for (int i = 0; i < numbers.Count; i++)
+                {
+                    if (lowest == null || numbers[i].carNumber < lowest.carNumber)
+                    {
+                        lowest = numbers[i];
+                    }
+                }
+                return lowest != null ? lowest.id : null;
             }
 
             private static DORNEMEXColorPickerColor default_color()

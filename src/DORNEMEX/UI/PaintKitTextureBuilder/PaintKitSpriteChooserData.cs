@@ -22,5 +22,17 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
             this.sprite = sprite;
             this.name = name;
         }
+
+        /// <summary>
+        /// "None" for no decal, else the decal's name and where it is found.
+        /// </summary>
+        public override string ToString()
+        {
+            if (sfd == null || sfd.IsEmpty())
+            {
+                return "None";
+            }
+            return name + " (" + sfd.asset_bundle_idx + "/" + sfd.set + "/" + sfd.idx_in_set + ")";
+        }
     }
 }

@@ -25,9 +25,36 @@ namespace DORNEMEX.UI.Elements.MachElements
 		{
 		}
 
+		/// <summary>
+		/// The choice selected at the last snapshot and what its payload read then (a colour or a
+		/// decal is edited in place, so the same choice can hold another value later).
+		/// </summary>
+		private int m_snapshot_idx = -1;
+		private string m_snapshot_payload;
+
 		private object selected_payload()
 		{
 			return m_selected_idx >= 0 && m_selected_idx < m_values.Count ? m_values[m_selected_idx].payload : null;
+		}
+
+		private string selected_payload_state()
+		{
+			object payload = selected_payload();
+			return payload != null ? payload.ToString() : null;
+		}
+
+		public override void SaveSnapshot()
+		{
+			m_snapshot_idx = m_selected_idx;
+			m_snapshot_payload = selected_payload_state();
+		}
+
+		/// <summary>
+		/// Another choice selected, or the selected one's payload changed, since SaveSnapshot.
+		/// </summary>
+		public override bool ChangedFromSnapshot()
+		{
+			return m_selected_idx != m_snapshot_idx || selected_payload_state() != m_snapshot_payload;
 		}
 
 		/// <summary>
