@@ -122,7 +122,8 @@ namespace UnityEngine
         /// Transform or GameObject field gets them as its children; an array or list field is
         /// filled with them. A path mapped to {"components": [{"$type": ..}, ..]} gives the
         /// referenced object those components (blank, woken with it); the key "components" gives
-        /// them to the script's own object.
+        /// them to the script's own object. A path mapped to {"ref": "<path>"} references the
+        /// object at that other path, where the view shares one object between two fields.
         /// </summary>
         internal static void AddViewParts(Component view)
         {
@@ -158,7 +159,14 @@ namespace UnityEngine
                     Type ft = field.FieldType;
                     if (p.Value.ValueKind == JsonValueKind.Object)
                     {
-                        add_components(Player.TransformOf((Object)field.GetValue(owner)).gameObject, p.Value.GetProperty("components"));
+                        if (p.Value.TryGetProperty("ref", out JsonElement other))
+                        {
+                            field.SetValue(owner, field_value(view, other.GetString()));
+                        }
+                        else
+                        {
+                            add_components(Player.TransformOf((Object)field.GetValue(owner)).gameObject, p.Value.GetProperty("components"));
+                        }
                         continue;
                     }
                     bool is_collection = ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>));
@@ -170,7 +178,15 @@ namespace UnityEngine
                         Transform pt = Player.TransformOf(part);
                         if (e.TryGetProperty("name", out JsonElement n))
                         {
-                            pt.gameObject.name = n.GetString();
+                            // An asset part (a sprite) has no object of its own.
+                            if (pt != null)
+                            {
+                                pt.gameObject.name = n.GetString();
+                            }
+                            else
+                            {
+                                part.name = n.GetString();
+                            }
                         }
                         if (e.TryGetProperty("position", out JsonElement pos))
                         {
@@ -198,6 +214,16 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        /// <summary>The value at a path of serialized fields (names joined by dots) from the script.</summary>
+        static object field_value(object owner, string path)
+        {
+            foreach (string name in path.Split('.'))
+            {
+                owner = Serialization.Fields(owner.GetType()).Find(x => x.Name == name).GetValue(owner);
+            }
+            return owner;
         }
 
         /// <summary>Blank components of the listed types on the object, those it lacks, their references blanks too.</summary>
