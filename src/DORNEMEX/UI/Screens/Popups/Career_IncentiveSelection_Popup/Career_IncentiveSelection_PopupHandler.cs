@@ -124,8 +124,9 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveSelection_Popup
 		}
 
         /// <summary>
-        /// Collects names from the current event onward, one per race. If the contract runs past
-        /// the end of the season's event list, the indexing throws.
+        /// Collects names from the current event onward, one per race, up to the end of the
+        /// season's event list (an offer made before the last events were run can be longer than
+        /// the season left).
         /// </summary>
         List<string> create_track_subtitle(int contract_length)
         {
@@ -133,7 +134,7 @@ namespace DORNEMEX.UI.Screens.Popups.Career_IncentiveSelection_Popup
             int index = SeasonProgressUtil.GetValidCurrentEventIndex(progress);
             var event_list = progress.GetSeasonInfo().seasonEventList;
             List<string> track_names = new List<string>();
-            for(int i = 0; i < contract_length; ++i)
+            for(int i = 0; i < contract_length && index + i < event_list.Count; ++i)
             {
                 track_names.Add(event_list[index + i].eventInfo.track.trackName);
             }
