@@ -11,6 +11,29 @@ namespace DORNEMEX
             FUTURE
         }
 
+        /// <summary>
+        /// The first resource of a year's content: a year whose league info is installed can be
+        /// played.
+        /// </summary>
+        private const string YEAR_CONTENT_RESOURCE = "LeagueInfoWarehouse";
+
+        /// <summary>
+        /// True when the season content update (the future year's content) is installed.
+        /// </summary>
+        public static bool FutureYearIsAvailable()
+        {
+            return DORNEMEXResources.LoadForGameYear(YEAR_CONTENT_RESOURCE, GameYear.FUTURE) != null;
+        }
+
+        /// <summary>
+        /// Only the year is changed here; ApplicationState.SwitchGameYearAndReturnToMainMenu
+        /// reloads the data of the year.
+        /// </summary>
+        public void SetCurrentYear(GameYear year)
+        {
+            m_current_year = year;
+        }
+
         private GameYear m_current_year = GameYear.PRESENT;
 
         public GameYear GetCurrentYear()
