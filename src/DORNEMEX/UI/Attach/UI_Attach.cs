@@ -6,8 +6,9 @@ namespace DORNEMEX.UI.Attach
 {
     /// <summary>
     /// The front end's fixed points: where screens and popups are parented, the shared screen
-    /// darkener and fader, and the canvas movies play on. A point the scene does not give is made
-    /// under this object when it wakes, as a blank view of the script it needs.
+    /// darkener and fader, and the canvas movies play on (with its movie player). A point the scene
+    /// does not give is made under this object when it wakes, as a blank view of the script it
+    /// needs.
     /// </summary>
     public class UI_Attach : MonoPersistentSingleton<UI_Attach>, IUIAttachPoint
     {
@@ -40,7 +41,10 @@ namespace DORNEMEX.UI.Attach
             if (m_video_canvas == null)
             {
                 m_video_canvas = (UIMovieController)Player.BlankView(typeof(UIMovieController), transform);
+                m_video_canvas.gameObject.AddComponent<UnityUIMoviePlayer>();
             }
+            // The canvas plays its movies through the player beside it.
+            m_video_canvas.SetPlayer(m_video_canvas.GetComponent<UnityUIMoviePlayer>());
         }
 
         private GameObject make_point(string point_name)

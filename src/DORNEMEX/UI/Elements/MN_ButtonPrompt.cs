@@ -88,6 +88,7 @@ namespace DORNEMEX.UI.Elements
             }
         }
     }
+    [RequireComponent(typeof(Image))]
     public class MUI_ButtonPromptImage : MonoBehaviour
     {
         public void SetImageNum(int imageNum)

@@ -10,7 +10,8 @@ namespace DORNEMEX.UI.Screens.Options_AgeVerification
     /// <summary>
     /// The age verification tab: the player picks a birth date (it starts on today, which never
     /// passes) and accepts it. The age is verified only when AgeGate finds the player 21 or over;
-    /// the answer is kept in the player's settings and saved at once, and a popup tells the player.
+    /// the answer is kept in the player's settings and saved at once, and a popup with a single
+    /// answer tells the player.
     /// </summary>
     public class Options_AgeVerificationHandler : AMachScreenHandler<HandlerReturn>
     {
@@ -84,12 +85,12 @@ namespace DORNEMEX.UI.Screens.Options_AgeVerification
             MachPopupHandler popup;
             if (verified)
             {
-                popup = new MachPopupHandler(HandlerAction.HA_ACCEPT, "Age Verified", "Thank you for verifying your age.", "Okay");
+                popup = new MachPopupHandler(HandlerAction.HA_ACCEPT, "Age Verified", "Thank you for verifying your age.", "Okay", string.Empty, true);
             }
             else
             {
                 popup = new MachPopupHandler(HandlerAction.HA_ERROR, "Age Not Verified",
-                    string.Format("You must be {0} or older.", AgeGate.GetValidAge()), "Okay");
+                    string.Format("You must be {0} or older.", AgeGate.GetValidAge()), "Okay", string.Empty, true);
             }
 
             m_popup_is_up = true;
