@@ -237,6 +237,7 @@ namespace Game.Tests
 
             cb.ResetDamage();
             Assert.Equal(0f, cb.DebugGetBlendForSphere(CarBlendShape.REAR, CarDamageLevel.LIGHT));
+            CarBlender.SetDamageMode(PhysType.DamageMode.DM_DISABLED);
         }
 
         // A preset file holds the whole character; one written before the helmet decal slot was
