@@ -276,12 +276,12 @@ namespace Game.Tests
             // The decals page, the first decal slot, its picker.
             Boot.Press(KeyCode.E, KeyCode.Return);
             PaintKitCarTextureBuilder pkb = PaintKitCarTextureBuilder.Instance;
-            Assert.Equal(3, pkb.GetTotalDecalSets());
+            Assert.Equal(4, pkb.GetTotalDecalSets());
             Assert.Equal(0, pkb.GetCurrentDecalSet());
 
             Boot.Press(KeyCode.Q);
-            Assert.Equal(2, pkb.GetCurrentDecalSet());
-            Assert.Equal("3/3", pkb.GetDecalSetString());
+            Assert.Equal(3, pkb.GetCurrentDecalSet());
+            Assert.Equal("4/4", pkb.GetDecalSetString());
             Boot.Press(KeyCode.E);
             Assert.Equal(0, pkb.GetCurrentDecalSet());
             Boot.Press(KeyCode.E, KeyCode.E);
