@@ -94,8 +94,11 @@ namespace Game.Tests
         {
             start();
 
-            // The main menu hides its Challenges entry; the mode runs as the menu's entry would start it.
-            AppManager.GetAppManagerGameObject().GetComponent<AppManager>().StartCoroutine(new ChallengeRunner().Run());
+            // The main menu hides its Challenges entry: the mode runs in place of the main-menu
+            // loop, as the entry would start it.
+            AppManager app = AppManager.GetAppManagerGameObject().GetComponent<AppManager>();
+            app.StopAllCoroutines();
+            app.StartCoroutine(new ChallengeRunner().Run());
             Boot.RunUntil(() => is_open("Challenge_MachSourceSelection"), 300);
             Boot.Frames(90);
             press_until_open("Challenge_MachSelection", KeyCode.Return);
