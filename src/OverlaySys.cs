@@ -68,6 +68,12 @@ public class OverlaySys : MonoBehaviour
     private void Start()
     {
         Transform root = transform.parent == null ? null : transform.parent.Find(DISPLAY_ROOT_NAME);
+        if (root == null)
+        {
+            // No display in the resources: the overlays run on blank views made in an empty one.
+            root = new GameObject(DISPLAY_ROOT_NAME).transform;
+            root.SetParent(transform.parent, false);
+        }
         m_vl = new VisualLibrary(root);
         m_lib = OverlayFactory.MakeLibrary(m_vl);
         set_overlay(m_lib[OverlayPolicy.GetRaceDayMenuOverlay(OverlayPolicy.GetFirstEnabledRaceMode())]);

@@ -76,7 +76,7 @@ namespace Overlay
         /// <summary>
         /// The first T in a visual package's objects, or null.
         /// </summary>
-        public static T GetComponentFromVisualPackage<T>(IVisualPackage p) where T : class
+        public static T FindComponentInVisualPackage<T>(IVisualPackage p) where T : class
         {
             foreach (IVisual v in p.GetVisuals())
             {
@@ -85,6 +85,26 @@ namespace Overlay
                 {
                     return c;
                 }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The first T in a visual package's objects. A package whose content lacks the view gets
+        /// a blank one of it (the engine's made-up view, as a screen without a view gets), so the
+        /// overlays run on the keys fed to them; null only for a package with no object or a T
+        /// that is not a component class.
+        /// </summary>
+        public static T GetComponentFromVisualPackage<T>(IVisualPackage p) where T : class
+        {
+            T c = FindComponentInVisualPackage<T>(p);
+            if (c != null || !typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T).IsAbstract)
+            {
+                return c;
+            }
+            foreach (IVisual v in p.GetVisuals())
+            {
+                return Player.BlankView(typeof(T), v.GetGameObject().transform) as T;
             }
             return null;
         }
@@ -217,7 +237,7 @@ namespace Overlay
         {
             OverlaySys os = OverlaySys.GetGlobal();
             return os != null && os.GetVisualLibrary() != null
-                && GetComponentFromVisualPackage<VSMoviePlayer>(os.GetVisualLibrary()["RaceIntro"]) != null;
+                && FindComponentInVisualPackage<VSMoviePlayer>(os.GetVisualLibrary()["RaceIntro"]) != null;
         }
 
         /// <summary>

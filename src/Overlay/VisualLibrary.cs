@@ -4,8 +4,9 @@ using UnityEngine;
 namespace Overlay
 {
     /// <summary>
-    /// The packages of the in-race display, found by object name anywhere under the display's root.
-    /// Each package is hidden when first looked up, so only the current overlay's packages show.
+    /// The packages of the in-race display, found by object name anywhere under the display's root;
+    /// a package the display lacks is an empty object of that name made under the root. Each
+    /// package is hidden when first looked up, so only the current overlay's packages show.
     /// </summary>
     public class VisualLibrary : IVisualLibrary
     {
@@ -47,6 +48,11 @@ namespace Overlay
                 if (!m_packages.TryGetValue(name, out p))
                 {
                     Transform t = find(m_root, name);
+                    if (t == null && m_root != null)
+                    {
+                        t = new GameObject(name).transform;
+                        t.SetParent(m_root, false);
+                    }
                     p = new VisualPackage(name, t == null ? null : t.gameObject);
                     foreach (IVisual v in p.GetVisuals())
                     {

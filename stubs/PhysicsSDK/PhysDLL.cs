@@ -72,7 +72,8 @@ public static class PhysDLL
     }
 
     /// <summary>
-    /// Starts the given session from its beginning. VRM_SLEEPY_PRACTICE parks every car.
+    /// Starts the given session from its beginning. The sleepy practice (the session behind the
+    /// race-day menus, and the player's practice) is a practice.
     /// </summary>
     public static void PhysicsRestartRaceMode(RaceMode rm)
     {

@@ -72,7 +72,7 @@ namespace PhysicsSDK
         public static float s_lap_time = DEFAULT_LAP_TIME;
         public static readonly List<SimCar> s_cars = new List<SimCar>();
 
-        public static RaceMode s_mode = RaceMode.VRM_SLEEPY_PRACTICE;
+        public static RaceMode s_mode = RaceMode.RM_PRACTICE;
         public static RaceMode s_pending_mode;
         public static float s_intro_left;
         public static bool s_contest_active;
@@ -106,7 +106,7 @@ namespace PhysicsSDK
         {
             s_begun = s_running = s_paused = s_raceday = false;
             s_cars.Clear();
-            s_mode = RaceMode.VRM_SLEEPY_PRACTICE;
+            s_mode = RaceMode.RM_PRACTICE;
             s_contest_active = s_contest_over = s_post_race = false;
             s_time = 0f;
             s_tick = 0;
@@ -206,6 +206,7 @@ namespace PhysicsSDK
                     s_pending_mode = RaceMode.RM_RACE;
                     s_intro_left = INTRO_TIME;
                     break;
+                case RaceMode.VRM_SLEEPY_PRACTICE:
                 case RaceMode.VRM_RESTARTING_INTERACTIVE_PRACTICE_MODE:
                     start_contest(RaceMode.RM_PRACTICE);
                     break;

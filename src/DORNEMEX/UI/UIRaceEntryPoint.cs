@@ -45,6 +45,7 @@ namespace DORNEMEX.UI
             hub.SetRaceResultsHandler(handler.results);
 
             CarList.GetGlobal().SetParticipants(GSProxy.gameState.MakeCarList());
+            yield return load_car_appearances();
 
             UISceneWrangler.Instance.DisableScene();
             RaceDayExit.Reset();
@@ -67,6 +68,20 @@ namespace DORNEMEX.UI
 
             UISceneWrangler.Instance.EnableScene();
             pop_pre_race_fade();
+        }
+
+        /// <summary>
+        /// The race day builds each car from its appearance, and the pit boxes dress their crews
+        /// from it: every racing car has its appearance loaded, with the pit crew's assets (the pace
+        /// car's is made when asked for).
+        /// </summary>
+        private static IEnumerator load_car_appearances()
+        {
+            CarList cars = CarList.GetGlobal();
+            for (int i = 0; i < cars.GetRacingCarCount(); ++i)
+            {
+                yield return CarAppearanceManager.LoadCarAppearance(cars[i].passport.appearance_id, true);
+            }
         }
 
         /// <summary>
