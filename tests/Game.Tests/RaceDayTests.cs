@@ -1,0 +1,257 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DORNEMEX;
+using DORNEMEX.Game;
+using DORNEMEX.GameState;
+using DORNEMEX.Globals;
+using DORNEMEX.Types;
+using DORNEMEX.UI;
+using DORNEMEX.UI.MachUI;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The race day: a race entered from a runner, from its options to its results, and the rules
+    /// it rests on.
+    /// </summary>
+    [Collection("Player")]
+    public class RaceDayTests
+    {
+        private class Runner : MonoBehaviour
+        {
+        }
+
+        private static bool is_open(string screen)
+        {
+            foreach (AMachScreen s in MachUIWindowManager.GetOpenScreens())
+            {
+                if (s.GetType().Name == screen && s.gameObject.activeInHierarchy)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static string overlay()
+        {
+            OverlaySys os = OverlaySys.GetGlobal();
+            return os == null || os.GetCurrentOverlay() == null ? null : os.GetCurrentOverlay().GetName();
+        }
+
+        /// <summary>Frames until the race day shows the named overlay, then a key's wait.</summary>
+        private static void until_overlay(string name, int max_frames = 3000)
+        {
+            Boot.RunUntil(() => overlay() == name, max_frames);
+            Boot.Frames(30);
+        }
+
+        private static void press_until_overlay(KeyCode key, string name, int max_frames = 3000)
+        {
+            Player.PressKey(key);
+            until_overlay(name, max_frames);
+        }
+
+        /// <summary>
+        /// The program started, a quick race picked on the main menu and its front end done, as the
+        /// quick race runner leaves it when it enters a race: the race entered through DoRace for
+        /// the current league's event, with the given track settings.
+        /// </summary>
+        private static SimpleUIRaceEntryHandler enter_race(Action<TrackSettings.Data> settings, int event_idx = 0)
+        {
+            Boot.Start();
+            Boot.RunUntil(() => is_open("Common_GridMainMenu"), 300);
+            Boot.Press(KeyCode.DownArrow);
+            // The race keys must reach the race day only, as when a runner is racing.
+            AppManager.GetAppManagerGameObject().GetComponent<AppManager>().StopAllCoroutines();
+            GSProxy.SetCurrentGameMode(GSProxy.GameMode.QUICK_RACE);
+            GSProxy.gameState.GetQuickRace().SetPlayerCount(1);
+            settings(GSProxy.gameState.GetTrackSettingsData());
+            IEventInfo ev = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueDataProvider().eventList[event_idx];
+            SimpleUIRaceEntryHandler handler = new SimpleUIRaceEntryHandler();
+            new GameObject("runner").AddComponent<Runner>().StartCoroutine(UIRaceEntryPoint.DoRace(handler, ev));
+            until_overlay("RaceDayPractice", 600);
+            return handler;
+        }
+
+        [Fact]
+        public void TheOptionsHubBuildsTheEnginesOptionsFromTheEventAndTheTrackSettings()
+        {
+            enter_race(s =>
+            {
+                s.raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_1;
+                s.enableStages = TrackSettingsConfig.EnableStagesType.ENABLED;
+                s.flag = TrackSettingsConfig.FlagSettingsType.ALL_FLAGS_STRICT_YELLOWS;
+                s.damage = TrackSettingsConfig.DamageSettings.FULL_DAMAGE;
+                s.wearFactor = TrackSettingsConfig.WearFactorType.WEAR_3X;
+            });
+
+            DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
+            Assert.Equal("Pine Valley", hub.GetEventInfo().track.trackName);
+            Assert.Equal(LeagueType.CUP, hub.GetLeague());
+
+            // 10% of the event's 60 laps; the event has no heats or B main, which run the least.
+            PhysType.GameOptions go = hub.MakePhysicsGameOptions();
+            Assert.Equal(6, go.race_laps);
+            Assert.Equal(2, go.heat_laps);
+            Assert.Equal(2, go.b_main_laps);
+            Assert.Equal(PhysType.Rules.FLAGS_ALL_STRICT_YELLOWS, go.rules);
+            Assert.Equal(PhysType.DamageMode.DM_FULL, go.damage_mode);
+            Assert.Equal(3f, go.physics_wear_factor);
+            Assert.Equal(PhysType.FieldType.FT_SIP_OPPS, go.field_type);
+            Assert.Equal(PhysType.AIStrength.AI_CUSTOM, go.ai_strength);
+            Assert.Equal(hub.GetTrackRatingController().GetEffectiveRating(), go.ai_custom_strength);
+
+            // The event's stage ends (laps 20 and 40 of 60) scaled to the 6 laps, zero-based; the
+            // engine runs the same three stages.
+            PhysType.StageConfiguration sc = hub.GetStageConfiguration();
+            Assert.Equal(3, sc.stage_cnt);
+            Assert.Equal(1, sc.end_lap[0]);
+            Assert.Equal(3, sc.end_lap[1]);
+            PhysType.StageStatus st = new PhysType.StageStatus();
+            PhysDLL.StageGetStatus(st);
+            Assert.Equal(3, st.stage_cnt);
+
+            // The race day's car data: the league's chassis, the track's physics for the league.
+            DORNEMEXProviderManager pm = DORNEMEXProviderManager.GetGlobal();
+            Assert.Equal("Asparagus", pm.GetTrackname());
+            Assert.Equal(12.6f + 3f, pm.GetTrackPhysicsTable().spotter_time_to_beat, 3);
+        }
+
+        [Fact]
+        public void ACautionBringsThePlayerInForAPitStopAndCanBeSkipped()
+        {
+            enter_race(s =>
+            {
+                s.raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_1;
+                s.flag = TrackSettingsConfig.FlagSettingsType.ALL_FLAGS;
+            });
+            // Y goes on to the next session: to qualifying, then (qualifying completed) to the race.
+            press_until_overlay(KeyCode.Y, "RaceDayQualify");
+            press_until_overlay(KeyCode.Y, "RaceDayRace");
+            press_until_overlay(KeyCode.Return, "InGameRace");
+
+            // The field takes the yellow at half distance, the leader on its third lap.
+            until_overlay("Caution", 3000);
+            JalvoTixMaster gm = JalvoTixMaster.GetGlobal();
+            Assert.Equal(PhysType.RaceFlag.RF_YELLOW, gm.GetRaceFlag());
+            Assert.Equal(3, gm.GetDeityMessage().leader_lap);
+
+            // Pit road opens a few seconds into the caution; the crew's tasks go to the engine.
+            Boot.Frames(400);
+            int car = gm.GetPlayerCar(0);
+            press_until_overlay(KeyCode.Return, "PitStop");
+            NHostData.PitTasks tasks;
+            DORNEMEXProviderManager.GetGlobal().GetPitTasksProvider().Get(out tasks, 0);
+            Assert.Equal(NHostData.PitFuel.PIT_FUEL_FULL, tasks.fuel);
+            Assert.Equal(NHostData.PitTires.PIT_TIRES_FOUR, tasks.tires);
+            PhysType.LCarPitStopStatus ps;
+            PhysDLL.LMPhysicsGetPitStopStatus(out ps, car);
+            Assert.NotEqual(PhysType.PitStopStatus.Inactive, ps.status);
+
+            until_overlay("Caution", 1200);
+            PhysType.YFLeaderboard lb;
+            PhysDLL.YFGetLeaderboard(out lb);
+            Assert.Contains(lb.e, e => e.car == car && e.action_summary == PhysType.YellowFlagCarActionSummary.Pitted);
+
+            // Y skips the rest of the caution: green again, the race goes on.
+            press_until_overlay(KeyCode.Y, "InGameRace");
+            Assert.Equal(PhysType.RaceFlag.RF_GREEN, gm.GetRaceFlag());
+        }
+
+        private class Passports : ICarPassportListSupplier
+        {
+            public readonly List<CarPassport> list = new List<CarPassport>();
+
+            public CarPassport GetPassport(int car)
+            {
+                return list[car];
+            }
+
+            public int GetRacingCarCount()
+            {
+                return list.Count;
+            }
+        }
+
+        [Fact]
+        public void ResultsListTheFinishersByPlaceThenTheCarsStillRunning()
+        {
+            Passports passports = new Passports();
+            for (int i = 0; i < 4; ++i)
+            {
+                passports.list.Add(new CarPassport(new PersonaId(), new ParticipantId("C" + i), CarAppearanceId.INVALID_ID));
+            }
+            CRecordProvider rec = new CRecordProvider();
+            NHostData.IRecordProvider engine = rec;
+            engine.NotifyNewContest(PhysType.RaceMode.RM_RACE, 4);
+            for (int lap = 1; lap <= 3; ++lap)
+            {
+                engine.NotifyNewLap(2, lap, 20f, 0);
+                engine.NotifyLapLed(2, lap);
+                engine.NotifyNewLap(0, lap, 20.5f, 1);
+                engine.NotifyNewLap(3, lap, 21f, 2);
+            }
+            engine.NotifyNewLap(1, 1, 30f, 3);
+            engine.NotifyCarFinished(2, 0, 0, 60f);
+            engine.NotifyCarFinished(3, 2, 0, 63f);
+            engine.NotifyCarFinished(0, 1, 0, 61.5f);
+            rec.ConsolidateRaceResults();
+
+            RaceResultsHandler h = new RaceResultsHandler(null, null, null);
+            PlayerRaceResult.PRInput input = new PlayerRaceResult.PRInput();
+            input.car = 0;
+            h.NotifyRaceFinished(passports, rec, input, new NHostData.DamageReport());
+
+            int[] cars = { 2, 0, 3, 1 };
+            Assert.Equal(4, h.GetResultCount());
+            for (int place = 0; place < cars.Length; ++place)
+            {
+                Assert.Equal(cars[place], h.GetResult(place).car);
+                Assert.Equal(place, h.GetResult(place).pos);
+            }
+            Assert.Equal(3, h.GetResult(0).laps_led);
+            Assert.Equal(2, h.GetResult(3).laps_down);
+            Assert.Equal(61.5f, h.GetResultByParticipantId(new ParticipantId("C0")).race_time);
+            Assert.Equal(-1, h.GetResultByParticipantId(new ParticipantId("C9")).pos);
+
+            // The player's place counts a race; the best place is the best of the event's races.
+            Assert.Equal(1, h.GetPlayerResult().RecentFinishPlace);
+            Assert.Equal(1, h.GetPlayerResult().GetRacesIncrease());
+            Assert.Equal(0, h.GetPlayerResult().GetWinsIncrease());
+            input.car = 1;
+            h.NotifyRaceFinished(passports, rec, input, new NHostData.DamageReport());
+            Assert.Equal(3, h.GetPlayerResult().RecentFinishPlace);
+            Assert.Equal(1, h.GetPlayerResult().BestFinishPlace);
+        }
+
+        [Fact]
+        public void TrackDataIsFoundByTrackNameAndLeague()
+        {
+            ID2DConvertedTrackData td = D2DConvertedDataWarehouse.Finder.GetTrackData("asparagus");
+            Assert.NotNull(td);
+            Assert.Null(D2DConvertedDataWarehouse.Finder.GetTrackData("Pine Valley"));
+            Assert.IsType<D2DConvertedDataWarehouse.AsparagusSprint410TrackData>(td.GetLeagueSpecificTrackData(LeagueType.CUP));
+            Assert.IsType<D2DConvertedDataWarehouse.AsparagusSprint305TrackData>(td.GetLeagueSpecificTrackData(LeagueType.XFINITY));
+            Assert.IsType<D2DConvertedDataWarehouse.AsparagusSprintMidgetTrackData>(td.GetLeagueSpecificTrackData(LeagueType.TRUCK));
+            Assert.Null(td.GetLeagueSpecificTrackData(LeagueType.DIRT));
+
+            // Each league its own spotter target at the track (its time to beat, plus 3 s).
+            D2DConvertedDataWarehouse.Physics cup = D2DConvertedDataWarehouse.Physics.MakeDefault();
+            td.TweakPhysics(cup, LeagueType.CUP);
+            D2DConvertedDataWarehouse.Physics xfinity = D2DConvertedDataWarehouse.Physics.MakeDefault();
+            td.TweakPhysics(xfinity, LeagueType.XFINITY);
+            Assert.Equal(15.6f, cup.spotter_time_to_beat, 3);
+            Assert.Equal(16.4f, xfinity.spotter_time_to_beat, 3);
+
+            // The league's cars: the 410 sprint chassis in the Cup, the 305 in the National Series,
+            // the midget for the trucks.
+            Assert.Equal("Sprint410", DLLGameDataHelper.GetDefaultChassisData(LeagueType.CUP).FriendlyName());
+            Assert.Equal("Sprint305", DLLGameDataHelper.GetDefaultChassisData(LeagueType.XFINITY).FriendlyName());
+            Assert.Equal("SprintMidget", DLLGameDataHelper.GetDefaultChassisData(LeagueType.TRUCK).FriendlyName());
+        }
+    }
+}
