@@ -3,7 +3,7 @@
 // car keeps its grid slot, the cars further back running a little slower, so the field finishes in
 // grid order. Practice is timed, qualifying is one timed lap per car, races are lapped; a race
 // under full flags has one caution at half distance and a yellow at each stage end, and cars that
-// asked for a stop pit under it.
+// asked for a stop pit under it. "[Physics]" lines in the log tell how each session goes.
 using System;
 using System.Collections.Generic;
 using PhysType;
@@ -58,6 +58,7 @@ namespace PhysicsSDK
         public const float INTRO_TIME = 5f;
         public const float CAUTION_TIME = 30f;
         public const float PIT_TIME = 12f;
+        public const float PIT_OPENS = 5f;
         public const float GRID_GAP = 0.25f;
         public const float SLOT_SLOWDOWN = 0.001f;
         public const int TIMED_LAP_CNT = 1001;
@@ -117,6 +118,16 @@ namespace PhysicsSDK
             s_lap_time = DEFAULT_LAP_TIME;
             s_driving_aids.Clear();
             HeatManager.Reset();
+        }
+
+        static void log(string s)
+        {
+            UnityEngine.Debug.Log("[Physics] " + s);
+        }
+
+        static string session_name(RaceMode rm)
+        {
+            return rm == RaceMode.RM_RACE ? "race" : rm == RaceMode.RM_QUALIFY ? "qualifying" : "practice";
         }
 
         public static void Begin(GameOptions go, string track, int seed)
@@ -283,6 +294,13 @@ namespace PhysicsSDK
             if (rm == RaceMode.RM_RACE)
             {
                 s_stage_state = s_stage_cfg.stage_cnt > 1 && !HeatManager.IsActive() ? StageState.StageGreen : StageState.StageInactive;
+                log(string.Format("{0}: race starts, {1} cars, {2} laps{3}", s_track, field.Count, s_contest_laps,
+                    s_stage_state == StageState.StageGreen ? ", " + s_stage_cfg.stage_cnt + " stages" : ""));
+            }
+            else
+            {
+                log(string.Format("{0}: {1} starts, {2} cars, {3:0} s{4}", s_track, session_name(rm), field.Count, s_time_limit,
+                    rm == RaceMode.RM_QUALIFY ? ", one timed lap each" : ""));
             }
             if (s_record != null)
             {
@@ -419,12 +437,14 @@ namespace PhysicsSDK
                 if (c.laps == s_contest_laps - 1)
                 {
                     s_flag = RaceFlag.RF_WHITE;
+                    log(string.Format("lap {0}: white flag", c.laps));
                 }
                 maybe_throw_yellow(c.laps);
             }
-            if (c == leader && c.laps >= s_contest_laps)
+            if (c == leader && c.laps >= s_contest_laps && s_flag != RaceFlag.RF_CHECKERED)
             {
                 s_flag = RaceFlag.RF_CHECKERED;
+                log(string.Format("lap {0}: checkered flag, car {1} wins", c.laps, c.idx));
                 s_yellow_left = 0f;
             }
             if (s_flag == RaceFlag.RF_CHECKERED)
@@ -528,6 +548,13 @@ namespace PhysicsSDK
                     HeatManager.RecordStageResults(HeatManager.GetCurrentStageIdx(), RunningOrder());
                 }
             }
+            List<SimCar> order = RunningOrder();
+            List<string> cars = new List<string>();
+            foreach (SimCar c in order)
+            {
+                cars.Add(c.idx.ToString());
+            }
+            log(string.Format("{0} over, cars by place: {1}", session_name(s_mode), string.Join(" ", cars)));
         }
 
         public static bool IsContestOver()
@@ -557,18 +584,19 @@ namespace PhysicsSDK
             if (s_stage_state == StageState.StageGreen && s_stage_idx < s_stage_cfg.stage_cnt - 1 && leader_laps == s_stage_cfg.end_lap[s_stage_idx] + 1)
             {
                 s_stage_state = StageState.StageYellow;
-                start_yellow();
+                start_yellow("end of stage " + (s_stage_idx + 1));
                 return;
             }
             if (!s_caution_thrown && flags_allow_yellows() && !HeatManager.IsActive() && s_contest_laps >= 4 && leader_laps == s_contest_laps / 2)
             {
                 s_caution_thrown = true;
-                start_yellow();
+                start_yellow("half distance");
             }
         }
 
-        static void start_yellow()
+        static void start_yellow(string why)
         {
+            log(string.Format("lap {0}: caution, {1}", LeaderLap(), why));
             s_flag = RaceFlag.RF_YELLOW;
             s_yellow_left = CAUTION_TIME;
             s_yellow_started = s_time;
@@ -592,13 +620,25 @@ namespace PhysicsSDK
             if (s_flag == RaceFlag.RF_YELLOW)
             {
                 s_flag = RaceFlag.RF_GREEN;
+                log(string.Format("lap {0}: green", LeaderLap()));
             }
             if (s_stage_state == StageState.StageYellow)
             {
                 s_stage_idx++;
                 s_stage_state = s_stage_idx >= s_stage_cfg.stage_cnt - 1 ? StageState.StageFinal : StageState.StageGreen;
             }
+            // The field closes up behind the leader under the caution: a car on the lead lap that
+            // has not yet taken the line the leader last took, takes it before the restart.
             List<SimCar> order = RunningOrder();
+            SimCar leader = order.Count > 0 ? order[0] : null;
+            foreach (SimCar c in order)
+            {
+                if (!c.finished && c.on_track && c.laps < leader.laps && leader.Position(s_time) - c.Position(s_time) < 1f)
+                {
+                    cross_line(c, s_time);
+                }
+            }
+            order = RunningOrder();
             for (int i = 0; i < order.Count; ++i)
             {
                 SimCar c = order[i];
@@ -621,6 +661,7 @@ namespace PhysicsSDK
         {
             if (s_yellow_left > 0f)
             {
+                log("the rest of the caution is skipped");
                 foreach (SimCar c in s_cars)
                 {
                     if (c.pit_status != PitStopStatus.Inactive)
@@ -647,6 +688,14 @@ namespace PhysicsSDK
             }
         }
 
+        /// <summary>
+        /// Pit road opens a few seconds into a caution.
+        /// </summary>
+        public static bool IsPitOpen()
+        {
+            return s_flag == RaceFlag.RF_YELLOW && s_time - s_yellow_started > PIT_OPENS;
+        }
+
         static void begin_pit(SimCar c)
         {
             c.pit_status = PitStopStatus.PitTasks;
@@ -666,13 +715,14 @@ namespace PhysicsSDK
                     c.pit_total = tasks.debug_force_pit_task_duration;
                 }
             }
+            log(string.Format("car {0} pits for {1:0.0} s", c.idx, c.pit_total));
         }
 
         static void update_pits(float dt)
         {
             foreach (SimCar c in s_cars)
             {
-                if (s_flag == RaceFlag.RF_YELLOW && c.intends_to_pit && c.pit_status == PitStopStatus.Inactive && c.yf_action == YellowFlagCarActionSummary.Pitting)
+                if (IsPitOpen() && c.intends_to_pit && c.pit_status == PitStopStatus.Inactive && c.yf_action == YellowFlagCarActionSummary.Pitting)
                 {
                     begin_pit(c);
                 }
@@ -694,6 +744,7 @@ namespace PhysicsSDK
             c.pit_status = PitStopStatus.Inactive;
             c.intends_to_pit = false;
             c.yf_action = YellowFlagCarActionSummary.Pitted;
+            log(string.Format("car {0} leaves its pit stall", c.idx));
             if (c.is_player && s_pit_tasks != null)
             {
                 if (repaired)
@@ -809,7 +860,7 @@ namespace PhysicsSDK
             s.lap_fraction = c.finished ? 0f : pos - (float)Math.Floor(pos);
             s.laps_per_second = (c.on_track && !c.finished && s_contest_active && s_time > c.start_offset && c.pit_status == PitStopStatus.Inactive) ? 1f / c.pace : 0f;
             s.on_track = c.on_track;
-            s.is_pit_open = s_flag == RaceFlag.RF_YELLOW && s_time - s_yellow_started > 5f;
+            s.is_pit_open = IsPitOpen();
             s.is_finished = c.finished;
             return s;
         }
