@@ -42,10 +42,13 @@ namespace Game.Tests
             return os == null || os.GetCurrentOverlay() == null ? null : os.GetCurrentOverlay().GetName();
         }
 
-        /// <summary>Frames until the race day shows the named overlay, then a key's wait.</summary>
+        /// <summary>
+        /// Frames until the race day shows the named overlay and takes keys (not while the screen
+        /// fades in from the front end), then a key's wait.
+        /// </summary>
         private static void until_overlay(string name, int max_frames = 3000)
         {
-            Boot.RunUntil(() => overlay() == name, max_frames);
+            Boot.RunUntil(() => overlay() == name && InputSys.Global().IsUIEnabled(), max_frames);
             Boot.Frames(30);
         }
 
@@ -75,6 +78,61 @@ namespace Game.Tests
             new GameObject("runner").AddComponent<Runner>().StartCoroutine(UIRaceEntryPoint.DoRace(handler, ev));
             until_overlay("RaceDayPractice", 600);
             return handler;
+        }
+
+        private static void press_until_open(string screen, params KeyCode[] keys)
+        {
+            Boot.Press(keys);
+            Boot.RunUntil(() => is_open(screen), 300);
+            Boot.Frames(90);
+        }
+
+        [Fact]
+        public void AQuickRaceRunsPracticeQualifyingAndTheRaceAndItsResultCounts()
+        {
+            Boot.Start();
+            Boot.RunUntil(() => is_open("Common_GridMainMenu"), 300);
+            Boot.Frames(90);
+            press_until_open("Common_MachLeagueSelection", KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.Return);
+            press_until_open("Common_MachDriverSelection", KeyCode.Return);
+            press_until_open("Common_MachTrackSelection", KeyCode.Return);
+            GSProxy.gameState.GetTrackSettingsData().raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_0;
+            press_until_overlay(KeyCode.Return, "RaceDayPractice", 600);
+
+            // Practice runs until the player ends it from the pause menu.
+            press_until_overlay(KeyCode.Return, "InGamePractice");
+            JalvoTixMaster gm = JalvoTixMaster.GetGlobal();
+            Assert.Equal(PhysType.RaceMode.RM_PRACTICE, PhysDLL.GetRaceMode());
+            Assert.True(gm.GetTimeRemaining() > 0f);
+            press_until_overlay(KeyCode.Space, "PausePractice");
+            press_until_overlay(KeyCode.X, "PracticeResults");
+
+            press_until_overlay(KeyCode.Return, "RaceDayQualify");
+            press_until_overlay(KeyCode.Return, "InGameQualify");
+            until_overlay("QualifyResults");
+            PhysType.DetailedQualifyResult q;
+            PhysDLL.QMGetQualifyResult(out q, gm.GetPlayerCar(0));
+            Assert.True(q.is_valid);
+
+            press_until_overlay(KeyCode.Return, "RaceDayRace");
+            press_until_overlay(KeyCode.Return, "InGameRace");
+            until_overlay("RaceResults");
+            Assert.Equal(PhysType.RaceFlag.RF_CHECKERED, gm.GetRaceFlag());
+            Assert.Equal(3, gm.GetDeityMessage().leader_lap);
+
+            // The plain race finishes in grid order: the player where qualifying put it.
+            RaceResultsHandler results = DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler();
+            Assert.Equal(CarList.GetGlobal().GetRacingCarCount(), results.GetResultCount());
+            Assert.Equal(q.place - 1, results.GetPlayerResult().RecentFinishPlace);
+
+            press_until_overlay(KeyCode.Return, "EventOver");
+            Player.PressKey(KeyCode.Return);
+            Boot.RunUntil(() => is_open("Common_MachTrackSelection"), 600);
+
+            // The quick race's record of the track counts the race.
+            TrackRecord record = GSProxy.playerState.GetTrackRecord(LeagueType.CUP, results.TrackId, 0);
+            Assert.Equal(1, record.races);
+            Assert.True(RaceDayExit.HasLeftTrack);
         }
 
         [Fact]
