@@ -136,6 +136,64 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AChampionshipRaceScoresItsStagesAndItsFinishInTheStandings()
+        {
+            Boot.Start();
+            Boot.RunUntil(() => is_open("Common_GridMainMenu"), 300);
+            Boot.Frames(90);
+            press_until_open("Championship_MachChampionshipSelection", KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.Return);
+            press_until_open("Championship_TypePopup", KeyCode.Return);
+            press_until_open("Common_MachDriverSelection", KeyCode.Return);
+            press_until_open("Championship_MachSeasonHome", KeyCode.Return);
+            TrackSettings.Data settings = GSProxy.gameState.GetTrackSettingsData();
+            settings.raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_0;
+            settings.enableStages = TrackSettingsConfig.EnableStagesType.ENABLED;
+            press_until_overlay(KeyCode.Return, "RaceDayPractice", 600);
+
+            press_until_overlay(KeyCode.Y, "RaceDayQualify");
+            press_until_overlay(KeyCode.Y, "RaceDayRace");
+            press_until_overlay(KeyCode.Return, "InGameRace");
+            // A yellow at the end of each of the first two stages (laps 1 and 2 of 3).
+            for (int stage = 1; stage <= 2; ++stage)
+            {
+                until_overlay("Caution");
+                Assert.Equal(stage, JalvoTixMaster.GetGlobal().GetDeityMessage().leader_lap);
+                press_until_overlay(KeyCode.Y, "InGameRace");
+            }
+            until_overlay("RaceResults");
+
+            // The plain race keeps its order from the start, so each stage ended in the order the
+            // race finished in: the stage points are twice those of the finishing place.
+            RaceResultsHandler results = DORNEMEXOptionsHub.GetGlobal().GetRaceResultsHandler();
+            IStageResultHandler stages = GSProxy.gameState.GetStageResultHandler();
+            int player_pos = results.GetPlayerResult().RecentFinishPlace;
+            ParticipantId player = GSProxy.gameState.GetSeasonProgress().GetPlayerParticipantId();
+            Assert.Equal(2 * StagePointsHelper.GetPointsForPlace(player_pos), stages.FindTotalAccruedStagePoints(player));
+            Assert.Equal(2, stages.FindTotalStageWins(results.GetResult(0).passport.participant_id));
+
+            press_until_overlay(KeyCode.Return, "EventOver");
+            Player.PressKey(KeyCode.Return);
+            Boot.RunUntil(() => RaceDayExit.HasLeftTrack && OverlaySys.GetGlobal() == null, 300);
+            Boot.Frames(60);
+
+            // The standings hold the event: its results, and each driver's points for the finish
+            // and the stages.
+            ISeasonProgress season = GSProxy.gameState.GetSeasonProgress();
+            ISeasonProgressViewModel vm = GSProxy.gameState.GetSeasonProgressViewModel();
+            Assert.Equal(1, season.GetCurrentEventIdx());
+            SPParticipantResultDisplayRow[] event_results = vm.GetEventResults(0);
+            Assert.Equal(results.GetResultCount(), event_results.Length);
+            foreach (SPParticipantResultDisplayRow r in event_results)
+            {
+                Assert.Equal(results.GetResultByParticipantId(r.participantId).pos, r.finishPos);
+                Assert.Equal(SeasonProgress.GetSchedulePointsForPosition(r.finishPos) + 2 * StagePointsHelper.GetPointsForPlace(r.finishPos), r.points);
+            }
+            SPParticipantStandingsDisplayRow leader = vm.GetPointsSortedStandings()[0];
+            Assert.Equal(results.GetResult(0).passport.participant_id, leader.participantId);
+            Assert.Equal(1, leader.winTotal);
+        }
+
+        [Fact]
         public void TheOptionsHubBuildsTheEnginesOptionsFromTheEventAndTheTrackSettings()
         {
             enter_race(s =>
