@@ -6,7 +6,6 @@ using UnityEngine.UI;
 /// Fills the caution confirm dialog with the title and message for a mode, and shows or hides its
 /// back button.
 /// </summary>
-[RequireComponent(typeof(DORNEMEXCautionConfirmView))]
 public class DORNEMEXCautionConfirmPresenter : MonoBehaviour
 {
     public enum Mode

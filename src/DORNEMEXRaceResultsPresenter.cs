@@ -12,7 +12,6 @@ using UnityEngine;
 /// Presents the player's finish position overlay and then slides it out while switching to the TV
 /// camera.
 /// </summary>
-[RequireComponent(typeof(DORNEMEXRaceResultsView), typeof(Animator))]
 public class DORNEMEXRaceResultsPresenter : MachVisualComponent 
 {
 	private DORNEMEXRaceResultsView m_view;

@@ -210,9 +210,9 @@ namespace UnityEngine
 
         /// <summary>
         /// A made-up view for a script whose prefab content does not hold: a live object with the
-        /// script and the components it requires, their serialized references filled with blank
-        /// objects of their declared types made under it (arrays empty), the parts content names
-        /// for it added (Content.AddViewParts), the whole tree woken once filled.
+        /// script, its serialized references filled with blank objects of their declared types
+        /// made under it (arrays empty), the parts content names for it added (Content.AddViewParts),
+        /// the whole tree woken once filled.
         /// </summary>
         public static Component BlankView(Type type, Transform parent)
         {
@@ -223,13 +223,6 @@ namespace UnityEngine
                 go.transform.SetParent(parent, false);
             }
             Component c = CreateComponent(go, type);
-            foreach (Component required in go.m_components.ToArray())
-            {
-                if (required != c && !(required is Transform))
-                {
-                    Serialization.FillDefaults(required, true, 0, go.transform);
-                }
-            }
             Serialization.FillDefaults(c, true, 0, go.transform);
             Content.AddViewParts(c);
             go.SetActive(true);
