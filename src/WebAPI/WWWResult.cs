@@ -6,10 +6,25 @@ namespace WebAPI
     /// </summary>
     public class WWWResult : IWWWResult
     {
+        private static int s_waiting;
+
         private readonly object m_lock = new object();
         private bool m_done;
         private string m_text;
         private IWWWError m_error;
+
+        public WWWResult()
+        {
+            System.Threading.Interlocked.Increment(ref s_waiting);
+        }
+
+        /// <summary>
+        /// True while some request has no answer yet (the host waits for it before the next key).
+        /// </summary>
+        public static bool AnyWaiting
+        {
+            get { return System.Threading.Volatile.Read(ref s_waiting) > 0; }
+        }
 
         public void Complete(string text)
         {
@@ -19,6 +34,7 @@ namespace WebAPI
                 {
                     m_text = text;
                     m_done = true;
+                    System.Threading.Interlocked.Decrement(ref s_waiting);
                 }
             }
         }
@@ -31,6 +47,7 @@ namespace WebAPI
                 {
                     m_error = new WWWError(message);
                     m_done = true;
+                    System.Threading.Interlocked.Decrement(ref s_waiting);
                 }
             }
         }
