@@ -36,12 +36,15 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The key once the game has its answers from the server, then a key's time.
+        /// The key once the game has its answers from the server, then a key's time and the
+        /// answers to what the key asked.
         /// </summary>
         private static void key(KeyCode k)
         {
             Boot.RunUntil(() => !WebAPI.WWWResult.AnyWaiting, 5000);
             Boot.Press(k);
+            Boot.RunUntil(() => !WebAPI.WWWResult.AnyWaiting, 5000);
+            Boot.Frames(2);
         }
 
         /// <summary>
