@@ -524,7 +524,7 @@ namespace DORNEMEX.GameState
                     isHost = user_id == host,
                     isVerifiedUser = (bool)u["verified"],
                     participantId = new ParticipantId(NET_PARTICIPANT_PREFIX + user_id),
-                    personaId = persona != null ? persona.id : null,
+                    personaId = is_local ? GSProxy.gameState.GetSelectedDrivers()[0].base_persona_id : (persona != null ? persona.id : null),
                     rollingPoints = (int)u["rolling_points"]
                 };
                 // Other users' own paint jobs are not sent, so their cars are their driver's
@@ -634,8 +634,10 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
-        /// One car per lobby user whose driver the game data holds, in the lobby's order; the
-        /// local user's car is the player's.
+        /// One car per lobby user, in the lobby's order: the local user's is the player's car with
+        /// the player's driver (their own driver or one of the series'); another user's is the
+        /// series driver they chose (a user racing their own driver, whose data is not sent, has
+        /// none).
         /// </summary>
         public List<CarEntry> GetCarList()
         {
@@ -646,23 +648,17 @@ namespace DORNEMEX.GameState
                 return cars;
             }
 
-            IPersonaList personas = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueDataProvider().personaList;
+            IPersonaList league_personas = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetCurrentLeagueDataProvider().personaList;
             foreach (INetUser u in users)
             {
-                if (u.personaId == null || !personas.ContainsId(u.personaId))
-                {
-                    continue;
-                }
-
-                CarPassport passport = new CarPassport(u.personaId, u.participantId, u.appearanceId);
-                IPersona persona = personas.GetById(u.personaId);
                 if (u.isLocalUser)
                 {
-                    cars.Add(new PlayerCarEntry(persona, passport, 0));
+                    PersonaId player_id = ChampionshipPersonaList.GetPlayerPersonaId(0);
+                    cars.Add(new PlayerCarEntry(GetPersonaList().GetById(player_id), new CarPassport(player_id, u.participantId, u.appearanceId), 0));
                 }
-                else
+                else if (u.personaId != null && league_personas.ContainsId(u.personaId))
                 {
-                    cars.Add(new CarEntry(persona, passport));
+                    cars.Add(new CarEntry(league_personas.GetById(u.personaId), new CarPassport(u.personaId, u.participantId, u.appearanceId)));
                 }
             }
 
@@ -670,11 +666,12 @@ namespace DORNEMEX.GameState
         }
 
         /// <summary>
-        /// Lobby races use the current league's personas.
+        /// The personas of a lobby race are those of the multiplayer game state's driver choice:
+        /// the player's driver first, as the player's persona, then the series' other drivers.
         /// </summary>
         public IPersonaList GetPersonaList()
         {
-            return null;
+            return GSProxy.gameState.GetSelectedDrivers() as IPersonaList;
         }
 
         #endregion
