@@ -110,6 +110,75 @@ namespace Game.Tests
             }
         }
 
+        private static string overlay()
+        {
+            OverlaySys os = OverlaySys.GetGlobal();
+            return os == null || os.GetCurrentOverlay() == null ? null : os.GetCurrentOverlay().GetName();
+        }
+
+        /// <summary>
+        /// The race day's sessions with the keys a user presses: practice and qualifying skipped
+        /// (Y), the race started (Return) and raced to its end, the results passed and the track
+        /// left (Return).
+        /// </summary>
+        private static void race_to_the_end()
+        {
+            string[] overlays = { "RaceDayPractice", "RaceDayQualify", "RaceDayRace", "RaceResults", "EventOver" };
+            KeyCode[] keys = { KeyCode.Y, KeyCode.Y, KeyCode.Return, KeyCode.Return, KeyCode.Return };
+            for (int i = 0; i < overlays.Length; ++i)
+            {
+                Boot.RunUntil(() => overlay() == overlays[i], 6000);
+                Boot.Frames(30);
+                Player.PressKey(keys[i]);
+            }
+        }
+
+        /// <summary>
+        /// After a race with a result: the rolling season update, then the lobby.
+        /// </summary>
+        private static void back_in_the_lobby()
+        {
+            Boot.RunUntil(() => Screens.IsOpen("Multiplayer_RollingSeasonUpdate"), 3000);
+            Boot.RunUntil(() => !Screens.IsOpen("Multiplayer_RollingSeasonUpdate") && Screens.IsOpen("Multiplayer_MachLobbyViewer"), 3000);
+            Boot.Frames(45);
+        }
+
+        /// <summary>
+        /// The host's race ends in the lobby: the user's result goes to the server, the rolling
+        /// season shows the points, the lobby is open again on the next track of its set, and the
+        /// user's points are there for the others.
+        /// </summary>
+        [Fact]
+        public void AfterTheRaceTheRollingSeasonUpdatesAndTheLobbyMovesOn()
+        {
+            Boot.Start();
+            enter_multiplayer();
+            to_lobby_select();
+            key(KeyCode.X);
+            wait_for("Multiplayer_MachCreateLobby");
+            key(KeyCode.Return);
+            wait_for("Multiplayer_MachLobbyViewer");
+            INetLobby before = GSProxy.gameState.GetNetGameModel().Connection().GetInfo();
+            string track = EventListUtil.GetEventInfo(before.eventId).track.trackName;
+
+            key(KeyCode.Return);
+            race_to_the_end();
+            wait_for("Multiplayer_RollingSeasonUpdate");
+            Assert.Equal(new[] { "Player", "+40", "1st", track }, Screens.Texts("Multiplayer_RollingSeasonUpdate"));
+
+            back_in_the_lobby();
+            Boot.RunUntil(() => Screens.Texts("Multiplayer_MachLobbyViewer").Contains("Start Race"), 3000);
+            INetLobby after = GSProxy.gameState.GetNetGameModel().Connection().GetInfo();
+            Assert.Equal(1, after.raceCount);
+            Assert.NotEqual(before.eventId, after.eventId);
+            using (OtherUser watcher = new OtherUser(m_server.Port, "Watcher"))
+            {
+                JObject lobby = (JObject)watcher.Call("list_lobbies")["lobbies"][0];
+                Assert.Equal("OPEN", (string)lobby["state"]);
+                Assert.Equal(40, (int)lobby["users"][0]["rolling_points"]);
+            }
+        }
+
         /// <summary>
         /// The lobby list: other users' lobbies listed, a full one not joinable, back to the home
         /// tab, a new lobby seen after looking again, and a join that enters the lobby.
@@ -150,8 +219,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A joiner waits for the host and can't start the race; when the host leaves, the joiner
-        /// becomes the host and starts it.
+        /// A joiner waits for the host and can't start the race; the host's start takes them to
+        /// it; back in the lobby the race runs on until every user has finished; when the host
+        /// leaves, the joiner becomes the host and starts the next race.
         /// </summary>
         [Fact]
         public void OnlyTheHostStartsTheRaceAndAJoinerTakesOverWhenTheHostLeaves()
@@ -171,6 +241,13 @@ namespace Game.Tests
                 key(KeyCode.Return);
                 Assert.Equal(0, (int)watcher.Call("get_lobby", lobby_id)["lobby"]["race_count"]);
 
+                rival.Call("start_race", lobby_id);
+                race_to_the_end();
+                back_in_the_lobby();
+                Assert.Contains("A race is under way. You will race in the next one.", Screens.Texts("Multiplayer_MachLobbyViewer"));
+                rival.Call("submit_race", new JObject { ["lobby_id"] = lobby_id, ["race_time"] = 100f });
+                Boot.RunUntil(() => Screens.Texts("Multiplayer_MachLobbyViewer").Contains("Waiting for the host to start the race."), 3000);
+
                 rival.Call("leave_lobby", lobby_id);
                 Boot.RunUntil(() => Screens.Texts("Multiplayer_MachLobbyViewer").Contains("Start Race"), 3000);
                 Assert.True(GSProxy.gameState.GetNetGameModel().Connection().IsHost());
@@ -178,7 +255,7 @@ namespace Game.Tests
                 DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
                 key(KeyCode.Return);
                 race_entered_after(hub);
-                Assert.Equal(1, (int)watcher.Call("get_lobby", lobby_id)["lobby"]["race_count"]);
+                Assert.Equal(2, (int)watcher.Call("get_lobby", lobby_id)["lobby"]["race_count"]);
             }
         }
 
