@@ -399,10 +399,10 @@ public static class PhysDLL
     }
 
     /// <summary>
-    /// The next queued spotter phrase; 0 when none is queued, and the plain race queues none.
+    /// The next queued spotter phrase (a SpotterPhraseID); 0 when none is queued.
     /// </summary>
     public static int SpotterGrabNextPhrase()
     {
-        return 0;
+        return Spotter.Next();
     }
 }

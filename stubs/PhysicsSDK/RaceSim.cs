@@ -117,6 +117,7 @@ namespace PhysicsSDK
             s_lap_time = DEFAULT_LAP_TIME;
             s_driving_aids.Clear();
             HeatManager.Reset();
+            Spotter.Clear();
         }
 
         public static void Begin(GameOptions go, string track, int seed)
@@ -197,6 +198,7 @@ namespace PhysicsSDK
             s_caution_thrown = false;
             s_stage_idx = 0;
             s_stage_state = StageState.StageInactive;
+            Spotter.Clear();
             switch (rm)
             {
                 case RaceMode.VRM_RACE_LONG_INTRO:
@@ -287,6 +289,7 @@ namespace PhysicsSDK
             {
                 s_record.NotifyNewContest(rm, s_cars.Count);
             }
+            Spotter.OnContestStart(rm, s_cars.Exists(c => c.is_player && c.on_track));
         }
 
         /// <summary>
@@ -371,6 +374,10 @@ namespace PhysicsSDK
             float lap_time = at - c.lap_start;
             c.lap_start = at;
             c.last_lap = lap_time;
+            if (c.is_player && !(s_mode == RaceMode.RM_QUALIFY && c.qual_valid))
+            {
+                Spotter.OnPlayerLap(s_mode, c.laps, s_contest_laps, lap_time, c.fastest_lap);
+            }
             if (c.fastest_lap <= 0f || lap_time < c.fastest_lap)
             {
                 c.fastest_lap = lap_time;
@@ -430,6 +437,10 @@ namespace PhysicsSDK
             {
                 c.finished = true;
                 c.race_time = at - c.start_offset;
+                if (c.is_player)
+                {
+                    Spotter.OnPlayerFinish(place);
+                }
                 if (s_record != null)
                 {
                     s_record.NotifyCarFinished(c.idx, place, Math.Max(0, leader.laps - c.laps), c.race_time);
@@ -570,6 +581,7 @@ namespace PhysicsSDK
         {
             s_flag = RaceFlag.RF_YELLOW;
             s_yellow_left = CAUTION_TIME;
+            Spotter.Say(Spotter.YELLOW_FLAG);
             s_yellow_started = s_time;
             List<SimCar> order = RunningOrder();
             for (int i = 0; i < order.Count; ++i)
@@ -591,6 +603,7 @@ namespace PhysicsSDK
             if (s_flag == RaceFlag.RF_YELLOW)
             {
                 s_flag = RaceFlag.RF_GREEN;
+                Spotter.Say(Spotter.GREEN_FLAG);
             }
             if (s_stage_state == StageState.StageYellow)
             {

@@ -166,6 +166,7 @@ namespace DORNEMEX.AudioSystem
             }
 
             m_mixer_manager = new DORNEMEXMixerManager(m_mixers);
+            apply_volume_settings(true);
             m_jingle_player = new DORNEMEXJinglePlayer(m_jingles, m_mixer_manager);
             m_music_player = new DORNEMEXMusicPlayer(m_music, m_jingle_player);
             m_race_day_audio = new DORNEMEXRaceDayAudio(m_engine_sounds, m_misc_sounds, m_surface_sounds, m_transmission_sounds);

@@ -54,12 +54,16 @@ namespace DORNEMEX.AudioSystem
         public void SetVolume0to10(Mixer mixer, int volume, bool keep_relative)
         {
             MixerState m = m_mixers[(int)mixer];
-            m.level = Mathf.Clamp(volume, 0, 10);
+            int level = Mathf.Clamp(volume, 0, 10);
+            if (level != m.level)
+            {
+                UnityEngine.Debug.Log(string.Format("[Audio] {0} volume {1}/10", mixer, level));
+            }
+            m.level = level;
             if (!keep_relative)
             {
                 m.relative = m.relative_target = 1.0f;
             }
-            UnityEngine.Debug.Log(string.Format("[Audio] {0} volume {1}/10", mixer, m.level));
             apply(m);
         }
 

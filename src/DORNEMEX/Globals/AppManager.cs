@@ -1,4 +1,5 @@
 using System.Collections;
+using DORNEMEX.AudioSystem;
 using DORNEMEX.GameState;
 using DORNEMEX.Types;
 using DORNEMEX.UI;
@@ -103,6 +104,8 @@ namespace DORNEMEX.Globals
             yield return MemCardSystem.Load();
 
             create_front_end_objects();
+            // The audio: its banks and mixers on the settings' volumes, and the music.
+            Util.Ignore(DORNEMEXAudio.musicPlayer);
 
             LoadingIndicator.PopLoad("Boot");
             m_inited = true;

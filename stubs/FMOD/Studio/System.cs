@@ -1,7 +1,8 @@
 // Stand-in for the FMOD Studio API: the studio system. It keeps the banks' events and buses and the
 // live event instances; update() moves the playing instances on in real (unscaled) time, ends
 // those that have played their length and calls their callbacks. It reports to the log what
-// would be heard: each start (with its volume on its bus), stop, pause and natural end.
+// would be heard: each start (with its volume and its bus's), stop, pause, and the natural end of
+// an instance the game still holds.
 //
 // A bank is the JSON file <content>/FMOD/<bank>.json:
 //   {"buses": ["bus:/Music", ...],
@@ -180,7 +181,8 @@ namespace FMOD.Studio
             state = PLAYBACK_STATE.PLAYING;
             position = 0f;
             m_pending.Add(EVENT_CALLBACK_TYPE.STARTED);
-            UnityEngine.Debug.Log(string.Format("[FMOD] start {0} on {1} at volume {2:0.00}", evt.path, evt.bus.path, volume * evt.bus.AudibleVolume()));
+            float bus_volume = evt.bus.AudibleVolume();
+            UnityEngine.Debug.Log(string.Format("[FMOD] start {0} on {1} at volume {2:0.00} (bus {3:0.00})", evt.path, evt.bus.path, volume * bus_volume, bus_volume));
         }
 
         public void Stop(STOP_MODE mode)
@@ -218,7 +220,11 @@ namespace FMOD.Studio
             {
                 state = PLAYBACK_STATE.STOPPED;
                 m_pending.Add(EVENT_CALLBACK_TYPE.STOPPED);
-                UnityEngine.Debug.Log("[FMOD] end " + evt.path);
+                // A released one-shot ends unwatched; the end of one the game holds is reported.
+                if (!released)
+                {
+                    UnityEngine.Debug.Log("[FMOD] end " + evt.path);
+                }
             }
         }
 
