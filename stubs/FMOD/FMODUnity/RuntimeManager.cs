@@ -1,6 +1,6 @@
 // Stand-in for the FMOD Unity integration: the runtime manager. It owns the studio system, loads
 // banks from <content>/FMOD/<bank>.json and, as a hidden object made on first use, updates the
-// studio system once a frame.
+// studio system once a frame; the studio system is released when that object goes.
 using System.IO;
 using UnityEngine;
 
@@ -49,6 +49,18 @@ namespace FMODUnity
         void Update()
         {
             StudioSystem.update();
+        }
+
+        /// <summary>
+        /// The studio system goes with the runtime manager (at the end of the run).
+        /// </summary>
+        void OnDestroy()
+        {
+            if (s_instance == this)
+            {
+                s_instance = null;
+                new FMOD.Studio.System().release();
+            }
         }
     }
 }

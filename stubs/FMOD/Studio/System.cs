@@ -113,6 +113,19 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
+        /// <summary>
+        /// Drops every bank, bus and event instance: the studio system is gone.
+        /// </summary>
+        public RESULT release()
+        {
+            s_events.Clear();
+            s_buses.Clear();
+            s_banks.Clear();
+            s_instances.Clear();
+            s_last_update = -1f;
+            return RESULT.OK;
+        }
+
         internal static BusModel find_or_add_bus(string path)
         {
             BusModel m;
