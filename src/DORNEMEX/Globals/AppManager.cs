@@ -102,6 +102,7 @@ namespace DORNEMEX.Globals
 
             yield return PlatformProxy.UserBegin();
             yield return MemCardSystem.Load();
+            yield return update_dlc();
 
             create_front_end_objects();
             // The audio: its banks and mixers on the settings' volumes, and the music.
@@ -112,6 +113,16 @@ namespace DORNEMEX.Globals
 
             GSProxy.SetCurrentGameMode(GSProxy.GameMode.MAIN_MENU);
             yield return run_main_menu_loop();
+        }
+
+        /// <summary>
+        /// The DLC the signed-in user owns: its unlocks count from the main menu on. The unlock
+        /// manager is made first, as it joins the DLC update when it is made.
+        /// </summary>
+        private static IEnumerator update_dlc()
+        {
+            Util.Ignore(BaseSingleton<DLCUnlockManager>.Instance);
+            yield return DLCManager.UpdateDLC();
         }
 
         /// <summary>
@@ -258,6 +269,7 @@ namespace DORNEMEX.Globals
                 yield return PlatformProxy.UserEnd();
                 yield return PlatformProxy.UserBegin();
                 yield return MemCardSystem.Load();
+                yield return update_dlc();
             }
             yield return ApplicationState.CompleteReturnToScreen();
         }
