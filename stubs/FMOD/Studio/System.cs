@@ -2,7 +2,7 @@
 // live event instances; update() moves the playing instances on in real (unscaled) time, ends
 // those that have played their length and calls their callbacks. It reports to the log what
 // would be heard: each start (with its volume and its bus's), stop, pause, and the natural end of
-// an instance the game still holds.
+// an instance the game still holds; a loop of which another copy is heard is not reported again.
 //
 // A bank is the JSON file <content>/FMOD/<bank>.json:
 //   {"buses": ["bus:/Music", ...],
@@ -194,6 +194,10 @@ namespace FMOD.Studio
             state = PLAYBACK_STATE.PLAYING;
             position = 0f;
             m_pending.Add(EVENT_CALLBACK_TYPE.STARTED);
+            if (another_copy_heard())
+            {
+                return;
+            }
             float bus_volume = evt.bus.AudibleVolume();
             UnityEngine.Debug.Log(string.Format("[FMOD] start {0} on {1} at volume {2:0.00} (bus {3:0.00})", evt.path, evt.bus.path, volume * bus_volume, bus_volume));
         }
@@ -206,6 +210,10 @@ namespace FMOD.Studio
             }
             state = PLAYBACK_STATE.STOPPED;
             m_pending.Add(EVENT_CALLBACK_TYPE.STOPPED);
+            if (another_copy_heard())
+            {
+                return;
+            }
             UnityEngine.Debug.Log("[FMOD] stop " + evt.path + (mode == STOP_MODE.IMMEDIATE ? " (immediate)" : ""));
         }
 
@@ -216,10 +224,30 @@ namespace FMOD.Studio
                 return;
             }
             paused = p;
-            if (state == PLAYBACK_STATE.PLAYING)
+            if (state == PLAYBACK_STATE.PLAYING && !another_copy_heard())
             {
                 UnityEngine.Debug.Log("[FMOD] " + (p ? "pause " : "resume ") + evt.path);
             }
+        }
+
+        /// <summary>
+        /// A loop (the engines of a field of cars) is reported once while any copy of it is
+        /// heard: a copy that starts, stops or pauses while another plays on is not reported.
+        /// </summary>
+        bool another_copy_heard()
+        {
+            if (evt.length > 0f)
+            {
+                return false;
+            }
+            foreach (InstanceModel i in System.s_instances)
+            {
+                if (i != this && i.evt == evt && i.state == PLAYBACK_STATE.PLAYING && !i.paused)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public void Advance(float dt)
