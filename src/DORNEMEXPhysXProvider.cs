@@ -5,9 +5,10 @@ using UnityEngine;
 
 /// <summary>
 /// The cars in the scene. Once the race has started (Enable) each racing car gets a body (a
-/// rigidbody with its collision assembly) and its graphics from the car graphics creator; every
-/// frame the engine's state places each car on the track's centerline, and its car packet goes to
-/// the car's wheels and to the listeners of that car. The engine is stepped on each fixed update.
+/// rigidbody with its collision assembly, its engine and gearbox sounds) and its graphics from the
+/// car graphics creator; every frame the engine's state places each car on the track's
+/// centerline, and its car packet goes to the car's wheels and to the listeners of that car. The
+/// engine is stepped on each fixed update.
 /// </summary>
 public class DORNEMEXPhysXProvider
 {
@@ -101,6 +102,10 @@ public class DORNEMEXPhysXProvider
         c.rb = c.go.AddComponent<Rigidbody>();
         c.rb.isKinematic = true;
         c.go.AddComponent<CarCollisionNotifier>().Init(idx, c.rb);
+        // The car's engine and gearbox sounds, on its body where its instance finds them.
+        bool is_ai = !CarList.GetGlobal()[idx].IsPlayerCar();
+        c.go.AddComponent<DORNEMEX.DORNEMEXEngineSoundController>().SetCar(idx, is_ai);
+        c.go.AddComponent<DORNEMEX.DORNEMEXTransmissionSoundController>().SetCar(idx, is_ai);
         Transform assembly = collision_assembly();
         if (assembly != null)
         {
