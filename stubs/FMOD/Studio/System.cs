@@ -2,7 +2,8 @@
 // live event instances; update() moves the playing instances on in real (unscaled) time, ends
 // those that have played their length and calls their callbacks. It reports to the log what
 // would be heard: each start (with its volume and its bus's), stop, pause, and the natural end of
-// an instance the game still holds; a loop of which another copy is heard is not reported again.
+// an instance the game still holds; a loop of which another copy is heard is not reported again,
+// nor is a line already logged in the same frame.
 //
 // A bank is the JSON file <content>/FMOD/<bank>.json:
 //   {"buses": ["bus:/Music", ...],
@@ -23,6 +24,8 @@ namespace FMOD.Studio
         internal static readonly List<string> s_banks = new List<string>();
         internal static readonly List<InstanceModel> s_instances = new List<InstanceModel>();
         static float s_last_update = -1f;
+        static int s_report_frame = -1;
+        static readonly HashSet<string> s_reported = new HashSet<string>();
 
         internal const string MASTER_BUS = "bus:/";
 
@@ -126,6 +129,23 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
+        /// <summary>
+        /// Logs a line, unless the same line was logged in this frame already (a whole field of
+        /// cars shifting at once is one line).
+        /// </summary>
+        internal static void report(string line)
+        {
+            if (UnityEngine.Time.frameCount != s_report_frame)
+            {
+                s_report_frame = UnityEngine.Time.frameCount;
+                s_reported.Clear();
+            }
+            if (s_reported.Add(line))
+            {
+                UnityEngine.Debug.Log(line);
+            }
+        }
+
         internal static BusModel find_or_add_bus(string path)
         {
             BusModel m;
@@ -199,7 +219,7 @@ namespace FMOD.Studio
                 return;
             }
             float bus_volume = evt.bus.AudibleVolume();
-            UnityEngine.Debug.Log(string.Format("[FMOD] start {0} on {1} at volume {2:0.00} (bus {3:0.00})", evt.path, evt.bus.path, volume * bus_volume, bus_volume));
+            System.report(string.Format("[FMOD] start {0} on {1} at volume {2:0.00} (bus {3:0.00})", evt.path, evt.bus.path, volume * bus_volume, bus_volume));
         }
 
         public void Stop(STOP_MODE mode)
@@ -214,7 +234,7 @@ namespace FMOD.Studio
             {
                 return;
             }
-            UnityEngine.Debug.Log("[FMOD] stop " + evt.path + (mode == STOP_MODE.IMMEDIATE ? " (immediate)" : ""));
+            System.report("[FMOD] stop " + evt.path + (mode == STOP_MODE.IMMEDIATE ? " (immediate)" : ""));
         }
 
         public void SetPaused(bool p)
@@ -226,7 +246,7 @@ namespace FMOD.Studio
             paused = p;
             if (state == PLAYBACK_STATE.PLAYING && !another_copy_heard())
             {
-                UnityEngine.Debug.Log("[FMOD] " + (p ? "pause " : "resume ") + evt.path);
+                System.report("[FMOD] " + (p ? "pause " : "resume ") + evt.path);
             }
         }
 
@@ -264,7 +284,7 @@ namespace FMOD.Studio
                 // A released one-shot ends unwatched; the end of one the game holds is reported.
                 if (!released)
                 {
-                    UnityEngine.Debug.Log("[FMOD] end " + evt.path);
+                    System.report("[FMOD] end " + evt.path);
                 }
             }
         }
