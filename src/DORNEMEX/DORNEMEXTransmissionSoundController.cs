@@ -5,7 +5,8 @@ namespace DORNEMEX
 
     /// <summary>
     /// The gearbox of one car, on the car's root object: once the race side has told it its car
-    /// (SetCar) it plays the shift sound each time that car's gear changes. Muting silences it.
+    /// (SetCar) it plays the shift sound each time that car changes from one gear to another.
+    /// Muting silences it.
     /// </summary>
     public class DORNEMEXTransmissionSoundController : MonoBehaviour
     {
@@ -36,8 +37,10 @@ namespace DORNEMEX
             int gear = DORNEMEXProviderManager.GetGlobal().GetPhysXProvider().GetCarPacket(m_car_idx).gear;
             if (gear != m_gear)
             {
+                // Into or out of neutral (0) is no shift.
+                bool shifted = gear != 0 && m_gear != 0;
                 m_gear = gear;
-                if (m_shift != null && !m_muted)
+                if (shifted && m_shift != null && !m_muted)
                 {
                     m_shift.PlayAt(transform.position);
                 }
