@@ -1,8 +1,10 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Reflection;
 using DORNEMEX.Globals;
 using DORNEMEX.Types;
+using DORNEMEX.Utility.AssetBundles;
 using UnityEngine;
 using Xunit;
 
@@ -10,9 +12,9 @@ namespace Game.Tests
 {
     /// <summary>
     /// Starts the program as the host does: the boot object on a fresh player, frames until the
-    /// boot is done. Each start is a new run of the program: the game's singletons are dropped
-    /// first. The game keeps its files in the given folder (a new one when none is given), so a
-    /// second start on the same folder finds what the first one saved.
+    /// boot is done. Each start is a new run of the program: the game's singletons and the asset
+    /// bundles it holds are dropped first. The game keeps its files in the given folder (a new one
+    /// when none is given), so a second start on the same folder finds what the first one saved.
     /// </summary>
     public static class Boot
     {
@@ -69,6 +71,9 @@ namespace Game.Tests
                     }
                 }
             }
+            // The asset bundles the game holds (a run may stop while one is still loading).
+            IDictionary bundles = (IDictionary)typeof(AssetBundleManager).GetField("s_bundles", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            bundles.Clear();
         }
     }
 
