@@ -1,8 +1,11 @@
-// Stand-in for the Unity engine: CanvasGroup, the fade of a UI subtree (the alpha is kept).
+// Stand-in for the Unity engine: CanvasGroup, the fade of a UI subtree (the alpha is kept; content
+// sets it as m_Alpha).
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
+        [SerializeField] private float m_Alpha = 1f;
+
+        public float alpha { get { return m_Alpha; } set { m_Alpha = value; } }
     }
 }

@@ -11,7 +11,7 @@ namespace DORNEMEX.AudioSystem
     /// spotter players and the UI sounds. It lives for the whole run, made from the prefab at
     /// PREFAB_PATH (or bare, with no sounds) on first use. It keeps the mixers on the volumes in
     /// the player's settings, plays the music from the start, and starts the spotter while a race
-    /// scene's message relayer exists.
+    /// scene's message relayer exists; leaving the track puts the mixers back on the settings.
     /// </summary>
     public class DORNEMEXAudio : MonoBehaviour
     {
@@ -124,7 +124,7 @@ namespace DORNEMEX.AudioSystem
         /// </summary>
         public static void ApplyVolumeSettings()
         {
-            get().apply_volume_settings(true);
+            get().apply_volume_settings(true, false);
         }
 
         private static DORNEMEXAudio get()
@@ -166,7 +166,7 @@ namespace DORNEMEX.AudioSystem
             }
 
             m_mixer_manager = new DORNEMEXMixerManager(m_mixers);
-            apply_volume_settings(true);
+            apply_volume_settings(true, false);
             m_jingle_player = new DORNEMEXJinglePlayer(m_jingles, m_mixer_manager);
             m_music_player = new DORNEMEXMusicPlayer(m_music, m_jingle_player);
             m_race_day_audio = new DORNEMEXRaceDayAudio(m_engine_sounds, m_misc_sounds, m_surface_sounds, m_transmission_sounds);
@@ -207,7 +207,7 @@ namespace DORNEMEX.AudioSystem
             m_music_player.Update(dt);
             m_jingle_player.Update();
 
-            apply_volume_settings(false);
+            apply_volume_settings(false, false);
 
             bool at_track = DORNEMEXRaceMessageRelayer.IsInstantiated;
             if (at_track != m_spotter_started)
@@ -220,15 +220,18 @@ namespace DORNEMEX.AudioSystem
                 else
                 {
                     m_spotter_player.Stop();
+                    // The race day's levels (racing music, fades) end with it.
+                    apply_volume_settings(true, true);
                 }
             }
         }
 
         /// <summary>
         /// Applies the settings' volumes that changed since they were last applied (all of them
-        /// when forced). Nothing is applied before the player's state is loaded.
+        /// when forced); reset_relative also puts the relative levels back to full. Nothing is
+        /// applied before the player's state is loaded.
         /// </summary>
-        private void apply_volume_settings(bool force)
+        private void apply_volume_settings(bool force, bool reset_relative)
         {
             if (!GSProxy.IsInited())
             {
@@ -238,17 +241,17 @@ namespace DORNEMEX.AudioSystem
             if (force || data.musicVolume != m_applied_music_volume)
             {
                 m_applied_music_volume = data.musicVolume;
-                m_mixer_manager.SetVolume0to10(Mixer.MUSIC, data.musicVolume, true);
+                m_mixer_manager.SetVolume0to10(Mixer.MUSIC, data.musicVolume, !reset_relative);
             }
             if (force || data.effectsVolume != m_applied_effects_volume)
             {
                 m_applied_effects_volume = data.effectsVolume;
-                m_mixer_manager.SetVolume0to10(Mixer.EFFECTS, data.effectsVolume, true);
+                m_mixer_manager.SetVolume0to10(Mixer.EFFECTS, data.effectsVolume, !reset_relative);
             }
             if (force || data.spotterVolume != m_applied_spotter_volume)
             {
                 m_applied_spotter_volume = data.spotterVolume;
-                m_mixer_manager.SetVolume0to10(Mixer.SPOTTER, data.spotterVolume, true);
+                m_mixer_manager.SetVolume0to10(Mixer.SPOTTER, data.spotterVolume, !reset_relative);
             }
         }
 
