@@ -118,6 +118,7 @@ namespace PhysicsSDK
             s_lap_time = DEFAULT_LAP_TIME;
             s_driving_aids.Clear();
             HeatManager.Reset();
+            Spotter.Clear();
         }
 
         static void log(string s)
@@ -208,6 +209,7 @@ namespace PhysicsSDK
             s_caution_thrown = false;
             s_stage_idx = 0;
             s_stage_state = StageState.StageInactive;
+            Spotter.Clear();
             switch (rm)
             {
                 case RaceMode.VRM_RACE_LONG_INTRO:
@@ -306,6 +308,7 @@ namespace PhysicsSDK
             {
                 s_record.NotifyNewContest(rm, s_cars.Count);
             }
+            Spotter.OnContestStart(rm, s_cars.Exists(c => c.is_player && c.on_track));
         }
 
         /// <summary>
@@ -390,6 +393,10 @@ namespace PhysicsSDK
             float lap_time = at - c.lap_start;
             c.lap_start = at;
             c.last_lap = lap_time;
+            if (c.is_player && !(s_mode == RaceMode.RM_QUALIFY && c.qual_valid))
+            {
+                Spotter.OnPlayerLap(s_mode, c.laps, s_contest_laps, lap_time, c.fastest_lap);
+            }
             if (c.fastest_lap <= 0f || lap_time < c.fastest_lap)
             {
                 c.fastest_lap = lap_time;
@@ -451,6 +458,10 @@ namespace PhysicsSDK
             {
                 c.finished = true;
                 c.race_time = at - c.start_offset;
+                if (c.is_player)
+                {
+                    Spotter.OnPlayerFinish(place);
+                }
                 if (s_record != null)
                 {
                     s_record.NotifyCarFinished(c.idx, place, Math.Max(0, leader.laps - c.laps), c.race_time);
@@ -599,6 +610,7 @@ namespace PhysicsSDK
             log(string.Format("lap {0}: caution, {1}", LeaderLap(), why));
             s_flag = RaceFlag.RF_YELLOW;
             s_yellow_left = CAUTION_TIME;
+            Spotter.Say(Spotter.YELLOW_FLAG);
             s_yellow_started = s_time;
             List<SimCar> order = RunningOrder();
             for (int i = 0; i < order.Count; ++i)
@@ -621,6 +633,7 @@ namespace PhysicsSDK
             {
                 s_flag = RaceFlag.RF_GREEN;
                 log(string.Format("lap {0}: green", LeaderLap()));
+                Spotter.Say(Spotter.GREEN_FLAG);
             }
             if (s_stage_state == StageState.StageYellow)
             {

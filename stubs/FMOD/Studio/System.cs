@@ -1,7 +1,9 @@
 // Stand-in for the FMOD Studio API: the studio system. It keeps the banks' events and buses and the
 // live event instances; update() moves the playing instances on in real (unscaled) time, ends
 // those that have played their length and calls their callbacks. It reports to the log what
-// would be heard: each start (with its volume on its bus), stop, pause and natural end.
+// would be heard: each start (with its volume and its bus's), stop, pause, and the natural end of
+// an instance the game still holds; a loop of which another copy is heard is not reported again,
+// nor is a line already logged in the same frame.
 //
 // A bank is the JSON file <content>/FMOD/<bank>.json:
 //   {"buses": ["bus:/Music", ...],
@@ -22,6 +24,8 @@ namespace FMOD.Studio
         internal static readonly List<string> s_banks = new List<string>();
         internal static readonly List<InstanceModel> s_instances = new List<InstanceModel>();
         static float s_last_update = -1f;
+        static int s_report_frame = -1;
+        static readonly HashSet<string> s_reported = new HashSet<string>();
 
         internal const string MASTER_BUS = "bus:/";
 
@@ -112,6 +116,36 @@ namespace FMOD.Studio
             return RESULT.OK;
         }
 
+        /// <summary>
+        /// Drops every bank, bus and event instance: the studio system is gone.
+        /// </summary>
+        public RESULT release()
+        {
+            s_events.Clear();
+            s_buses.Clear();
+            s_banks.Clear();
+            s_instances.Clear();
+            s_last_update = -1f;
+            return RESULT.OK;
+        }
+
+        /// <summary>
+        /// Logs a line, unless the same line was logged in this frame already (a whole field of
+        /// cars shifting at once is one line).
+        /// </summary>
+        internal static void report(string line)
+        {
+            if (UnityEngine.Time.frameCount != s_report_frame)
+            {
+                s_report_frame = UnityEngine.Time.frameCount;
+                s_reported.Clear();
+            }
+            if (s_reported.Add(line))
+            {
+                UnityEngine.Debug.Log(line);
+            }
+        }
+
         internal static BusModel find_or_add_bus(string path)
         {
             BusModel m;
@@ -180,7 +214,12 @@ namespace FMOD.Studio
             state = PLAYBACK_STATE.PLAYING;
             position = 0f;
             m_pending.Add(EVENT_CALLBACK_TYPE.STARTED);
-            UnityEngine.Debug.Log(string.Format("[FMOD] start {0} on {1} at volume {2:0.00}", evt.path, evt.bus.path, volume * evt.bus.AudibleVolume()));
+            if (another_copy_heard())
+            {
+                return;
+            }
+            float bus_volume = evt.bus.AudibleVolume();
+            System.report(string.Format("[FMOD] start {0} on {1} at volume {2:0.00} (bus {3:0.00})", evt.path, evt.bus.path, volume * bus_volume, bus_volume));
         }
 
         public void Stop(STOP_MODE mode)
@@ -191,7 +230,11 @@ namespace FMOD.Studio
             }
             state = PLAYBACK_STATE.STOPPED;
             m_pending.Add(EVENT_CALLBACK_TYPE.STOPPED);
-            UnityEngine.Debug.Log("[FMOD] stop " + evt.path + (mode == STOP_MODE.IMMEDIATE ? " (immediate)" : ""));
+            if (another_copy_heard())
+            {
+                return;
+            }
+            System.report("[FMOD] stop " + evt.path + (mode == STOP_MODE.IMMEDIATE ? " (immediate)" : ""));
         }
 
         public void SetPaused(bool p)
@@ -201,10 +244,30 @@ namespace FMOD.Studio
                 return;
             }
             paused = p;
-            if (state == PLAYBACK_STATE.PLAYING)
+            if (state == PLAYBACK_STATE.PLAYING && !another_copy_heard())
             {
-                UnityEngine.Debug.Log("[FMOD] " + (p ? "pause " : "resume ") + evt.path);
+                System.report("[FMOD] " + (p ? "pause " : "resume ") + evt.path);
             }
+        }
+
+        /// <summary>
+        /// A loop (the engines of a field of cars) is reported once while any copy of it is
+        /// heard: a copy that starts, stops or pauses while another plays on is not reported.
+        /// </summary>
+        bool another_copy_heard()
+        {
+            if (evt.length > 0f)
+            {
+                return false;
+            }
+            foreach (InstanceModel i in System.s_instances)
+            {
+                if (i != this && i.evt == evt && i.state == PLAYBACK_STATE.PLAYING && !i.paused)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public void Advance(float dt)
@@ -218,7 +281,11 @@ namespace FMOD.Studio
             {
                 state = PLAYBACK_STATE.STOPPED;
                 m_pending.Add(EVENT_CALLBACK_TYPE.STOPPED);
-                UnityEngine.Debug.Log("[FMOD] end " + evt.path);
+                // A released one-shot ends unwatched; the end of one the game holds is reported.
+                if (!released)
+                {
+                    System.report("[FMOD] end " + evt.path);
+                }
             }
         }
 
