@@ -428,9 +428,10 @@ namespace DORNEMEX.GameState
         {
             CareerSeriesManager series_manager = get_current_series_manager();
 
-            if (series_manager == null)
+            // With no current series (post season), or once its last event is raced, a fixed
+            // label is shown instead of a track.
+            if (series_manager == null || series_manager.GetSeasonProgress().IsSeasonFinished())
             {
-                // With no current series (post season), a fixed label is shown instead of a track.
                 return "Post Season";
             }
 
