@@ -731,10 +731,9 @@ namespace DORNEMEX.GameState
 			// The repair cost applies the same sponsor discount that purchase pricing uses.
 			int								cost= car_part != null ? team_facility.GetRepairCost( bay_idx, car_part.id, player_owned_team_info.sponsor.partDiscount, player_owned_team_info.sponsor.discountBrand ) : 0;
 
-			// Repair needs strictly more money than the cost, so a balance equal to the cost is
-			// refused. With no part installed the cost is 0, and any positive balance lets
-			// RepairPart run.
-			if ( career_player_state.GetMoney() > cost )
+			// Repair needs the cost in hand, as the garage screen checks before it asks. With no
+			// part installed the cost is 0 and RepairPart does nothing.
+			if ( career_player_state.GetMoney() >= cost )
 			{
 				// The part is repaired before the money is taken. Both happen only inside the
 				// balance check.
