@@ -311,7 +311,17 @@ namespace Game.Tests
             string shown = CareerPlay.Shown();
             Assert.Contains("Pine Valley<color=#000000> - Race Summary", shown);
             Assert.True(CareerPlay.Player.GetMoney() > money);
-            CareerPlay.PressUntil(KeyCode.Return, () => CareerPlay.IsOpen("Championship_SeasonScheduleUpdate"), 20);
+            // The drivers' tweets after the race: X answers the selected one kindly (the sender
+            // likes the player better), Escape closes the feed; the schedule moves on.
+            CareerPlay.PressUntil(KeyCode.Return, () => CareerPlay.IsOpen("Career_TweetFeed_Popup"), 20);
+            shown = CareerPlay.Shown();
+            Assert.True(shown.Contains("Good racing with you out there today.") || shown.Contains("Tough day at the track. On to the next one."));
+            TweetDisplayInfo tweet = MenuTests.Open<DORNEMEX.UI.Screens.Popups.Career_TweetFeed_Popup.Career_TweetFeed_Popup>().GetValue<TweetDisplayInfo>("GetSelected");
+            int relation = cp.GetCurrentRelation(tweet.persona).score;
+            Boot.Press(KeyCode.X);
+            Assert.True(cp.GetCurrentRelation(tweet.persona).score > relation);
+            Boot.Press(KeyCode.Escape);
+            CareerPlay.Until(() => CareerPlay.IsOpen("Championship_SeasonScheduleUpdate"));
             Assert.Contains("Just Raced", CareerPlay.Shown());
             Boot.Press(KeyCode.Return);
             CareerPlay.Until(() => !CareerPlay.IsOpen("Championship_SeasonScheduleUpdate"));
@@ -324,7 +334,7 @@ namespace Game.Tests
             ISeasonProgressPlayerViewModel standing = cp.GetCurrentSeasonProgressPlayerViewModel();
             Assert.True(standing.GetChampionshipPoints() > 0);
             Assert.Contains("> Race Driver: " + standing.GetChampionshipPoints() + " - " + (standing.GetPointsPos() + 1), shown);
-            Assert.Equal(5, shown.Split('\n').Count(l => System.Text.RegularExpressions.Regex.IsMatch(l, @": \d+ - \d+$")));
+            Assert.Equal(GSProxy.gameState.GetSeasonProgress().GetAllParticipantSeasonInfo().Length, shown.Split('\n').Count(l => System.Text.RegularExpressions.Regex.IsMatch(l, @": \d+ - \d+$")));
         }
 
         private static IncentiveDisplay take_medium_incentive()
@@ -371,6 +381,9 @@ namespace Game.Tests
             SPParticipantStandingsDisplayRow[] standings = cp.GetCurrentSeasonProgressViewModel().GetPointsSortedStandings();
             Assert.Equal(GSProxy.gameState.GetSeasonProgress().GetPlayerParticipantId(), standings[0].participantId);
             Assert.Equal(1, standings[0].winTotal);
+            // The win makes the news and the drivers' tweets.
+            Assert.Contains(cp.GetCareerNews(), n => n.headline == "Rookie takes a first career win" && n.league == LeagueType.TRUCK);
+            Assert.Contains(cp.GetTweets(), t => t.message.Contains("win"));
             Assert.False(cp.GetIncentiveResult().complete);
 
             // The calendar moves on to the next event's week.
