@@ -8,7 +8,7 @@ using UnityEngine;
 /// rigidbody with its collision assembly, its engine and gearbox sounds) and its graphics from the
 /// car graphics creator; every frame the engine's state places each car on the track's
 /// centerline, and its car packet goes to the car's wheels and to the listeners of that car. The
-/// engine is stepped on each fixed update.
+/// engine is stepped on each fixed update, and each car's damage blends with it.
 /// </summary>
 public class DORNEMEXPhysXProvider
 {
@@ -26,6 +26,7 @@ public class DORNEMEXPhysXProvider
         public IGfxWheel[] wheels = new IGfxWheel[WHEEL_CNT];
         public PhysType.LCarPacket packet;
         public bool enabled;
+        public CarBlender blender;
         public List<Action<PhysType.LCarPacket>> listeners = new List<Action<PhysType.LCarPacket>>();
     }
 
@@ -92,6 +93,15 @@ public class DORNEMEXPhysXProvider
         }
         m_enabled = true;
         NotifyUpdate();
+        // From the next frame, once the race's pause controller is there, each shell's blends
+        // follow its car's packets.
+        foreach (Car c in m_cars)
+        {
+            if (c.blender != null)
+            {
+                c.listeners.Add(c.blender.BlendsUpdate);
+            }
+        }
     }
 
     private Car make_car(int idx)
@@ -123,6 +133,7 @@ public class DORNEMEXPhysXProvider
                 c.wheels[w] = m_goc.MakeCarWheel(idx, w);
             }
         }
+        c.blender = c.go.GetComponentInChildren<CarBlender>(true);
         return c;
     }
 
@@ -136,6 +147,13 @@ public class DORNEMEXPhysXProvider
     public void NotifyFixedUpdate()
     {
         PhysDLL.PhysicsStep(Time.fixedDeltaTime);
+        foreach (Car c in m_cars)
+        {
+            if (c.blender != null)
+            {
+                c.blender.DamageFixedUpdate();
+            }
+        }
     }
 
     /// <summary>
