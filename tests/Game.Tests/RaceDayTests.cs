@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DORNEMEX;
+using DORNEMEX.AudioSystem;
 using DORNEMEX.Game;
 using DORNEMEX.GameState;
 using DORNEMEX.Globals;
@@ -133,6 +134,29 @@ namespace Game.Tests
             TrackRecord record = GSProxy.playerState.GetTrackRecord(LeagueType.CUP, results.TrackId, 0);
             Assert.Equal(1, record.races);
             Assert.True(RaceDayExit.HasLeftTrack);
+        }
+
+        // The race day's audio on the physics stand-in: the fader holds the crowd back on the
+        // menus and lets it all in once the race is under way; the announcer calls the race from
+        // its green flag through its last lap to the player's finish.
+        [Fact]
+        public void TheFaderAndTheAnnouncerFollowTheRace()
+        {
+            using (LogCapture log = new LogCapture())
+            {
+                enter_race(s => s.raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_0);
+                Assert.Equal(DORNEMEXOverlayAudioFader.CROWD_VOLUME_NOT_RACING, DORNEMEXCrowdSoundController.GetCrowdVolume());
+                press_until_overlay(KeyCode.Y, "RaceDayQualify");
+                press_until_overlay(KeyCode.Y, "RaceDayRace");
+                press_until_overlay(KeyCode.Return, "InGameRace");
+                Assert.Equal(DORNEMEXOverlayAudioFader.CROWD_VOLUME_RACING, DORNEMEXCrowdSoundController.GetCrowdVolume());
+                until_overlay("RaceResults");
+
+                List<string> calls = log.Lines("[FMOD] start event:/Placeholder/Announcer/").ConvertAll(l => l.Split(' ')[2].Substring("event:/Placeholder/Announcer/".Length));
+                int green = calls.IndexOf("AN_GREEN_FLAG");
+                int last_lap = calls.IndexOf("AN_LAST_LAP");
+                Assert.True(green >= 0 && green < last_lap && last_lap < calls.IndexOf("AN_RACE_FINISH"), string.Join(" ", calls));
+            }
         }
 
         [Fact]
