@@ -16,6 +16,13 @@ public class DORNEMEXPhysXProvider
     const float HALF_TRACK = 0.75f;
     const float HALF_WHEELBASE = 1.15f;
     const float WHEEL_RADIUS = 0.38f;
+    // A car picks up speed at a set rate (m/s each second); each gear spans a band of speed, and
+    // the engine turns at its idle speed plus a rate that falls with the gear.
+    const float ACCELERATION = 10f;
+    const int GEAR_CNT = 4;
+    const float GEAR_SPAN = 8f;
+    const float IDLE_RPM = 1000f;
+    const float RPM_PER_SPEED = 750f;
 
     private static DORNEMEXPhysXProvider s_global;
 
@@ -170,7 +177,7 @@ public class DORNEMEXPhysXProvider
         for (int i = 0; i < m_cars.Count && i < pkt.car_stats.Length; ++i)
         {
             Car c = m_cars[i];
-            c.packet = make_packet(pkt.car_stats[i], centerline, i);
+            c.packet = make_packet(pkt.car_stats[i], centerline, i, c.packet.speed);
             c.enabled = pkt.car_stats[i].on_track;
             Vector3 pos = c.packet.model_f.pos.Convert();
             c.go.transform.position = pos;
@@ -212,9 +219,10 @@ public class DORNEMEXPhysXProvider
 
     /// <summary>
     /// A car on the centerline at its lap fraction, lined up one lane to the right per place so
-    /// the field does not overlap; parked cars wait in a row beside the start.
+    /// the field does not overlap; parked cars wait in a row beside the start. Its speed rises
+    /// from last_speed to its pace (and drops at once), and its gear and engine speed follow it.
     /// </summary>
-    private static PhysType.LCarPacket make_packet(PhysType.LCarStats s, DORNEMEXCenterlineProvider centerline, int idx)
+    private static PhysType.LCarPacket make_packet(PhysType.LCarStats s, DORNEMEXCenterlineProvider centerline, int idx, float last_speed)
     {
         PhysType.LCarPacket p = new PhysType.LCarPacket();
         Vector3 dir = Vector3.forward;
@@ -223,7 +231,7 @@ public class DORNEMEXPhysXProvider
         if (centerline != null)
         {
             pos = centerline.GetPosition(s.on_track ? s.lap_fraction : 0f, out dir);
-            speed = s.laps_per_second * centerline.GetLength();
+            speed = Mathf.Min(s.laps_per_second * centerline.GetLength(), last_speed + ACCELERATION * Time.deltaTime);
         }
         Vector3 right = Vector3.Cross(Vector3.up, dir).normalized;
         pos += right * (s.on_track ? 0f : 3f + 2.5f * idx);
@@ -232,7 +240,9 @@ public class DORNEMEXPhysXProvider
         p.model_f.q = to_l(q);
         p.velocity = to_l(dir * speed);
         p.speed = speed;
-        p.gear = speed > 0f ? 1 : 0;
+        p.gear = speed > 0f ? Mathf.Min(GEAR_CNT, 1 + (int)(speed / GEAR_SPAN)) : 0;
+        p.rpm = IDLE_RPM + (p.gear > 0 ? RPM_PER_SPEED * speed / p.gear : 0f);
+        p.ui_damage_redline_adjusted_rpm = p.rpm;
         p.status_flags = speed > 0f ? 0 : PhysType.LCarPacket.STATUS_STOPPED;
         p.place = s.place;
         p.alpha = 1f;

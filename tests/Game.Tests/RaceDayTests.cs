@@ -136,9 +136,10 @@ namespace Game.Tests
             Assert.True(RaceDayExit.HasLeftTrack);
         }
 
-        // The race day's audio on the physics stand-in: the fader holds the crowd back on the
-        // menus and lets it all in once the race is under way; the announcer calls the race from
-        // its green flag through its last lap to the player's finish.
+        // The race day's audio on the physics stand-in: the crowd plays, the fader holds it back on
+        // the menus and lets it all in once the race is under way; the cars shift as they leave the
+        // grid; the announcer calls the race from its green flag through its last lap to the
+        // player's finish.
         [Fact]
         public void TheFaderAndTheAnnouncerFollowTheRace()
         {
@@ -151,6 +152,9 @@ namespace Game.Tests
                 press_until_overlay(KeyCode.Return, "InGameRace");
                 Assert.Equal(DORNEMEXOverlayAudioFader.CROWD_VOLUME_RACING, DORNEMEXCrowdSoundController.GetCrowdVolume());
                 until_overlay("RaceResults");
+                Assert.Contains("[FMOD] start event:/Track/Crowd ", log.Text);
+                int race = log.Text.IndexOf("race starts");
+                Assert.True(race >= 0 && log.Text.IndexOf("Shift on bus:", race) > race);
 
                 List<string> calls = log.Lines("[FMOD] start event:/Placeholder/Announcer/").ConvertAll(l => l.Split(' ')[2].Substring("event:/Placeholder/Announcer/".Length));
                 int green = calls.IndexOf("AN_GREEN_FLAG");

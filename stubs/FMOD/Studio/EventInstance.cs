@@ -72,6 +72,7 @@ namespace FMOD.Studio
             {
                 return RESULT.ERR_INVALID_HANDLE;
             }
+            m_model.changed |= m_model.volume != volume;
             m_model.volume = volume;
             return RESULT.OK;
         }
@@ -82,6 +83,8 @@ namespace FMOD.Studio
             {
                 return RESULT.ERR_INVALID_HANDLE;
             }
+            float old;
+            m_model.changed |= !m_model.parameters.TryGetValue(name, out old) || old != value;
             m_model.parameters[name] = value;
             return RESULT.OK;
         }

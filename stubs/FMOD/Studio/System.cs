@@ -2,8 +2,9 @@
 // live event instances; update() moves the playing instances on in real (unscaled) time, ends
 // those that have played their length and calls their callbacks. It reports to the log what
 // would be heard: each start (with its volume and its bus's), stop, pause, and the natural end of
-// an instance the game still holds; a loop of which another copy is heard is not reported again,
-// nor is a line already logged in the same frame.
+// an instance the game still holds; a playing instance's new volume and parameters, at most once
+// a second; a loop of which another copy is heard is not reported again, nor is a line already
+// logged in the same frame.
 //
 // A bank is the JSON file <content>/FMOD/<bank>.json:
 //   {"buses": ["bus:/Music", ...],
@@ -106,6 +107,7 @@ namespace FMOD.Studio
             foreach (InstanceModel i in s_instances.ToArray())
             {
                 i.Advance(dt);
+                i.ReportChange(now);
                 i.FireCallbacks();
                 if (i.released && i.state == PLAYBACK_STATE.STOPPED)
                 {
@@ -202,6 +204,8 @@ namespace FMOD.Studio
         public bool paused;
         public bool released;
         public bool destroyed;
+        public bool changed;
+        public float reported_at = -1f;
         public readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         public EVENT_CALLBACK callback;
         public EVENT_CALLBACK_TYPE callback_mask;
@@ -213,6 +217,7 @@ namespace FMOD.Studio
         {
             state = PLAYBACK_STATE.PLAYING;
             position = 0f;
+            changed = false;
             m_pending.Add(EVENT_CALLBACK_TYPE.STARTED);
             if (another_copy_heard())
             {
@@ -268,6 +273,31 @@ namespace FMOD.Studio
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// A playing instance whose volume or parameters were set to new values is reported with
+        /// them, a second or more after its last such report.
+        /// </summary>
+        public void ReportChange(float now)
+        {
+            if (!changed || state != PLAYBACK_STATE.PLAYING || paused || (reported_at >= 0f && now - reported_at < 1f))
+            {
+                return;
+            }
+            changed = false;
+            reported_at = now;
+            if (another_copy_heard())
+            {
+                return;
+            }
+            float bus_volume = evt.bus.AudibleVolume();
+            string line = string.Format("[FMOD] {0} at volume {1:0.00} (bus {2:0.00})", evt.path, volume * bus_volume, bus_volume);
+            foreach (KeyValuePair<string, float> p in parameters)
+            {
+                line += string.Format(", {0} {1:0}", p.Key, p.Value);
+            }
+            System.report(line);
         }
 
         public void Advance(float dt)
