@@ -542,6 +542,7 @@ public class DORNEMEXProviderManager : MonoBehaviour
                 gop.flags = gop.flags | (1u << (int)PhysType.GameOptionFlags.HeatOverride);
 			gop.damage_mode = m_damage_mode;
 		}
+		DORNEMEX.CarManager.CarBlender.SetDamageMode(gop.damage_mode);
 
 		DORNEMEXPhysicsPrefabWarehouse.GetGlobal().InstantiateInGameOverlays( m_px.GetRootRuntimeTree().transform );
 

@@ -261,6 +261,33 @@ namespace Game.Tests
             Assert.Equal(12.6f + 3f, pm.GetTrackPhysicsTable().spotter_time_to_beat, 3);
         }
 
+        /// <summary>
+        /// The rear blend of the player's car a few frames after a hard hit on its rear, as the
+        /// engine reports a contact to the car's body.
+        /// </summary>
+        private static float rear_dent_after_a_hit()
+        {
+            Rigidbody rb = DORNEMEXPhysXProvider.GetGlobal().GetRigidBody(JalvoTixMaster.GetGlobal().GetPlayerCar(0));
+            DORNEMEX.CarManager.CarBlender cb = rb.GetComponentInChildren<DORNEMEX.CarManager.CarBlender>();
+            Transform t = cb.transform;
+            ContactPoint contact = new ContactPoint(t.localToWorldMatrix.MultiplyPoint(new Vector3(0f, 0.5f, -3.2f)), t.forward);
+            Player.CallMessage(rb.GetComponent<DORNEMEX.CarManager.CarCollisionNotifier>(), "OnCollisionEnter",
+                new Collision(t.TransformDirection(new Vector3(0f, 0f, 14500f)), new[] { contact }));
+            Boot.Frames(5);
+            return cb.DebugGetBlendForSphere(DORNEMEX.CarManager.CarBlendShape.REAR, DORNEMEX.CarManager.CarDamageLevel.MEDIUM);
+        }
+
+        // The race's damage option reaches the cars' bodies at its start: a hit dents the car in
+        // a race with damage, and none in the next race, without.
+        [Fact]
+        public void TheRacesDamageOptionGoesToTheCarsBodies()
+        {
+            enter_race(s => s.damage = TrackSettingsConfig.DamageSettings.FULL_DAMAGE);
+            Assert.True(rear_dent_after_a_hit() > 0f);
+            enter_race(s => s.damage = TrackSettingsConfig.DamageSettings.NO_DAMAGE);
+            Assert.Equal(0f, rear_dent_after_a_hit());
+        }
+
         [Fact]
         public void ACautionBringsThePlayerInForAPitStopAndCanBeSkipped()
         {
