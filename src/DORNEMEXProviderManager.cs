@@ -468,6 +468,7 @@ public class DORNEMEXProviderManager : MonoBehaviour
         m_prerace_animations = new DORNEMEX.PreRaceAnimations();
         m_race_intro_cutscene = new DORNEMEX.RaceIntroCutScene();
         m_race_story_manager = new DORNEMEX.RaceStoryManager();
+        LoadPhysCam.DoLoadPhysCam(this.transform);
         
 		m_options_hub.InitRaceDay(m_trackname);
 

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: UnityEngine.Camera. Nothing renders; the camera keeps its
-// settings, computes its projection from them and holds the command buffers attached to it.
+// Stand-in for the Unity engine: UnityEngine.Camera. Nothing is drawn; the camera keeps its
+// settings, computes its projection from them and holds the command buffers attached to it. The
+// player loop renders each camera that is on every frame: its scripts hear the render messages.
 using System.Collections.Generic;
 using UnityEngine.Rendering;
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the player loop. It keeps the objects, calls the script messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), runs the coroutines and the
-// deferred destroys. A host calls Frame() once a frame.
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, the cameras' render messages, OnGUI,
+// OnDisable, OnDestroy), runs the coroutines and the deferred destroys. A host calls Frame() once a
+// frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,7 +54,7 @@ namespace UnityEngine
         }
 
         /// <summary>Runs one frame: Start, one fixed step (unless time is stopped), Update, coroutines,
-        /// LateUpdate, OnGUI, end-of-frame, destroys.</summary>
+        /// LateUpdate, the cameras' rendering, OnGUI, end-of-frame, destroys.</summary>
         public static void Frame()
         {
             Time.Advance();
@@ -90,6 +91,7 @@ namespace UnityEngine
                     CallMessage(b, "LateUpdate");
                 }
             }
+            render_cameras();
             on_gui();
             run_coroutines(true);
             for (int i = 0; i < s_destroy_queue.Count; ++i)
@@ -456,6 +458,51 @@ namespace UnityEngine
                 s_methods[key] = found;
             }
             return found;
+        }
+
+        /// <summary>
+        /// Each camera that is on renders, by depth (nothing is drawn): the scripts on it hear
+        /// OnPreCull, OnPreRender and OnPostRender, then each image effect OnRenderImage, from a
+        /// temporary the camera's size to the next one, the last to the camera's target (null: the
+        /// screen).
+        /// </summary>
+        static void render_cameras()
+        {
+            List<Camera> cameras = new List<Camera>();
+            foreach (GameObject go in AllGameObjects())
+            {
+                Camera c = go.GetComponent<Camera>();
+                if (c != null && c.isActiveAndEnabled)
+                {
+                    cameras.Add(c);
+                }
+            }
+            cameras.Sort((a, b) => a.depth.CompareTo(b.depth));
+            foreach (Camera cam in cameras)
+            {
+                List<MonoBehaviour> scripts = new List<MonoBehaviour>();
+                foreach (Component c in cam.gameObject.m_components)
+                {
+                    if (c is MonoBehaviour b && b.m_started && b.isActiveAndEnabled && !b.m_destroyed)
+                    {
+                        scripts.Add(b);
+                    }
+                }
+                foreach (string message in new[] { "OnPreCull", "OnPreRender", "OnPostRender" })
+                {
+                    scripts.ForEach(b => CallMessage(b, message));
+                }
+                List<MonoBehaviour> effects = scripts.FindAll(b => FindMessage(b.GetType(), "OnRenderImage", 2) != null);
+                RenderTexture src = RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight);
+                for (int i = 0; i < effects.Count; ++i)
+                {
+                    RenderTexture dst = i == effects.Count - 1 ? cam.targetTexture : RenderTexture.GetTemporary(cam.pixelWidth, cam.pixelHeight);
+                    CallMessage(effects[i], "OnRenderImage", src, dst);
+                    RenderTexture.ReleaseTemporary(src);
+                    src = dst;
+                }
+                RenderTexture.ReleaseTemporary(src);
+            }
         }
 
         /// <summary>OnGUI: one KeyDown event per key pressed this frame, then one Repaint.</summary>

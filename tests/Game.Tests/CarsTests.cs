@@ -102,6 +102,8 @@ namespace Game.Tests
             Boot.Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
             Boot.Frames(60);
             Assert.Equal("Common_PaintKit", open_screen());
+            // The paint kit brings the garage camera's depth of field in to the car.
+            Assert.Equal(1f, DORNEMEX.UI.UIGarage.GetGarageUIScript().GetMainCamera().GetComponent<PostProcessingAnimationHelper>().focusDistance);
             // Paint Scheme (selected first) to the first scheme, then back out and save.
             Boot.Press(KeyCode.RightArrow, KeyCode.Escape, KeyCode.Return);
             Boot.Frames(60);

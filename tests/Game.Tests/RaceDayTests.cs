@@ -288,6 +288,25 @@ namespace Game.Tests
             Assert.Equal(0f, rear_dent_after_a_hit());
         }
 
+        // At the track the race cameras carry the post effects, set up each frame from their
+        // settings on the renderer: the fog goes into the camera's opaque pass until it is
+        // turned off, the antialiasing jitters the camera.
+        [Fact]
+        public void TheRaceCamerasRunTheirPostEffectsFromTheirSettings()
+        {
+            enter_race(s => { });
+            Camera cam = RaceCameras.RaceCameraPackage.Instance.GetCamera(0);
+            Assert.NotNull(RaceCameras.RaceCameraPackage.Instance.GetCamera(1).GetComponent<PostFX>());
+            UnityEngine.Rendering.CommandBuffer opaque = Array.Find(cam.GetCommandBuffers(UnityEngine.Rendering.CameraEvent.BeforeImageEffectsOpaque),
+                b => b.name == "DORNEMEX Opaque Image Effects");
+            Assert.Contains("BeginSample Fog", opaque.commands);
+            Assert.True(cam.useJitteredProjectionMatrixForTransparentRendering);
+
+            cam.GetComponent<PostFX>().GetSettings().fog.enabled = false;
+            Boot.Frames(1);
+            Assert.DoesNotContain("BeginSample Fog", opaque.commands);
+        }
+
         [Fact]
         public void ACautionBringsThePlayerInForAPitStopAndCanBeSkipped()
         {
