@@ -15,7 +15,22 @@ namespace UnityEngine
 
     public class Sprite : Object, IArtAsset
     {
-        public Texture2D texture { get; private set; }
+        Texture2D m_texture;
+
+        /// <summary>A sprite of content, a blank placeholder, has a blank texture of its own.</summary>
+        public Texture2D texture
+        {
+            get
+            {
+                if (ReferenceEquals(m_texture, null))
+                {
+                    m_texture = new Texture2D();
+                    m_texture.name = name;
+                }
+                return m_texture;
+            }
+            private set { m_texture = value; }
+        }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
 

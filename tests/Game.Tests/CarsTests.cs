@@ -92,8 +92,13 @@ namespace Game.Tests
             Assert.Equal(CarAppearanceCachedState.Unloaded, CarAppearanceManager.GetCarAppearanceCachedState(first));
         }
 
-        // Job 10: My Cars and My Driver from the main menu, a change made and saved, still there
-        // after a new start.
+        private static Color[] live_car_pixels()
+        {
+            return ((Texture2D)PaintKitCarTextureBuilder.Instance.GetLiveCarTexture()).GetPixels();
+        }
+
+        // Job 10: My Cars and My Driver from the main menu, changes made and saved, still there
+        // after a new start; a row stops at its last choice.
         [Fact]
         public void MyCarsAndMyDriverKeepAChange()
         {
@@ -102,22 +107,33 @@ namespace Game.Tests
             Boot.Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
             Boot.Frames(60);
             Assert.Equal("Common_PaintKit", open_screen());
-            // Paint Scheme (selected first) to the first scheme, then back out and save.
-            Boot.Press(KeyCode.RightArrow, KeyCode.Escape, KeyCode.Return);
+            // Paint Scheme (selected first) from the first scheme past the last of the three.
+            Boot.Press(KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.RightArrow);
+            // Base Paint's colour picker: from white up to black, its shade, done; the car's
+            // texture changes with it.
+            Color[] before = live_car_pixels();
+            Boot.Press(KeyCode.DownArrow, KeyCode.Return, KeyCode.UpArrow, KeyCode.Return, KeyCode.Return);
+            Color[] black = live_car_pixels();
+            Assert.NotEqual(before, black);
+            // The decals page, the first slot's picker, its first decal, taken: painted on the car.
+            Boot.Press(KeyCode.E, KeyCode.Return, KeyCode.DownArrow, KeyCode.Return);
+            Assert.NotEqual(black, live_car_pixels());
+            Boot.Press(KeyCode.Escape, KeyCode.Return);
             Boot.Frames(60);
             Assert.Equal("Common_GridMainMenu", open_screen());
 
             // My Driver, set up on the first preset (outfit and hat style 1): the helmet page and
-            // the next hat style, the outfit page and the next outfit style; the character edited
-            // wears them, painted with the live outfit and hat textures. Back out and save.
+            // the next hat style, the outfit page and the outfit styles up to the last of four; the
+            // character edited wears them, painted with the live outfit and hat textures. Back out
+            // and save.
             Boot.Press(KeyCode.RightArrow, KeyCode.Return);
             Boot.Frames(60);
             Assert.Equal("Common_CharacterCreator", open_screen());
-            Boot.Press(KeyCode.E, KeyCode.RightArrow, KeyCode.E, KeyCode.RightArrow);
+            Boot.Press(KeyCode.E, KeyCode.RightArrow, KeyCode.E, KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.RightArrow);
             GameObject driver = UnityEngine.Object.FindObjectOfType<CharacterEditInstance>().gameObject;
             Material outfit = driver.transform.Find("M_Body").GetComponent<SkinnedMeshRenderer>().sharedMaterials[0];
             Material hat = driver.transform.Find("M_Cap").GetComponent<SkinnedMeshRenderer>().sharedMaterials[0];
-            Assert.StartsWith("L_Body_02", outfit.name);
+            Assert.StartsWith("L_Body_03", outfit.name);
             Assert.Same(PaintKitCarTextureBuilder.Instance.GetLiveOutfitTexture(), outfit.mainTexture);
             Assert.StartsWith("L_Hat_03", hat.name);
             Assert.Same(PaintKitCarTextureBuilder.Instance.GetLiveHatTexture(), hat.mainTexture);
@@ -127,8 +143,10 @@ namespace Game.Tests
 
             Boot.Start(data);
             PaintKitCarTextureBuilder.PaintKitDefinition kit = GSProxy.playerState.GetPaintKitDefinition(LeagueType.CUP);
-            Assert.Equal(0, PaintKitCarTextureBuilder.Instance.FindPinstripeSpriteIdx(kit, kit.pinstripe));
-            Assert.Equal(2, CareerCharacterState.GetCharacterState().OutfitMatIdx);
+            Assert.Equal(2, PaintKitCarTextureBuilder.Instance.FindPinstripeSpriteIdx(kit, kit.pinstripe));
+            Assert.Equal("Car_22_7", kit.base_color.ToString());
+            Assert.Equal(new PaintKitCarTextureBuilder.SpriteFinderData(0, 0, 0), kit.decals[(int)PaintKitCarTextureBuilder.DecalCarGraphicGroups.HOOD]);
+            Assert.Equal(3, CareerCharacterState.GetCharacterState().OutfitMatIdx);
             Assert.Equal(3, CareerCharacterState.GetCharacterState().HatMatIdx);
         }
 

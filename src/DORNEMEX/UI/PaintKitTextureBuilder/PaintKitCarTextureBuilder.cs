@@ -273,6 +273,21 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
         private const float PINSTRIPE_BAND_HEIGHT = 0.05f;
 
         /// <summary>
+        /// Where each decal goes (by DecalCarGraphicGroups, DecalOutfitGraphicGroups), as fractions
+        /// of the texture from its top left; the hat decal goes on the hat texture.
+        /// </summary>
+        private static readonly Rect[] CAR_DECAL_AREAS =
+        {
+            new Rect(0.35f, 0.05f, 0.3f, 0.2f), new Rect(0.35f, 0.75f, 0.3f, 0.15f), new Rect(0.4f, 0.6f, 0.2f, 0.1f),
+            new Rect(0.05f, 0.3f, 0.2f, 0.2f), new Rect(0.75f, 0.3f, 0.2f, 0.2f)
+        };
+        private static readonly Rect[] OUTFIT_DECAL_AREAS =
+        {
+            new Rect(0.35f, 0.1f, 0.3f, 0.2f), new Rect(0.05f, 0.05f, 0.2f, 0.2f), new Rect(0.75f, 0.05f, 0.2f, 0.2f),
+            new Rect(0.3f, 0.6f, 0.4f, 0.3f), new Rect(0.3f, 0.3f, 0.4f, 0.4f)
+        };
+
+        /// <summary>
         /// The bundles holding the decal sprites; a sprite finder's bundle index indexes this. A
         /// decal sprite is named "Decal_set_index".
         /// </summary>
@@ -400,6 +415,32 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
             }
         }
 
+        /// <summary>
+        /// Paints the decal over its area, the decal's texture stretched to fit; a decal the
+        /// enabled paint kit does not hold is left out.
+        /// </summary>
+        private void paint_decal(Texture2D target, SpriteFinderData sfd, Rect area)
+        {
+            PaintKitSpriteChooserData decal = m_decals.Find(d => d.sfd.IsEqual(sfd));
+            if (decal == null)
+            {
+                return;
+            }
+            Texture2D tex = decal.sprite.texture;
+            int x0 = Mathf.FloorToInt(area.x * target.width);
+            int row0 = Mathf.FloorToInt(area.y * target.height);
+            int w = Mathf.CeilToInt(area.width * target.width);
+            int h = Mathf.CeilToInt(area.height * target.height);
+            for (int row = 0; row < h; row++)
+            {
+                for (int x = 0; x < w; x++)
+                {
+                    // Texture rows count from the bottom.
+                    target.SetPixel(x0 + x, target.height - 1 - row0 - row, tex.GetPixel(x * tex.width / w, tex.height - 1 - row * tex.height / h));
+                }
+            }
+        }
+
         private int pinstripe_index(SpriteFinderData sfd)
         {
             if (sfd == null || sfd.IsEmpty())
@@ -418,7 +459,7 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
 
         /// <summary>
         /// Paints the car texture of a definition: the base paint, then each pinstripe layer the
-        /// scheme has as a band, a gradient when the layer takes two colours.
+        /// scheme has as a band, a gradient when the layer takes two colours, then the decals.
         /// </summary>
         private void paint_car(Texture2D target, PaintKitDefinition def)
         {
@@ -444,6 +485,10 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
             }
 
             target.SetPixels(pixels);
+            for (int i = 0; i < def.decals.Length; i++)
+            {
+                paint_decal(target, def.decals[i], CAR_DECAL_AREAS[i]);
+            }
             target.Apply();
         }
 
@@ -909,7 +954,7 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
         }
 
         /// <summary>
-        /// Paints the outfit and the hat into their render targets.
+        /// Paints the outfit and the hat into their render targets, then their decals.
         /// </summary>
         public void BuildOutfitTexture(OutfitDefinition def)
         {
@@ -929,6 +974,12 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
 
             paint_three_bands(m_outfit_target, def.outfit_pinstripe_idx, def.pinstripe1_start, def.pinstripe2_start, def.pinstripe3_start);
             paint_three_bands(m_hat_target, def.outfit_hat_pinstripe_idx, def.hat_pinstripe1_start, def.hat_pinstripe2_start, def.hat_pinstripe3_start);
+            for (int i = 0; i < m_outfit_decals.Length; i++)
+            {
+                Texture2D target = i == (int)DecalOutfitGraphicGroups.HAT ? m_hat_target : m_outfit_target;
+                paint_decal(target, m_outfit_decals[i], OUTFIT_DECAL_AREAS[i]);
+                target.Apply();
+            }
             m_last_build_is_outfit = true;
         }
 

@@ -43,6 +43,15 @@ namespace DORNEMEX.UI.Elements.MachElements
 			return payload != null ? payload.ToString() : null;
 		}
 
+		/// <summary>
+		/// Only the first max_choices values can be picked; a selection past them moves to the last.
+		/// </summary>
+		public override void SetNumberOfChoices(int max_choices)
+		{
+			m_max_count = max_choices;
+			m_selected_idx = Mathf.Min(m_selected_idx, m_max_count - 1);
+		}
+
 		public override void SaveSnapshot()
 		{
 			m_snapshot_idx = m_selected_idx;
