@@ -251,6 +251,7 @@ namespace Game.Tests
                 rival.Call("leave_lobby", lobby_id);
                 Boot.RunUntil(() => Screens.Texts("Multiplayer_MachLobbyViewer").Contains("Start Race"), 3000);
                 Assert.True(GSProxy.gameState.GetNetGameModel().Connection().IsHost());
+                Assert.Contains("Player's Lobby", Screens.Texts("Multiplayer_MachLobbyViewer"));
 
                 DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
                 key(KeyCode.Return);
@@ -278,6 +279,42 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A lobby of the National Series keeps to its series' tracks: after the race the host's
+        /// lobby is on the series' next track, right arrow moves to the one after, and the race
+        /// is entered there.
+        /// </summary>
+        [Fact]
+        public void ANationalSeriesLobbyMovesOnToItsOwnTracks()
+        {
+            Boot.Start();
+            enter_multiplayer();
+            to_lobby_select();
+            key(KeyCode.X);
+            wait_for("Multiplayer_MachCreateLobby");
+            key(KeyCode.RightArrow);
+            key(KeyCode.Return);
+            wait_for("Multiplayer_MachLobbyViewer");
+            INetGameConnection conn = GSProxy.gameState.GetNetGameModel().Connection();
+            Assert.Equal(LeagueType.XFINITY, conn.GetInfo().league);
+            IEventSet set = InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetLeagueDataProvider(LeagueType.XFINITY).multiplayerEventSets[0];
+            System.Collections.Generic.List<IEventInfo> events = DORNEMEX.UI.Screens.Multiplayer_MachCreateLobby.Multiplayer_MachCreateLobbyHandler.GetUnlockedEvents(set);
+            Assert.Equal(events[0].id, conn.GetInfo().eventId);
+
+            key(KeyCode.Return);
+            race_to_the_end();
+            back_in_the_lobby();
+            Boot.RunUntil(() => conn.GetInfo().eventId != events[0].id, 3000);
+            Assert.Equal(events[1].id, conn.GetInfo().eventId);
+
+            key(KeyCode.RightArrow);
+            Boot.RunUntil(() => conn.GetInfo().eventId != events[1].id, 3000);
+            Assert.Equal(events[2].id, conn.GetInfo().eventId);
+            DORNEMEXOptionsHub hub = DORNEMEXOptionsHub.GetGlobal();
+            key(KeyCode.Return);
+            Assert.Equal(events[2].id, race_entered_after(hub).GetEventInfo().id);
+        }
+
+        /// <summary>
         /// Another game on the same server, speaking its protocol (one JSON line each way).
         /// </summary>
         private class OtherUser : IDisposable
@@ -285,12 +322,10 @@ namespace Game.Tests
             private readonly TcpClient m_tcp;
             private readonly StreamReader m_reader;
             private readonly StreamWriter m_writer;
-            private readonly string m_name;
             private int m_next_id = 1;
 
             public OtherUser(int port, string name)
             {
-                m_name = name;
                 m_tcp = new TcpClient("localhost", port);
                 m_reader = new StreamReader(m_tcp.GetStream(), new UTF8Encoding(false));
                 m_writer = new StreamWriter(m_tcp.GetStream(), new UTF8Encoding(false)) { AutoFlush = true, NewLine = "\n" };
@@ -335,7 +370,6 @@ namespace Game.Tests
                 config["tournament_class"] = TournamentClass.Invalid.ToString();
                 config["max_users"] = max_users;
                 config["enable_chat"] = false;
-                config["host_name"] = m_name;
                 JObject answer = Call("create_lobby", new JObject
                 {
                     ["config"] = config,

@@ -323,7 +323,6 @@ namespace DORNEMEX.GameState
             config["tournament_class"] = p.tournamentClass.ToString();
             config["max_users"] = p.maxUsers;
             config["enable_chat"] = p.enableChat;
-            config["host_name"] = PlatformProxy.platformUserFeatures.GetUserInfo().name;
 
             JObject args = driver_args();
             args["config"] = config;
@@ -484,7 +483,6 @@ namespace DORNEMEX.GameState
             JObject config = (JObject)l["config"];
             NetLobby info = new NetLobby();
             info.gameId = new NG.NetGameId((string)l["lobby_id"]);
-            info.hostName = (string)config["host_name"];
             info.league = parse_enum<LeagueType>(config, "league");
             info.gameYear = (GameYearManager.GameYear)(int)config["game_year"];
             info.eventSetId = new EventSetId((int)config["event_set_id"]);
@@ -538,6 +536,10 @@ namespace DORNEMEX.GameState
                     user.appearanceId = CarAppearanceManager.GetDefaultCarAppearanceForPersona(persona.id);
                 }
                 users.Add(user);
+                if (user.isHost)
+                {
+                    info.hostName = user.name;
+                }
             }
             info.userCount = users.Count;
 

@@ -409,7 +409,7 @@ namespace DORNEMEX.UI
 							var lobbyInfo = nlm.Connection().GetInfo();
 
 							// if the lobby has more events, send it to the next one now
-							var currentEventSet = Utility.MultiplayerUtil.FindEventSetGivenId(lobbyInfo.eventSetId);
+							var currentEventSet = Utility.MultiplayerUtil.FindEventSetGivenId(lobbyInfo.league, lobbyInfo.eventSetId);
 							// Only the host advances the lobby, and only when its event set is not
 							// locked to one event.
 							if (!currentEventSet.ShouldLockToSingleEvent() && Utility.MultiplayerUtil.IsLocalUserAlsoHost(nlm.Connection().GetUsers()))
@@ -604,7 +604,7 @@ namespace DORNEMEX.UI
 		{
 			GameState.INetGameModel nlm = GameState.GSProxy.gameState.GetNetGameModel();
 			GameState.INetLobby lobbyInfo = nlm.Connection().GetInfo();
-			IEventSet currentEventSet = Utility.MultiplayerUtil.FindEventSetGivenId(lobbyInfo.eventSetId);
+			IEventSet currentEventSet = Utility.MultiplayerUtil.FindEventSetGivenId(lobbyInfo.league, lobbyInfo.eventSetId);
 			if (currentEventSet.ShouldLockToSingleEvent())
 				yield break;
 

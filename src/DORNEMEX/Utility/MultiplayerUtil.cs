@@ -37,9 +37,20 @@ namespace DORNEMEX.Utility
             return local != null && local.isHost;
         }
 
-        public static IEventSet FindEventSetGivenId(EventSetId id)
+        /// <summary>
+        /// The lobby's event set, from its own series: every series has sets of the same ids.
+        /// </summary>
+        public static IEventSet FindEventSetGivenId(LeagueType league, EventSetId id)
         {
-            return InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetEventSetFromAnyLeague(id);
+            foreach (IEventSet set in InterfaceSingleton<LeagueManager, ILeagueManager>.Instance.GetLeagueDataProvider(league).multiplayerEventSets)
+            {
+                if (set.id == id)
+                {
+                    return set;
+                }
+            }
+
+            return null;
         }
 
         /// <summary>

@@ -200,7 +200,7 @@ namespace DORNEMEX.UI.Screens.Multiplayer_MachLobbyViewer
         private void change_event(INetGameConnection conn, int dir)
         {
             INetLobby info = conn.GetInfo();
-            IEventSet event_set = MultiplayerUtil.FindEventSetGivenId(info.eventSetId);
+            IEventSet event_set = MultiplayerUtil.FindEventSetGivenId(info.league, info.eventSetId);
             if (event_set == null || event_set.ShouldLockToSingleEvent())
             {
                 return;
