@@ -5,6 +5,7 @@ using DORNEMEX.Game;
 using DORNEMEX.Globals;
 using DORNEMEX.GameState;
 using DORNEMEX.UI;
+using DORNEMEX.UI.ElementControllers.MachElementControllers;
 using DORNEMEX.UI.MachUI;
 using UnityEngine;
 using Xunit;
@@ -165,15 +166,30 @@ namespace Game.Tests
             press_until_open("Championship_MachSeasonHome", KeyCode.Return);
             Assert.Same(season, GSProxy.gameState.GetSeasonProgress());
 
-            // Once its events are raced (by the sim race, results handed in as a race does), the
-            // slot offers a new season instead.
-            for (int e = 0; e < 4; ++e)
+            // Its regular season raced by the sim race (results handed in as a race does), the
+            // last event raced from the home: after its schedule update the home shows the season
+            // finished and its standings the champion first. The slot then offers a new season.
+            for (int e = 0; e < 3; ++e)
             {
                 IRosterGenerator roster = new SimpleRosterGenerator();
                 ISimRaceModel race = new SimpleSimRaceModel(season, roster.CreateRosterWithPlayers(season));
                 GSProxy.gameState.GetStandingsResultsHandler().SubmitRaceResults(race.GetResults());
                 GSProxy.gameState.GetStandingsResultsHandler().CommitRaceResults(race.GetRaceResultsHandler());
             }
+            GSProxy.gameState.GetTrackSettingsData().raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_0;
+            RaceDayTests.press_until_overlay(KeyCode.Return, "RaceDayPractice", 600);
+            RaceDayTests.press_until_overlay(KeyCode.Y, "RaceDayQualify");
+            RaceDayTests.press_until_overlay(KeyCode.Y, "RaceDayRace");
+            RaceDayTests.press_until_overlay(KeyCode.Return, "InGameRace");
+            RaceDayTests.until_overlay("RaceResults", 15000);
+            RaceDayTests.press_until_overlay(KeyCode.Return, "EventOver");
+            Player.PressKey(KeyCode.Return);
+            Boot.RunUntil(() => is_open("Championship_MachSeasonHome"), 1500);
+            Boot.Frames(90);
+            Assert.True(season.IsSeasonFinished());
+            press_until_open("Common_SeasonStandings", KeyCode.E);
+            string champion = GSProxy.gameState.GetSeasonProgressViewModel().GetBracketSortedStandings()[0].driverName;
+            Assert.True(screen("Common_SeasonStandings").GetComponentInChildren<MachResultsVerticalMenuController>().IsVisible("1." + champion));
             press_until_open("Championship_MachChampionshipSelection", KeyCode.Escape);
             Assert.True(champ.PeekAtChampionshipStats(0).isSeasonFinished);
             press_until_open("Championship_TypePopup", KeyCode.Return);

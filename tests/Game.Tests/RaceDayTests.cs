@@ -47,13 +47,13 @@ namespace Game.Tests
         /// Frames until the race day shows the named overlay and takes keys (not while the screen
         /// fades in from the front end), then a key's wait.
         /// </summary>
-        private static void until_overlay(string name, int max_frames = 3000)
+        internal static void until_overlay(string name, int max_frames = 3000)
         {
             Boot.RunUntil(() => overlay() == name && InputSys.Global().IsUIEnabled(), max_frames);
             Boot.Frames(30);
         }
 
-        private static void press_until_overlay(KeyCode key, string name, int max_frames = 3000)
+        internal static void press_until_overlay(KeyCode key, string name, int max_frames = 3000)
         {
             Player.PressKey(key);
             until_overlay(name, max_frames);

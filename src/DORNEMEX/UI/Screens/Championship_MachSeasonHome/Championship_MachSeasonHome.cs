@@ -42,7 +42,7 @@ namespace DORNEMEX.UI.Screens.Championship_MachSeasonHome
 		{
 			var season_progress = get_season_progress();
 			var season_info 	= season_progress.GetSeasonInfo();
-			var event_idx		= season_progress.GetCurrentEventIdx();
+			var event_idx		= SeasonProgressUtil.GetValidCurrentEventIndex(season_progress);
 
 			// Event index is zero-based and both numbers pad to two digits, so index 2 of a
 			// 12-event season shows "Race 03 / 12".
@@ -137,10 +137,8 @@ namespace DORNEMEX.UI.Screens.Championship_MachSeasonHome
 		{
 			var season_progress = get_season_progress();
 			var season_info 	= season_progress.GetSeasonInfo();
-			var event_idx		= season_progress.GetCurrentEventIdx();
+			var event_idx		= SeasonProgressUtil.GetValidCurrentEventIndex(season_progress);
 
-			// GetCurrentEventIdx must be a valid index into seasonEventList here, or this lookup
-			// throws.
 			SeasonEvent current_event = season_info.seasonEventList[event_idx];
 
 			var event_info = current_event.eventInfo;
