@@ -46,6 +46,14 @@ namespace Game.Tests
             return (bool)typeof(UICar).GetField("m_is_actively_setting_car_appearance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UICar.Instance);
         }
 
+        /// <summary>Frames until the race day shows the named overlay and takes keys.</summary>
+        private static void until_overlay(string name, int max_frames = 300)
+        {
+            Boot.RunUntil(() => OverlaySys.GetGlobal() != null && OverlaySys.GetGlobal().GetCurrentOverlay() != null
+                && OverlaySys.GetGlobal().GetCurrentOverlay().GetName() == name && InputSys.Global().IsUIEnabled(), max_frames);
+            Boot.Frames(30);
+        }
+
         /// <summary>The program started and its main menu up, as the host has it before the first key.</summary>
         private static void start()
         {
@@ -90,7 +98,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChallengesOpenTheListOfThePackPicked()
+        public void AChallengeOfThePackPickedIsRacedAndTickedOnItsList()
         {
             start();
 
@@ -105,6 +113,21 @@ namespace Game.Tests
 
             Assert.Equal(GSProxy.GameMode.CHALLENGES, GSProxy.GetCurrentGameMode());
             Assert.Equal("Standard Challenges", GSProxy.gameState.GetScenarioManager().GetCurrentPack().packName);
+
+            // The first challenge (a top ten of nine cars) raced to its end is completed: back on
+            // the list its card is ticked and the pack's count goes up as it comes on.
+            Boot.Press(KeyCode.Return);
+            until_overlay("RaceDayRace", 3000);
+            Boot.Press(KeyCode.Return);
+            // 5 laps of Pine Valley and a caution at half distance.
+            until_overlay("RaceResults", 9000);
+            Boot.Press(KeyCode.Return);
+            until_overlay("EventOver");
+            press_until_open("Challenge_MachSelection", KeyCode.Return);
+            Assert.True(GSProxy.gameState.GetScenarioManager().IsScenarioCompleted(GSProxy.gameState.GetScenarioManager().GetCurrentPack().id, 0));
+            string shown = CareerPlay.Shown();
+            Assert.Contains("REPLAY CHALLENGE", shown);
+            Assert.Contains(MachStyleSupplier.challengePackCompleteNumberFont + 1 + MachStyleSupplier.challengePackTotalNumberFont + " / 3", shown);
 
             // Backing out goes to the pack picker, then out of challenges.
             press_until_open("Challenge_MachSourceSelection", KeyCode.Escape);

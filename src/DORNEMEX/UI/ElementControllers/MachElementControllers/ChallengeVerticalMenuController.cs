@@ -17,16 +17,10 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		}
 
 		/// <summary>
-		/// Plays on the card at the current display index; with no card showing the selection
-		/// there is nothing to play.
+		/// Plays on the card at the current display index, which must point at an existing button.
 		/// </summary>
 		public IEnumerator PlayCheckMark()
 		{
-			if (!has_selection())
-			{
-				yield break;
-			}
-
 			Mach_ChallengeButton button_select = m_display_btns[m_selected_display_idx];
 
 			yield return button_select.PlayCheckMark();

@@ -80,11 +80,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		/// </summary>
 		public void SelectUp()
 		{
-			if(m_selected_data_idx >= m_button_dirs.Count)
-			{
-				select_in_data_order(-1);
-			}
-			else if(m_button_dirs[m_selected_data_idx].up >= 0)
+			if(m_button_dirs[m_selected_data_idx].up >= 0)
 			{
 				m_selected_data_idx = m_button_dirs[m_selected_data_idx].up;
 				update_selected();
@@ -98,11 +94,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 
 		public void SelectDown()
 		{
-			if(m_selected_data_idx >= m_button_dirs.Count)
-			{
-				select_in_data_order(1);
-			}
-			else if(m_button_dirs[m_selected_data_idx].down >= 0)
+			if(m_button_dirs[m_selected_data_idx].down >= 0)
 			{
 				m_selected_data_idx = m_button_dirs[m_selected_data_idx].down;
 				update_selected();
@@ -116,11 +108,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 
 		public void SelectRight()
 		{
-			if(m_selected_data_idx >= m_button_dirs.Count)
-			{
-				select_in_data_order(1);
-			}
-			else if(m_button_dirs[m_selected_data_idx].right >= 0)
+			if(m_button_dirs[m_selected_data_idx].right >= 0)
 			{
 				m_selected_data_idx = m_button_dirs[m_selected_data_idx].right;
 				update_selected();
@@ -134,11 +122,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 
 		public void SelectLeft()
 		{
-			if(m_selected_data_idx >= m_button_dirs.Count)
-			{
-				select_in_data_order(-1);
-			}
-			else if(m_button_dirs[m_selected_data_idx].left >= 0)
+			if(m_button_dirs[m_selected_data_idx].left >= 0)
 			{
 				m_selected_data_idx = m_button_dirs[m_selected_data_idx].left;
 				update_selected();
@@ -148,26 +132,6 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 			{
 				play_select_sounds(false);
 			}
-		}
-
-		/// <summary>
-		/// A selection with no button on screen (the view holds fewer buttons than data) has no
-		/// position to find neighbours from, so it moves to the next selectable data element in
-		/// list order (step 1) or the one before it (step -1).
-		/// </summary>
-		void select_in_data_order(int step)
-		{
-			for(int i = m_selected_data_idx + step; i >= 0 && i < m_data_els.Count; i += step)
-			{
-				if(m_data_els[i].IsSelectable())
-				{
-					m_selected_data_idx = i;
-					update_selected();
-					play_select_sounds(true);
-					return;
-				}
-			}
-			play_select_sounds(false);
 		}
 
 		/// <summary>
@@ -208,20 +172,15 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 
 		public virtual IEnumerator Interact()
 		{
-			if(m_selected_data_idx < m_display_btns.Count)
-			{
-				yield return m_display_btns[m_selected_data_idx].OnInteracted();
-			}
+			yield return m_display_btns[m_selected_data_idx].OnInteracted();
 		}
 
 		public void UpdateDataElement(string id, TData new_data)
 		{
 			int idx = get_idx_of(id);
 			m_data_els[idx] = new_data;
-			if(idx < m_display_btns.Count)
-			{
-				m_display_btns[idx].SetData(m_data_els[idx]);
-			}
+			var visual = m_display_btns[idx];
+			visual.SetData(m_data_els[idx]);
 		}
 
 		protected int get_idx_of(string id)
@@ -494,10 +453,7 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		{
 			// If we're not supposed to transition off the selected item, remove it from the list prior to the transition
 			List<TVisual> display_btns_without_selected = new List<TVisual>(m_display_btns);
-			if(m_selected_data_idx < display_btns_without_selected.Count)
-			{
-				display_btns_without_selected.RemoveAt(m_selected_data_idx);
-			}
+			display_btns_without_selected.RemoveAt(m_selected_data_idx);
 
 			if(m_cascades_off)
 			{

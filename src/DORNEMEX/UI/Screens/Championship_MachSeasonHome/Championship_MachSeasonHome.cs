@@ -87,13 +87,7 @@ namespace DORNEMEX.UI.Screens.Championship_MachSeasonHome
 				var button = GameObject.Instantiate(m_button_to_dupe);
 				button.transform.SetParent(m_attach_point,false);
 				button.transform.localPosition = new Vector3(320,40+i*90,0);
-				// A copy without the button script (a blank view's) gives no visual; the menu then
-				// runs on its data alone.
-				var visual = button.GetComponent<Elements.MachElements.SeasonHomeMenuButton>();
-				if (visual != null)
-				{
-					m_visual_elements.Add(visual);
-				}
+				m_visual_elements.Add(button.GetComponent<Elements.MachElements.SeasonHomeMenuButton>());
 			}
 			// The titles double as button ids, and "Start Next Event" is the one selected first.
 			m_season_home_controller.Initialize(button_buttons,m_visual_elements,"Start Next Event",m_anim_system);
