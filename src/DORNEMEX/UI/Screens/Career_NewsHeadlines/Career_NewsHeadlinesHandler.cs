@@ -56,7 +56,7 @@ namespace DORNEMEX.UI.Screens.Career_NewsHeadlines
 				set_headline(m_desired_series, m_news_display_info.headline);
 				set_subtitle(m_desired_series, m_news_display_info.subHeadline);
 
-				// Only the generic-photo style swaps the main driver image for the news persona.
+				// Only the single-photo style swaps the main driver image for the news persona.
 				if (m_news_display_info.newsMessageStyle == NewsMessageStyle.SINGLE)
 				{
 					if (m_news_display_info.persona != null)

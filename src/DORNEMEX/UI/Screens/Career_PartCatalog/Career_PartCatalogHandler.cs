@@ -117,8 +117,8 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 						{                                
 							cp.PurchaseCarPart(league, player_bay_idx, car_part_catalog_packet.carPart.id);
 
-							// Only the ACCEPT option also installs the part; plain purchase leaves
-							// it uninstalled.
+							// Only Purchase and Equip (the first option) also installs the part;
+							// plain purchase leaves it uninstalled.
 							if (confirm_popup.retval.option == OptionChosen.OPTION1)
 							{ 
 								cp.InstallCarPart(league, player_bay_idx, m_car_part_type, car_part_catalog_packet.carPart.id);
