@@ -74,6 +74,11 @@ namespace Game.Tests
             Assert.Equal(performance - installed.performanceSkill + on_offer.carPart.performanceSkill, now);
             Assert.Contains("+" + now, CareerPlay.Shown());
 
+            // The catalog again, one part fewer in the rank bought from: the bumpers go through
+            // the ranks and back, Escape closes it.
+            Boot.Press(KeyCode.Y, KeyCode.E, KeyCode.E, KeyCode.Q, KeyCode.Q, KeyCode.Escape);
+            Assert.False(CareerPlay.IsOpen("Career_PartCatalog"));
+
             // Return opens the engine inventory, the part taken out first; X sells it.
             Boot.Press(KeyCode.Return);
             Assert.True(CareerPlay.IsOpen("Career_Inventory"));

@@ -35,7 +35,6 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 		int m_wallet_amount;
 		bool m_is_displayed;
 		bool m_already_initialized;
-		int m_grid_count;
 
 		const string ANIM_TRANSITION_ON = "ScreenTransitionOn";
 		const string ANIM_TRANSITION_OFF = "ScreenTransitionOff";
@@ -206,8 +205,7 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 
 			// Only the first call builds the grid; later calls, such as rank changes, update
 			// existing tiles in place.
-			// A rank with another number of parts than the grid holds builds the grid again.
-			if (m_already_initialized && car_part_data.Count == m_grid_count)
+			if (m_already_initialized)
 			{
 				update_grid(car_part_data);
 			}
@@ -218,7 +216,6 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 				string header_id = string.IsNullOrEmpty(installed_part_id) ? car_part_data[0].GetId() : installed_part_id;
 				m_car_part_grid_controller.Initialize(car_part_data, header_id, m_anim_system);
 				m_already_initialized = true;
-				m_grid_count = car_part_data.Count;
 			}
 		}
 

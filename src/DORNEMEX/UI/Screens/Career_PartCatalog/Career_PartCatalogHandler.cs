@@ -240,6 +240,14 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 			// Ordered by performanceSkillMax, with ties broken by part name.
 			car_part_packets.Sort(sort_by_performance_descending);
 
+			// Each of the rank's catalogue parts has a tile; the tiles of parts owned are left
+			// empty (a packet without a part).
+			int tile_count = System.Array.FindAll(DORNEMEX.Game.TeamDataLibrary.GetCarPartInfos(), p => p.partType == m_car_part_type && p.rank == rank).Length;
+			while (car_part_packets.Count < tile_count)
+			{
+				car_part_packets.Add(new CarPartCatalogPacket());
+			}
+
 			m_screen.DoImmediateAction("InitializeCatalog", car_part_packets);
 			m_screen.DoImmediateAction("SetTitleRank", rank);
 		}
