@@ -144,8 +144,13 @@ namespace Game.Tests
             int laps = TrackSettingsConfig.GetRaceLengthInfo(GSProxy.gameState.GetTrackSettingsData().raceLength).GetLapCountForEvent(e.id).aMain;
             Assert.All(results, r => Assert.Equal(laps, r.lapsCompleted));
             Assert.Equal(laps, results.Sum(r => r.lapsLed));
-            // The whole field is inside the top 25 that the prize goes to: none is cut.
-            Assert.All(results, r => Assert.Equal(0, r.eliminationStage));
+            // The prize goes to the top 25: the whole field here; in a field three times as
+            // big, the places after 25th go without.
+            Assert.All(results, r => Assert.Equal(1, r.eliminationStage));
+            List<CarEntry> big = roster.CreateRosterWithPlayers(season);
+            big = big.Concat(big).Concat(big).ToList();
+            ISimRaceModel big_race = new SimpleSimRaceModel(season, big);
+            Assert.Equal(Enumerable.Range(0, 27).Select(p => p < 25 ? 1 : 0), big_race.GetResults().OrderBy(r => r.finishPos).Select(r => r.eliminationStage));
 
             // The race's results handler holds the same order and the player's place.
             RaceResultsHandler handler = race.GetRaceResultsHandler();

@@ -443,7 +443,7 @@ namespace DORNEMEX.Game
         int laps_completed = r.raceFinalEntry.lapsCompleted;
         float fastest_lap_time = r.raceFinalEntry.fastestLap;
         int speed_rating = r.raceFinalEntry.speedRating;
-        // Place index threshold: endPos below it yields 0, at or above it 1; showcase events lower
+        // Place index threshold: endPos below it yields 1, at or above it 0; showcase events lower
         // it to 20.
         int event_prize_position = 25;
 
@@ -460,7 +460,7 @@ namespace DORNEMEX.Game
           }
         }
 
-        int event_top_25_prize = r.raceFinalEntry.endPos < event_prize_position ? 0 : 1;
+        int event_top_25_prize = r.raceFinalEntry.endPos < event_prize_position ? 1 : 0;
 
         // Stage entries add points, stage wins, laps led and the best lap on top of the final's
         // values.
