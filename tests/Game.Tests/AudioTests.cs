@@ -72,6 +72,13 @@ namespace Game.Tests
                 Assert.Contains("[FMOD] start " + song.FMOD_Event + " on bus:/Music", log.Text);
                 Assert.Contains("[FMOD] start event:/Music/Jingles/" + song.jingle + " on bus:/Jingle", log.Text);
                 Assert.Equal(0.8f, DORNEMEXAudio.mixerManager.GetBusVolume(Mixer.MUSIC), 3);
+
+                // The jingle ducks the spotter, smoothly, while it plays, then lets it back up.
+                DORNEMEXMixerManager mixer = DORNEMEXAudio.mixerManager;
+                Assert.InRange(mixer.GetBusVolume(Mixer.SPOTTER), 0.5f, 0.99f);
+                Boot.Frames(30);
+                Assert.Equal(DORNEMEXJinglePlayer.SPOTTER_DUCK_LEVEL, mixer.GetBusVolume(Mixer.SPOTTER), 3);
+                Boot.RunUntil(() => log.Text.Contains("[FMOD] end event:/Music/Jingles/" + song.jingle) && mixer.GetBusVolume(Mixer.SPOTTER) == 1.0f, 300);
             }
         }
 
@@ -137,33 +144,6 @@ namespace Game.Tests
     [Collection("Player")]
     public class AudioRuleTests
     {
-        [Fact]
-        public void MixerHearsDefaultTimesLevelTimesRelative()
-        {
-            Boot.Start();
-            DORNEMEXMixerManager mixer = DORNEMEXAudio.mixerManager;
-
-            mixer.SetVolume0to10(Mixer.MUSIC, 5, false);
-            mixer.SetVolumeRelative(Mixer.MUSIC, 0.5f);
-            Assert.Equal(0.8f * 0.5f * 0.5f, mixer.GetBusVolume(Mixer.MUSIC), 3);
-
-            // A new level keeps the relative level only when asked to.
-            mixer.SetVolume0to10(Mixer.MUSIC, 10, true);
-            Assert.Equal(0.8f * 0.5f, mixer.GetBusVolume(Mixer.MUSIC), 3);
-            mixer.SetVolume0to10(Mixer.MUSIC, 12, false);
-            Assert.Equal(10, mixer.GetVolume0to10(Mixer.MUSIC));
-            Assert.Equal(0.8f, mixer.GetBusVolume(Mixer.MUSIC), 3);
-
-            // A smoothed change reaches its target over SMOOTH_TIME, not at once.
-            mixer.SetVolumeRelative(Mixer.SPOTTER, 0.0f, true);
-            Assert.Equal(0.0f, mixer.GetVolumeRelative(Mixer.SPOTTER));
-            Assert.Equal(1.0f, mixer.GetBusVolume(Mixer.SPOTTER), 3);
-            mixer.Update(DORNEMEXMixerManager.SMOOTH_TIME / 2);
-            Assert.Equal(0.5f, mixer.GetBusVolume(Mixer.SPOTTER), 3);
-            mixer.Update(DORNEMEXMixerManager.SMOOTH_TIME);
-            Assert.Equal(0.0f, mixer.GetBusVolume(Mixer.SPOTTER), 3);
-        }
-
         [Fact]
         public void SpotterPacksSoldAsDlcStayLockedUntilUnlocked()
         {

@@ -35,10 +35,18 @@ namespace Game.Tests
             return data_dir;
         }
 
+        /// <summary>
+        /// Frames until done, at most max_frames of them. As in the host, frames spent waiting for
+        /// the game server's answers, which come in real time, don't count.
+        /// </summary>
         public static void RunUntil(Func<bool> done, int max_frames)
         {
-            for (int i = 0; i < max_frames && !done(); ++i)
+            for (int i = 0; i < max_frames && !done(); )
             {
+                if (!WebAPI.WWWResult.AnyWaiting)
+                {
+                    ++i;
+                }
                 Player.Frame();
             }
             Assert.True(done(), "not done after " + max_frames + " frames");

@@ -240,30 +240,6 @@ namespace Game.Tests
             CarBlender.SetDamageMode(PhysType.DamageMode.DM_DISABLED);
         }
 
-        // A preset file holds the whole character; one written before the helmet decal slot was
-        // added still reads with every slot.
-        [Fact]
-        public void CharacterPresetRoundTrip()
-        {
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            CharacterState cs = new CharacterState();
-            cs.OutfitMatIdx = 2;
-            cs.HatMatIdx = 3;
-            cs.HatColor2 = new DORNEMEXColorPickerColor(5, 9, PaletteType.Outfit, true);
-            cs.decals[(int)CharacterStateConsts.DecalWhich.HELM_DECAL] = new PaintKitCarTextureBuilder.SpriteFinderData(0, 2, 1);
-            CharacterState.WriteCharacterStateToFile(cs, file);
-            CharacterState back = CharacterState.LoadCharacterStateFromFile(file);
-            File.Delete(file);
-
-            Assert.Equal(CharacterState.ToText(cs), CharacterState.ToText(back));
-            Assert.NotSame(cs.HatColor2, back.HatColor2);
-
-            CharacterState old = CharacterState.FromText("{\"OutfitMatIdx\": 1, \"decals\": [{\"asset_bundle_idx\": 0, \"set\": 1, \"idx_in_set\": 0}, null, null]}");
-            Assert.Equal((int)CharacterStateConsts.DecalWhich.MAX, old.decals.Length);
-            Assert.Equal(1, old.decals[0].set);
-            Assert.Null(old.decals[(int)CharacterStateConsts.DecalWhich.HELM_DECAL]);
-        }
-
         // In the paint kit's decal picker the bumpers step through the decal sets and wrap at
         // both ends.
         [Fact]

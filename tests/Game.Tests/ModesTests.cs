@@ -55,21 +55,6 @@ namespace Game.Tests
             Boot.Frames(90);
         }
 
-        [Fact]
-        public void QuickRaceReachesTheRaceEntryForTheTrackPicked()
-        {
-            start();
-
-            press_until_open("Common_MachLeagueSelection", KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.Return);
-            press_until_open("Common_MachDriverSelection", KeyCode.Return);
-            press_until_open("Common_MachTrackSelection", KeyCode.Return);
-            Boot.Press(KeyCode.Return);
-            Boot.RunUntil(() => DORNEMEXOptionsHub.GetGlobal() != null, 300);
-
-            Assert.Equal(GSProxy.GameMode.QUICK_RACE, GSProxy.GetCurrentGameMode());
-            Assert.Equal("Pine Valley", DORNEMEXOptionsHub.GetGlobal().GetEventInfo().track.trackName);
-            Assert.Equal(LeagueType.CUP, DORNEMEXOptionsHub.GetGlobal().GetLeague());
-        }
             [Fact]
         public void ChampionshipStartsOnItsSeasonHomeAndShowsItsStandings()
         {

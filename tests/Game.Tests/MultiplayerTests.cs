@@ -36,15 +36,27 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The key once the game has its answers from the server, then a key's time and the
+        /// The key once the game has taken its answers from the server, then a key's time and the
         /// answers to what the key asked.
         /// </summary>
         private static void key(KeyCode k)
         {
-            Boot.RunUntil(() => !WebAPI.WWWResult.AnyWaiting, 5000);
+            answers();
             Boot.Press(k);
-            Boot.RunUntil(() => !WebAPI.WWWResult.AnyWaiting, 5000);
-            Boot.Frames(2);
+            answers();
+        }
+
+        /// <summary>
+        /// Until the game has the server's answers and has taken them: a few frames in a row with
+        /// no answer awaited, however long the answers take in real time.
+        /// </summary>
+        private static void answers()
+        {
+            for (int quiet = 0; quiet < 3; )
+            {
+                quiet = WebAPI.WWWResult.AnyWaiting ? 0 : quiet + 1;
+                Player.Frame();
+            }
         }
 
         /// <summary>
@@ -68,6 +80,7 @@ namespace Game.Tests
         {
             key(KeyCode.Return);
             wait_for("Multiplayer_MachLobbySelect");
+            answers();
         }
 
         private static DORNEMEXOptionsHub race_entered_after(DORNEMEXOptionsHub before)

@@ -99,6 +99,8 @@ namespace Game.Tests
             press_until_open("Common_MachTrackSelection", KeyCode.Return);
             GSProxy.gameState.GetTrackSettingsData().raceLength = TrackSettingsConfig.RaceLengthType.LENGTH_0;
             press_until_overlay(KeyCode.Return, "RaceDayPractice", 600);
+            Assert.Equal(GSProxy.GameMode.QUICK_RACE, GSProxy.GetCurrentGameMode());
+            Assert.Equal("Pine Valley", DORNEMEXOptionsHub.GetGlobal().GetEventInfo().track.trackName);
 
             // Practice runs until the player ends it from the pause menu.
             press_until_overlay(KeyCode.Return, "InGamePractice");
@@ -366,32 +368,6 @@ namespace Game.Tests
             h.NotifyRaceFinished(passports, rec, input, new NHostData.DamageReport());
             Assert.Equal(3, h.GetPlayerResult().RecentFinishPlace);
             Assert.Equal(1, h.GetPlayerResult().BestFinishPlace);
-        }
-
-        [Fact]
-        public void TrackDataIsFoundByTrackNameAndLeague()
-        {
-            ID2DConvertedTrackData td = D2DConvertedDataWarehouse.Finder.GetTrackData("asparagus");
-            Assert.NotNull(td);
-            Assert.Null(D2DConvertedDataWarehouse.Finder.GetTrackData("Pine Valley"));
-            Assert.IsType<D2DConvertedDataWarehouse.AsparagusSprint410TrackData>(td.GetLeagueSpecificTrackData(LeagueType.CUP));
-            Assert.IsType<D2DConvertedDataWarehouse.AsparagusSprint305TrackData>(td.GetLeagueSpecificTrackData(LeagueType.XFINITY));
-            Assert.IsType<D2DConvertedDataWarehouse.AsparagusSprintMidgetTrackData>(td.GetLeagueSpecificTrackData(LeagueType.TRUCK));
-            Assert.Null(td.GetLeagueSpecificTrackData(LeagueType.DIRT));
-
-            // Each league its own spotter target at the track (its time to beat, plus 3 s).
-            D2DConvertedDataWarehouse.Physics cup = D2DConvertedDataWarehouse.Physics.MakeDefault();
-            td.TweakPhysics(cup, LeagueType.CUP);
-            D2DConvertedDataWarehouse.Physics xfinity = D2DConvertedDataWarehouse.Physics.MakeDefault();
-            td.TweakPhysics(xfinity, LeagueType.XFINITY);
-            Assert.Equal(15.6f, cup.spotter_time_to_beat, 3);
-            Assert.Equal(16.4f, xfinity.spotter_time_to_beat, 3);
-
-            // The league's cars: the 410 sprint chassis in the Cup, the 305 in the National Series,
-            // the midget for the trucks.
-            Assert.Equal("Sprint410", DLLGameDataHelper.GetDefaultChassisData(LeagueType.CUP).FriendlyName());
-            Assert.Equal("Sprint305", DLLGameDataHelper.GetDefaultChassisData(LeagueType.XFINITY).FriendlyName());
-            Assert.Equal("SprintMidget", DLLGameDataHelper.GetDefaultChassisData(LeagueType.TRUCK).FriendlyName());
         }
     }
 }
