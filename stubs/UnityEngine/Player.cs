@@ -468,15 +468,7 @@ namespace UnityEngine
         /// </summary>
         static void render_cameras()
         {
-            List<Camera> cameras = new List<Camera>();
-            foreach (GameObject go in AllGameObjects())
-            {
-                Camera c = go.GetComponent<Camera>();
-                if (c != null && c.isActiveAndEnabled)
-                {
-                    cameras.Add(c);
-                }
-            }
+            List<Camera> cameras = new List<Camera>(Object.FindObjectsOfType<Camera>()).FindAll(c => c.isActiveAndEnabled);
             cameras.Sort((a, b) => a.depth.CompareTo(b.depth));
             foreach (Camera cam in cameras)
             {

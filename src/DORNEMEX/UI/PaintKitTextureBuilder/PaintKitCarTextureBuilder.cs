@@ -976,10 +976,10 @@ namespace DORNEMEX.UI.PaintKitTextureBuilder
             paint_three_bands(m_hat_target, def.outfit_hat_pinstripe_idx, def.hat_pinstripe1_start, def.hat_pinstripe2_start, def.hat_pinstripe3_start);
             for (int i = 0; i < m_outfit_decals.Length; i++)
             {
-                Texture2D target = i == (int)DecalOutfitGraphicGroups.HAT ? m_hat_target : m_outfit_target;
-                paint_decal(target, m_outfit_decals[i], OUTFIT_DECAL_AREAS[i]);
-                target.Apply();
+                paint_decal(i == (int)DecalOutfitGraphicGroups.HAT ? m_hat_target : m_outfit_target, m_outfit_decals[i], OUTFIT_DECAL_AREAS[i]);
             }
+            m_outfit_target.Apply();
+            m_hat_target.Apply();
             m_last_build_is_outfit = true;
         }
 
