@@ -114,7 +114,7 @@ public class CarAppearanceLoader {
 
         car_appearance.id = info.id;
         car_appearance.league = info.league;
-        car_appearance.model = CarModel.FORD;
+        car_appearance.model = info.carModel;
         car_appearance.tireColor = info.tireColor;
 
         car_appearance.car_number = info.carNumber;
