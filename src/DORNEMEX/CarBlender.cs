@@ -220,8 +220,16 @@ namespace DORNEMEX
         }
 
         m_transparent = b;
+        if (!m_got_renderers)
+        {
+          get_renderers();
+        }
         for (int i = 0; i < m_pbs.Length; ++i)
         {
+          if (m_pbs[i] == null)
+          {
+            continue;
+          }
           m_pbs[i].pblock.SetFloat(TRANSPARENCY_ID, b ? 1f : 0f);
           m_pbs[i].Apply();
         }
@@ -737,6 +745,10 @@ namespace DORNEMEX
         for (int i = 0; i < m_pbs.Length; ++i)
         {
           CarPropertyBlockHandler pb = m_pbs[i];
+          if (pb == null)
+          {
+            continue;
+          }
           for (int j = 0; j < m_blends.Length; ++j)
           {
             pb.pblock.SetFloatArray(BLEND_BUFFER_IDS[j], m_blends[j]);
@@ -779,7 +791,7 @@ namespace DORNEMEX
           m_last_replay_blend = null;
           reset_blends();
         }
-        else
+        else if (!is_playback)
         {
           m_is_replay = false;
         }
