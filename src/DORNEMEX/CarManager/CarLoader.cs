@@ -101,7 +101,7 @@ namespace DORNEMEX.CarManager
             // Without LOD data the shell has no blend buffers, and the CarBlender receives nulls.
             if (bundled_data.lods != null && bundled_data.lods.Length > 0)
             {
-                for (int lod = 0; lod < 4; ++lod)
+                for (int lod = 0; lod < 4 && lod < bundled_data.lods.Length; ++lod)
                 {
                     for (CarDamageLevel level = CarDamageLevel.LIGHT; level < CarDamageLevel.MAX; ++level)
                     {
