@@ -146,9 +146,9 @@ namespace DORNEMEX.UI.Screens.Career_PurchaseChassis
             }
 
             //this would change the VISIBLE LIST to be smaller. Not the actual list of items available.
-            if (max_displayable_chassis > m_visual_list.Count)
+            if (max_displayable_chassis > Math.Min(m_visual_list.Count, data_list.Count))
             {
-                m_list_controller.SetVisibleListSize(m_visual_list.Count);
+                m_list_controller.SetVisibleListSize(Math.Min(m_visual_list.Count, data_list.Count));
             }
 
             // Trims buttons left over from an earlier, longer list so that there are never more
@@ -158,6 +158,7 @@ namespace DORNEMEX.UI.Screens.Career_PurchaseChassis
                 int i = m_visual_list.Count - 1;
                 while(m_visual_list.Count > data_list.Count)
                 {
+                    Destroy(m_visual_list[i].gameObject);
                     m_visual_list.RemoveAt(i);
                     i -= 1;
                 }
