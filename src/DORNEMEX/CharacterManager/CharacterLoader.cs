@@ -115,7 +115,7 @@ namespace DORNEMEX.CharacterManager
 
         /// <summary>
         /// Reports 1 after the providers are released. Only DRIVER_HAT maps to a category; any
-        /// other value maps to MAX and indexes past the end of the provider array.
+        /// other value maps to MAX and reports 0.
         /// </summary>
         public int GetOptionCount(MatMainAndSubCategory category, int style_idx = -1)
         {
@@ -125,6 +125,10 @@ namespace DORNEMEX.CharacterManager
             }
 
             MatCategories mat_cat = main_and_sub_to_mat_cat(category);
+            if (mat_cat == MatCategories.MAX)
+            {
+                return 0;
+            }
             int count = m_mat_providers[(int)mat_cat].CountMaterials(mat_cat, style_idx);
             return count;
         }
