@@ -441,6 +441,14 @@ namespace Game.Tests
             Assert.Equal(0, cp.GetCurrentSeasonProgressPlayerViewModel().GetChampionshipPoints());
             // The career's wins: the intro's and the season's.
             Assert.Equal(2, cp.CalcTotalWinsInLeague(LeagueType.TRUCK));
+
+            // A team bought past the balance (the post season takes a plan it can't afford)
+            // leaves the wallet below nothing; the next money in leaves it at nothing, not at
+            // its cap.
+            ICareerPlayerStateController wallet = (ICareerPlayerStateController)player;
+            wallet.RemoveMoney(player.GetMoney() + 5000);
+            wallet.AddMoney(1000);
+            Assert.Equal(0, player.GetMoney());
         }
 
         // A season with no team of one's own is a hot seat season: each week's hot seat rides for

@@ -262,10 +262,8 @@ namespace DORNEMEX.GameState
             u.brake_force += d.brake_force;
 
             // MIN-MAX & ADDITION    DAMAGE
-            u.damage_factor+=d.damage_factor;
-            // The scale multiplies the running damage total, not just this delta, so it also
-            // scales what earlier upgrades added.
-            u.damage_factor *= damage_mod;
+            // The scale applies to this upgrade's delta only, not to what earlier upgrades added.
+            u.damage_factor+=d.damage_factor * damage_mod;
 
             // MIN-MAX & ADDITION    BREAKDOWNS
             u.breakdown_factor+=d.breakdown_factor;
@@ -413,9 +411,14 @@ namespace DORNEMEX.GameState
 
         static int clamp_to_max( int m )
         {
-            // Negative values, including ones wrapped by int overflow, become MAX_MONEY rather
-            // than 0, so an overflowing sum saturates at the cap.
-            return (m < 0 || m > MAX_MONEY) ? MAX_MONEY : m;
+            // Negative values become 0 and values above the cap become MAX_MONEY.
+            return (m < 0) ? 0 : (m > MAX_MONEY ? MAX_MONEY : m);
+        }
+
+        static int clamp_sum( long m )
+        {
+            // Sums are taken in long so an overflowing sum saturates at the cap.
+            return (int)Math.Max(0L, Math.Min(m, (long)MAX_MONEY));
         }
 
         void clamp_money_vars()
@@ -431,14 +434,14 @@ namespace DORNEMEX.GameState
 
         public void AddMoney(int amt)
         {
-            m_balance += amt; m_total_earnings += amt;
+            m_balance = clamp_sum((long)m_balance + amt); m_total_earnings = clamp_sum((long)m_total_earnings + amt);
             clamp_money_vars();
         }
 
         public void RemoveMoney(int amt)
         {
             // Not clamped; the balance can go negative here, and the next AddMoney or load then
-            // turns any negative value into MAX_MONEY.
+            // turns any negative value into 0.
             m_balance -= amt;
         }
 
@@ -449,9 +452,9 @@ namespace DORNEMEX.GameState
 
         public int CalculateMoneySum( int valueA, int valueB )
         {
-            var m = valueA + valueB;
+            var m = (long)valueA + valueB;
 
-            return clamp_to_max( m );
+            return clamp_sum( m );
         }
 
         public object GetSaveData()
