@@ -724,6 +724,11 @@ namespace DORNEMEX.GameState {
                 }
             }
 
+            if (incentive == null) {
+                m_incentive_result_display = null;
+                return;
+            }
+
             update_incentive(pr, actual_finish);
             Incentive incentive_end = cpsc.GetIncentive(league);
             // The end loop writes into the array created from the starting snapshot, so the goal
