@@ -168,6 +168,8 @@ namespace DORNEMEX.GameState
                     m_career_started = true;
 				}
 
+                if (LeagueManager.IsValidLeague(prepare_season_params.startLeague))
+                {
 				string player_first_name                    = TeamDataLibrary.GetCustomTeamNameList()[0];
                 CustomTeamLogoId team_logo_id             = TeamDataLibrary.GetCustomTeamLogoList()[0].id;
                 LeagueType league = prepare_season_params.startLeague;
@@ -195,6 +197,7 @@ namespace DORNEMEX.GameState
                 // The intro never shows an offer screen; the medium incentive is accepted on the
                 // player's behalf.
                 player_state.AcceptIncentiveContract(random_offer.mediumIncentive.id, league);
+                }
 			}
 			else if (is_intro_season())
 			{
