@@ -232,6 +232,9 @@ namespace DORNEMEX.GameState
 			ISeasonProgress progress = csm.GetSeasonProgress();
 			ISeasonProgressViewModel vm = csm.GetSeasonProgressViewModel();
 			int last_event_idx = progress.GetCurrentEventIdx() - 1;
+			if (last_event_idx < 0) {
+				return false;
+			}
 			SPParticipantResultDisplayRow race_leader = vm.GetResultsForEventAtPosition(last_event_idx, 0);
 			bool player_just_won = race_leader.participantId == progress.GetPlayerParticipantId();
 			SeasonEvent event_displayed_last = progress.GetSeasonInfo().seasonEventList[last_event_idx];
@@ -258,6 +261,9 @@ namespace DORNEMEX.GameState
 			ISeasonProgress progress = csm.GetSeasonProgress();
 			ISeasonProgressViewModel vm = csm.GetSeasonProgressViewModel();
 			int last_event_idx = progress.GetCurrentEventIdx() - 1;
+			if (last_event_idx < 0) {
+				return false;
+			}
 			SPParticipantResultDisplayRow race_leader = vm.GetResultsForEventAtPosition(last_event_idx, 0);
 			bool player_just_won = race_leader.participantId == progress.GetPlayerParticipantId();
 			bool is_current_league = league == csm.GetLeague();
