@@ -404,7 +404,7 @@ namespace DORNEMEX.GameState
 
                 // Wear only applies to the player's own car in a player-owned team. Pre and post
                 // snapshots stay null otherwise, and fill_result_displays gets nulls.
-                if (!is_driving_hotseat_car && cps.GetJoinedTeamByLeague(current_league).isPlayerOwned)
+                if (!is_driving_hotseat_car && cps.GetJoinedTeamByLeague(current_league) != null && cps.GetJoinedTeamByLeague(current_league).isPlayerOwned)
                 {
                     pre_chassis = new ChassisDisplay(chassis_upgrade);
                     int bay_idx = current_facility.GetPlayerBayIdx();
