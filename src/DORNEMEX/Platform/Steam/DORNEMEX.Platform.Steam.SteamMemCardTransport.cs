@@ -68,6 +68,7 @@ namespace DORNEMEX.Platform.Steam {
             bool res = SteamRemoteStorage.FileReadAsyncComplete(p.m_hFileReadAsync, this.m_read_bytes, (uint)bytes_read);
             if (res == false) {
                 this.m_read_success = false;
+                this.m_read_bytes = null;
                 return;
             }
 
