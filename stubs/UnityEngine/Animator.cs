@@ -76,6 +76,9 @@ namespace UnityEngine
 
         public bool HasState(int layerIndex, int stateID) { return true; }
 
+        /// <summary>No controller content: no transition is ever in flight.</summary>
+        public bool IsInTransition(int layerIndex) { return false; }
+
         /// <summary>Back to no state, parameters cleared.</summary>
         public void Rebind()
         {

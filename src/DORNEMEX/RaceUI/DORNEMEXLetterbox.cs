@@ -45,11 +45,11 @@ public class DORNEMEXLetterbox : VisualComponent {
 			// frame while a transition is in flight.
 			while(!is_current_state(desired_state_name)) {
 				if(should_open) {
-					if(is_current_state("Idle")) {
+					if(is_current_state("Idle") && !animator.IsInTransition(0)) {
 						animator.SetTrigger("transitionOn");
 					}
 				} else {
-					if(is_current_state("On")) {
+					if(is_current_state("On") && !animator.IsInTransition(0)) {
 						animator.SetTrigger("transitionOff");
 					}
 				}
