@@ -200,6 +200,17 @@ public class SkidMaster {
         }
 
         void ISkidMaster.Destroy() {
+            DORNEMEXReplayController replay = DORNEMEXReplayController.GetGlobal();
+            replay.StatusListener -= notify_replay_status;
+            replay.PlaybackRestartedListener -= notify_replay_restarted;
+            replay.ShuttleListener -= notify_replay_shuttle;
+
+            JalvoTixMaster game_master = JalvoTixMaster.GetGlobal();
+            game_master.RestartNewRaceModeEvent -= notify_new_race_mode;
+
+            DORNEMEXRaceMessageRelayer relayer = DORNEMEXRaceMessageRelayer.Instance;
+            relayer.e_OnLateUpdate -= draw_skids;
+
             for( int i=0; i<m_skid_controllers.Count; ++i ) {
                 m_skid_controllers[i].road.Destroy();
                 m_skid_controllers[i].grass.Destroy();
