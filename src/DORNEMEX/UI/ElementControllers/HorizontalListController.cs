@@ -112,7 +112,7 @@ namespace DORNEMEX.UI.ElementControllers
 
             // Shifts the wrapper by one bar width per visible element scrolled past; hidden
             // elements take no space.
-            m_wrapper_attach_rect_transform.anchoredPosition = new Vector3(m_width_of_bars * find_count_from_top(display_low_idx), 0, 0);
+            m_wrapper_attach_rect_transform.anchoredPosition = new Vector3(-m_width_of_bars * find_count_from_top(display_low_idx), 0, 0);
 
             return is_scrolled;
         }
