@@ -39,15 +39,15 @@ namespace DORNEMEX.UI.ElementControllers.MachElementControllers
 		}
 
 		/// <summary>
-		/// Position is zeroed before scaling, then set on x only, so each button sits at its world
+		/// Position is zeroed before scaling, then set on x only, so each button sits at its local
 		/// x with y and z at zero.
 		/// </summary>
 		MachHorizontalMenuTwoLineButton make_visual_element(bool is_highlighted, Transform p_xform, float x)
 		{
 			var b = GameObject.Instantiate(is_highlighted ? m_button_selected_prefab : m_button_deselected_prefab, p_xform);
-			b.transform.position = Vector3.zero;
+			b.transform.localPosition = Vector3.zero;
 			b.transform.localScale = Vector3.one;
-			b.transform.position = new Vector3(x, 0, 0);
+			b.transform.localPosition = new Vector3(x, 0, 0);
 
 			return b;
 		}
