@@ -16,6 +16,8 @@ namespace DORNEMEX.UI.Elements
 
         private List<string> darkenerList = new List<string>();
 
+        private Coroutine m_fade;
+
         /*    VARIABLES     */
         private float m_max = 1f;
         public float m_time = 1f;
@@ -85,7 +87,11 @@ namespace DORNEMEX.UI.Elements
         {
             if (darkenerList.Count == 0)
             {
-                StartCoroutine(fade_in(instantOn));
+                if (m_fade != null)
+                {
+                    StopCoroutine(m_fade);
+                }
+                m_fade = StartCoroutine(fade_in(instantOn));
             }
 
             darkenerList.Add(name);
@@ -102,7 +108,7 @@ namespace DORNEMEX.UI.Elements
 
                 if (darkenerList.Count < 1)
                 {
-                    StartCoroutine(fade_out());
+                    m_fade = StartCoroutine(fade_out());
                 }
             }
         }
