@@ -23,6 +23,7 @@ namespace DORNEMEX.UI.Elements
         public float m_time = 1f;
         private Color m_color = new Color();
         private bool m_enabled = true;
+        private Coroutine m_fade;
 
         /// <summary>
         /// Starts fully transparent. Returning to a screen clears the fader and blocks pushes and
@@ -37,6 +38,12 @@ namespace DORNEMEX.UI.Elements
 
             ApplicationState.e_screen_returned_to   += start_fader;
             ApplicationState.e_returning_to_screen  += clear_and_stop_fader;
+        }
+
+        private void OnDestroy()
+        {
+            ApplicationState.e_screen_returned_to   -= start_fader;
+            ApplicationState.e_returning_to_screen  -= clear_and_stop_fader;
         }
 
         /*    ACTIONS     */
@@ -106,7 +113,13 @@ namespace DORNEMEX.UI.Elements
         private void clear_and_stop_fader()
         {
             faderList.Clear();
+            if (m_fade != null)
+            {
+                StopCoroutine(m_fade);
+                m_fade = null;
+            }
             m_image.color = new Color(m_image.color.r, m_image.color.g, m_image.color.b, 0f);
+            m_image.enabled = false;
 
             if( !InputSys.Global().IsUIEnabled() )
             {
@@ -153,7 +166,11 @@ namespace DORNEMEX.UI.Elements
 
             if (faderList.Count == 0)
             {
-                StartCoroutine(fade_in());
+                if (m_fade != null)
+                {
+                    StopCoroutine(m_fade);
+                }
+                m_fade = StartCoroutine(fade_in());
             }
 
             faderList.Add(name);
@@ -172,7 +189,11 @@ namespace DORNEMEX.UI.Elements
 
                 if (faderList.Count < 1)
                 {
-                    StartCoroutine(fade_out());
+                    if (m_fade != null)
+                    {
+                        StopCoroutine(m_fade);
+                    }
+                    m_fade = StartCoroutine(fade_out());
                 }
             }
         }
@@ -184,7 +205,7 @@ namespace DORNEMEX.UI.Elements
         {
             PushFader(name);
 
-            while (!IsFadedIn())
+            while (m_enabled && !IsFadedIn())
             {
                 yield return null;
             }
