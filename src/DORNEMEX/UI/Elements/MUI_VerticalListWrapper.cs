@@ -160,7 +160,8 @@ namespace DORNEMEX.UI.Elements {
             // once.
             if (!is_selectable && is_selected) {
                 is_selected = false;
-                m_anim.Play("Normal");
+                if (m_anim != null)
+                    m_anim.Play("Normal");
                 for (int i = 0; i < verticalMenuElements.Length; i++) {
                     verticalMenuElements[i].OnDeselect();
                 }
