@@ -170,6 +170,7 @@ namespace DORNEMEX.UI.Elements.MachElements
                 CarPartDisplay part_display         = m_data.GetCarPartDisplay( );
                 m_part_name.text                    = part_display.name;
                 m_part_icon.sprite                  = part_display.icon;
+                m_part_icon.enabled                 = true;
 
                 m_brand.enabled                     = true;
 				m_brand.sprite                      = part_display.brandLogo;
@@ -181,6 +182,8 @@ namespace DORNEMEX.UI.Elements.MachElements
                 // Durability is filled before the state methods run, and those methods only
                 // recolor the ring afterwards.
                 m_durability_fill_ring.SetFillBar( part_display.durability, part_display.durabilityMax );
+                m_durability_fill_ring.gameObject.SetActive( true );
+                m_condition_fill_bar.gameObject.SetActive( true );
 
                 for ( int i = 0; i < m_rank_stars.Length; ++i )
                 {
@@ -242,6 +245,7 @@ namespace DORNEMEX.UI.Elements.MachElements
                 // "None" tile: the icon still comes from the display data, but every value shows
                 // "--".
                 m_part_icon.sprite                  = m_data.GetCarPartDisplay( ).icon;
+                m_part_icon.enabled                 = true;
                 m_part_name.text                    = "None";
 
                 m_brand.enabled                     = false;
@@ -249,7 +253,9 @@ namespace DORNEMEX.UI.Elements.MachElements
                 m_repair_cost.text                  = EMPTY_TEXT;
 
                 m_condition_fill_bar.SetFillBar( 0, 1 );
+                m_condition_fill_bar.gameObject.SetActive( true );
                 m_durability_fill_ring.SetFillBar( 0, 1, false );
+                m_durability_fill_ring.gameObject.SetActive( true );
 
                 // Uses the same size markup as the real performance line, so the layout matches:
                 // "-- / --".
