@@ -149,6 +149,16 @@ namespace DORNEMEX.UI.Elements.MachElements
 			}
 		}
 
+		private void restore_alpha()
+		{
+			CanvasGroup temp_cgroup = GetComponent<CanvasGroup>();
+
+			if (temp_cgroup != null)
+			{
+				temp_cgroup.alpha = 1F;
+			}
+		}
+
 		private void set_state_to_regular()
 		{
 			m_is_selected = false;
@@ -165,6 +175,7 @@ namespace DORNEMEX.UI.Elements.MachElements
 
 			if (m_data.IsEnabled())
 			{
+				restore_alpha();
 				if (m_is_selected)
 				{
 					set_state_to_selected();
@@ -189,10 +200,12 @@ namespace DORNEMEX.UI.Elements.MachElements
 		{
 			if (m_data.IsEnabled())
 			{
+				restore_alpha();
 				set_state_to_regular();
 			}
 			else
 			{
+				m_is_selected = false;
 				set_state_to_disabled();
 			}
 		}
