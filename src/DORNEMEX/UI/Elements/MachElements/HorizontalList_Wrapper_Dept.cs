@@ -29,12 +29,14 @@ namespace DORNEMEX.UI.Elements.MachElements {
 		
 
 		/// <summary>
-		/// These state helpers require m_switch to be assigned.
+		/// These state helpers notify m_switch only when it is assigned.
 		/// </summary>
 		private void set_state_to_selected() {
 			m_is_selected = true;
 
-			m_switch.OnSelected();
+			if(m_switch != null) {
+				m_switch.OnSelected();
+			}
 		}
 
 		/// <summary>
@@ -54,7 +56,9 @@ namespace DORNEMEX.UI.Elements.MachElements {
 		private void set_state_to_regular() {
 			m_is_selected = false;
 
-			m_switch.OnDeselected();
+			if(m_switch != null) {
+				m_switch.OnDeselected();
+			}
 		}
 
 		public override void SetData(IMachMenuButtonDisplayable data) {
