@@ -264,8 +264,8 @@ namespace DORNEMEX.UI.Elements.MachElements
 		protected int									m_int_value = 0;
 		
 		/// <summary>
-		/// Stays -1 when selected_id is given but matches no value, and then GetLabel and
-		/// GetPayload index out of range.
+		/// Falls back to the first value when selected_id is given but matches no value, so
+		/// GetLabel and GetPayload stay in range.
 		/// </summary>
 		protected int                                   m_selected_idx = -1;
 		protected int                                   m_max_count = 0;
@@ -329,6 +329,7 @@ namespace DORNEMEX.UI.Elements.MachElements
 			// like any other id.
 			if (selected_id != null)
 			{
+				m_selected_idx = 0;
 				set_selected_by_id(selected_id);
 			}
 			else
