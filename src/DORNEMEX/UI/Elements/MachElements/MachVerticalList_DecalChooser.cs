@@ -99,6 +99,7 @@ namespace DORNEMEX.UI.Elements.MachElements
 
         public override void OnDeselected()
         {
+            m_is_selected = false;
             if (m_data.IsEnabled())
             {
                 set_state_to_regular();
