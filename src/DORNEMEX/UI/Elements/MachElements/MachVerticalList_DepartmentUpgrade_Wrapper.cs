@@ -118,9 +118,9 @@ namespace DORNEMEX.UI.Elements.MachElements
         {
             if (m_switch != null)
             {
-                // The switch's coroutine is created here but never iterated, so its body does not
-                // run.
-                m_switch.OnInteracted();
+                // The switch's coroutine is yielded so the caller waits for its interaction
+                // handling.
+                yield return m_switch.OnInteracted();
             }
 
             yield break;
