@@ -106,6 +106,7 @@ namespace DORNEMEX.UI.Elements.MachElements
             m_lock_icon.gameObject.SetActive(false);
 
             m_is_selected = true;
+            m_toggle_background.color = MachStyleSupplier.tileBackgroundSelectedColor;
             m_toggle_container.SetActive(true);
             update_buttons(animated);
         }
@@ -121,8 +122,8 @@ namespace DORNEMEX.UI.Elements.MachElements
         }
 
         /// <summary>
-        /// Clears the background color, which InitVisuals does not set again, so a disabled row
-        /// stays without a background even after becoming enabled.
+        /// Clears the background color; the selected and regular states set it again once the row
+        /// becomes enabled.
         /// </summary>
         private void set_state_to_disabled()
         {
@@ -138,6 +139,7 @@ namespace DORNEMEX.UI.Elements.MachElements
             m_lock_icon.gameObject.SetActive(false);
 
             m_is_selected = false;
+            m_toggle_background.color = MachStyleSupplier.tileBackgroundSelectedColor;
             m_toggle_container.SetActive(true);
             update_buttons(animated);
         }
