@@ -139,7 +139,7 @@ namespace DORNEMEX.UI.Elements.MachElements
         public override IEnumerator OnInteracted () 
         { 
             if(m_switch != null)
-                m_switch.OnInteracted();
+                yield return m_switch.OnInteracted();
             yield break; 
         }
 

@@ -172,13 +172,13 @@ namespace DORNEMEX.UI.Elements.MachElements
         }
 
         /// <summary>
-        /// The switch is notified right away. The coroutine ends on its first step.
+        /// Finishes only after the switch's coroutine has finished.
         /// </summary>
         public override IEnumerator OnInteracted()
         {
             if( m_switch != null )
             {
-                m_switch.OnInteracted();
+                yield return m_switch.OnInteracted();
             }
             yield break;
         }
