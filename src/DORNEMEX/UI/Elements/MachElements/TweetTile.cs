@@ -68,6 +68,7 @@ namespace DORNEMEX.UI.Elements.MachElements
         m_driver_name.text = m_data.GetTitle();
         m_driver_handle.text = m_data.GetSubHeading();
         m_headshot.sprite = m_data.GetImage();
+        m_headshot.gameObject.SetActive(true);
         m_message.text = m_data.GetLabel();
 
         m_has_video = m_data.GetBool();
