@@ -218,6 +218,12 @@ namespace DORNEMEX.UI.Screens.Career_Agent
 					menu_elements.Add( make_data_element( displayParam[i].returnValue, displayParam[i].buttonTitle ) );
 				}
 			}
+			// A list with no shown entries is handled like an empty one.
+			if( menu_elements.Count <= 0 )
+			{
+				m_menu.gameObject.SetActive( false );
+				return;
+			}
 			// The first shown entry starts selected.
 			var initial_id = menu_elements[0].GetId();
 			m_menu.Initialize( menu_elements, buttons, initial_id, m_anim_system );
