@@ -119,7 +119,7 @@ namespace DORNEMEX.UI.Screens.Career_Garage
 
       selected_packet = get_selected_payload();
 
-      m_part_type_icon.sprite = selected_packet.carPart.icon;
+      m_part_type_icon.sprite = selected_packet.carPart != null ? selected_packet.carPart.icon : null;
       m_part_type_title.text = selected_packet.department.name.ToUpper();
       m_part_type_description.text = selected_packet.department.description;
 
@@ -345,7 +345,7 @@ namespace DORNEMEX.UI.Screens.Career_Garage
           // trailing frame yield.
           car_part_packet = m_screen.GetValue<CarPartPacket>("GetSelectedPayload");
 
-          inventory_handler = new Career_InventoryHandler(car_part_packet.carPart.partType, HandlerAction.HA_ACCEPT);
+          inventory_handler = new Career_InventoryHandler(car_part_packet.department.departmentType, HandlerAction.HA_ACCEPT);
           m_is_subscreen_popup_active = true;
           yield return MachUIWindowManager.DoScreen(inventory_handler);
           m_is_subscreen_popup_active = false;
@@ -413,7 +413,7 @@ namespace DORNEMEX.UI.Screens.Career_Garage
 
           car_part_packet = m_screen.GetValue<CarPartPacket>("GetSelectedPayload");
 
-          part_catalog_handler = new Career_PartCatalogHandler(car_part_packet.carPart.partType, HandlerAction.HA_OPTION);
+          part_catalog_handler = new Career_PartCatalogHandler(car_part_packet.department.departmentType, HandlerAction.HA_OPTION);
           // Reported by subscreen_popup_is_up while the catalog is open, and cleared when it
           // returns.
           m_is_subscreen_popup_active = true;
