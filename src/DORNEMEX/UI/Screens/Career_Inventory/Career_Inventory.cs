@@ -124,7 +124,7 @@ namespace DORNEMEX.UI.Screens.Career_Inventory
         void update_button_prompts()
         {
             var packet = get_selected_payload();
-            var is_grayed = packet.carPart.workComplete;
+            var is_grayed = packet.carPart == null || packet.carPart.workComplete;
             m_alt1_button.setGrayscale(is_grayed);
             m_accept_button.setGrayscale(is_grayed);
         }
@@ -316,11 +316,12 @@ namespace DORNEMEX.UI.Screens.Career_Inventory
                     var installed_part = cp.GetInstalledCarPart(league, player_bay_idx, m_car_part_type);
                     // Only a part other than the installed one can be installed. Choosing the
                     // installed part plays Bonk.
-                    if (installed_part.id != packet.carPart.id)
+                    if (packet.carPart != null && (installed_part == null || installed_part.id != packet.carPart.id))
                     {
-                        // The current part is uninstalled before the selected one is installed,
+                        // Any current part is uninstalled before the selected one is installed,
                         // and the screen then exits with HA_ACCEPT.
-                        cp.UninstallCarPart(league, player_bay_idx, installed_part.id);
+                        if (installed_part != null)
+                            cp.UninstallCarPart(league, player_bay_idx, installed_part.id);
                         cp.InstallCarPart(league, player_bay_idx, packet.carPart.partType, packet.carPart.id);
 
                         SetReturnValue(new Career_InventoryReturn(HandlerAction.HA_ACCEPT));
@@ -344,7 +345,7 @@ namespace DORNEMEX.UI.Screens.Career_Inventory
 
                     var installed_part = cp.GetInstalledCarPart(league, player_bay_idx, m_car_part_type);
                     // The installed part cannot be sold. Trying plays Bonk.
-                    if (installed_part.id != packet.carPart.id)
+                    if (packet.carPart != null && (installed_part == null || installed_part.id != packet.carPart.id))
                     {
                         // The screen animates off while the popup is up and always animates back
                         // on, whether the sale was accepted or cancelled.
