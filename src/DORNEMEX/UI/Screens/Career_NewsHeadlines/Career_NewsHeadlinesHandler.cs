@@ -38,6 +38,7 @@ namespace DORNEMEX.UI.Screens.Career_NewsHeadlines
 			m_desired_series = newsDisplayInfo.league;
 			m_is_popup = true;
 			m_news_display_info = newsDisplayInfo;
+			m_event_id = newsDisplayInfo.eventId;
 		}
 
 		protected override void mach_init()
