@@ -301,6 +301,7 @@ namespace DORNEMEX.UI.Screens.Championship_MachSeasonHome
 				}
 				if(m_input_state.ACCEPT_BTN)
 				{
+					ClearInput();
 					if(!GSProxy.gameState.GetSeasonProgress().IsSeasonFinished())
 					{
 						// Selected ids are the button titles built in the screen's
