@@ -182,6 +182,10 @@ namespace DORNEMEX.UI.Screens.Multiplayer_TabRoot
                 if (ngm != null && ngm.HasError())
                 {
                     yield return handle_mp_errors(ngm);
+                    if (m_should_exit)
+                    {
+                        break;
+                    }
                 }
 
                 // While a sub screen popup is up, all input goes to that sub screen. Cancel and
