@@ -267,9 +267,9 @@ namespace DORNEMEX.UI.Screens.Popups.Career_TweetFeed_Popup
         {
             if (tweet_has_video(tweetInfo.tweetId))
             {
-                return tweetInfo.hasSeenVideo && tweetInfo.isInteractable;
+                return m_interactions_unlocked && tweetInfo.hasSeenVideo && tweetInfo.isInteractable;
             }
-            return tweetInfo.isInteractable;
+            return m_interactions_unlocked && tweetInfo.isInteractable;
         }
 
         /// <summary>
