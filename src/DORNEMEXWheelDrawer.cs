@@ -571,6 +571,10 @@ public class DORNEMEXWheelDrawer : MonoSingleton<DORNEMEXWheelDrawer> {
 
     protected override void OnDestroy()
     {
+        if (DORNEMEXRaceMessageRelayer.IsInstantiated)
+        {
+            DORNEMEXRaceMessageRelayer.Instance.e_OnLateUpdate -= do_late_update;
+        }
         m_prev_xforms_buffer.Dispose();
         m_index_buffer.Dispose();
         m_clip_transparency_buffer.Dispose();
