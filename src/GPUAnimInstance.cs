@@ -80,9 +80,17 @@ public class GPUAnimInstance : MonoBehaviour
 
         m_renderer.SetPropertyBlock(m_mpb);
 
-        // Never unsubscribed, so the relayer keeps calling into this object after it is destroyed.
+        // Unsubscribed in OnDestroy, so the relayer stops calling into this object once it is destroyed.
         DORNEMEXRaceMessageRelayer.Instance.e_OnLateUpdate += do_late_update;
 
 	}
+
+    void OnDestroy()
+    {
+        if (DORNEMEXRaceMessageRelayer.IsInstantiated)
+        {
+            DORNEMEXRaceMessageRelayer.Instance.e_OnLateUpdate -= do_late_update;
+        }
+    }
 
 }
