@@ -95,8 +95,8 @@ public class HangoutZones : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the previous neighbour is checked, so moving the start can still cross the zone's own
-    /// stop or leave the list out of sort order. An empty list gives a modulo by zero.
+    /// Only the previous neighbour is checked, against the whole moved range, so moving the start
+    /// can still leave the list out of sort order. An empty list gives a modulo by zero.
     /// </summary>
     public bool MoveStartLon(int idx, float new_lon)
     {
@@ -104,7 +104,7 @@ public class HangoutZones : MonoBehaviour
         int prev_idx = (idx - 1 + m_range.Count) % m_range.Count;
 
         // do not move to the the correct slot when idx is the same
-        if (prev_idx != idx && m_range[prev_idx].Contains(new_lon)) return false;
+        if (prev_idx != idx && LonRange.Overlap(new LonRange(new_lon, m_range[idx].stop_lon), m_range[prev_idx])) return false;
 
         // change the lon
         m_range[idx].start_lon = new_lon;
@@ -118,7 +118,7 @@ public class HangoutZones : MonoBehaviour
         int next_idx = (idx + 1 + m_range.Count) % m_range.Count;
 
         // do not move to the the correct slot when idx is the same
-        if (next_idx != idx && m_range[next_idx].Contains(new_lon)) return false;
+        if (next_idx != idx && LonRange.Overlap(new LonRange(m_range[idx].start_lon, new_lon), m_range[next_idx])) return false;
 
         m_range[idx].stop_lon = new_lon;
         return true;
