@@ -40,13 +40,14 @@ public class UICar_ObjectAndCameraMovement {
     }
 
     /// <summary>
-    /// Changes only the start value, and only by one 360 step down. With start 350 and end 10, the
-    /// start becomes -10 and the tween moves 20 degrees instead of 340. A start that is 180 or more
-    /// below the end is left as it is.
+    /// Changes only the start value, and only by one 360 step. With start 350 and end 10, the
+    /// start becomes -10 and the tween moves 20 degrees instead of 340. A start more than 180
+    /// below the end is moved one 360 step up instead.
     /// </summary>
     private static float closest_float_rot(float first, float second) {
-        //More than 180 degrees from each other => closer going other way <=> subtract 360 degrees.
-        if(Mathf.Abs(first-second) > 180.0f) { return first-360.0f; }
+        //More than 180 degrees from each other => closer going other way <=> shift by 360 degrees.
+        if(first-second > 180.0f) { return first-360.0f; }
+        if(second-first > 180.0f) { return first+360.0f; }
         return first;
     }
 
@@ -188,6 +189,7 @@ public class UICar_ObjectAndCameraMovement {
     public void StartRotatingImmediateAnim() {
         if(m_car_constant_rotation) { return; }
         m_car_constant_rotation = true;
+        m_car_rotating_to_angle = false;
         m_car_constant_speed = 0.0f;
         m_car_rotate_delay = DELAY_WHEN_STARTING_SPIN;
     }
