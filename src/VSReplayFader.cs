@@ -32,6 +32,13 @@ public class VSReplayFader : MachVisualComponent
     }
 
     // ------------------------------------------------------------------
+    void OnDisable ()
+    {
+        // Coroutines stop when the object is disabled, so the last action may never run.
+        m_is_fading = false;
+    }
+
+    // ------------------------------------------------------------------
     public void RestartFade(System.Action stuff_to_do)
     {
         // When the fader is inactive the callback runs at once, with no fade.
@@ -54,8 +61,8 @@ public class VSReplayFader : MachVisualComponent
                 new DORNEMEXAnimSequenceAction( () => { m_is_fading = false; } ),
             });
 
-            // Cleared only by the last action in the sequence. If the coroutine is stopped
-            // part-way, the flag stays true and later fades are ignored.
+            // Cleared by the last action in the sequence, or in OnDisable if the coroutine is
+            // stopped part-way.
             m_is_fading = true;
             StartCoroutine(m_anim_system.PlayTransition(seq));
         }
