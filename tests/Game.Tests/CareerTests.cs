@@ -220,8 +220,8 @@ namespace Game.Tests
             return os == null || os.GetCurrentOverlay() == null ? "" : os.GetCurrentOverlay().GetName();
         }
 
-        // Job 5 from the start: a new career is made on the main menu (intro hub, the intro movie,
-        // the character creator) and its intro showcase, after the headlines, is raced at the track.
+        // From the start: a new career is made on the main menu (intro hub, the intro movie, the
+        // character creator) and its intro showcase, after the headlines, is raced at the track.
         [Fact]
         public void ANewCareerGoesFromTheMainMenuThroughTheCreatorAndTheHeadlinesToItsFirstRace()
         {
@@ -258,7 +258,7 @@ namespace Game.Tests
             Assert.Equal(GSProxy.GameMode.CAREER, GSProxy.GetCurrentGameMode());
         }
 
-        // Job 5 continued: a career left after its intro race comes back after a new start; the
+        // A career left after its intro race comes back after a new start; the
         // post season's screens start the player's team, the hub's event tab takes an incentive
         // and sims a race, whose result and standings show.
         [Fact]

@@ -16,7 +16,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Cars, characters and paint (job 14) and my driver / my cars from the main menu (job 10).
+    /// Cars, characters and paint, and my driver / my cars from the main menu.
     /// </summary>
     [Collection("Player")]
     public class CarsTests
@@ -72,7 +72,7 @@ namespace Game.Tests
             return screens.Count > 0 ? screens[screens.Count - 1].GetType().Name : null;
         }
 
-        // Job 14: the start readies the cars and the UI car; an appearance from content goes on
+        // The start readies the cars and the UI car; an appearance from content goes on
         // the UI car and another replaces it.
         [Fact]
         public void UICarTakesAnAppearanceFromContentAndAnotherReplacesIt()
@@ -97,7 +97,7 @@ namespace Game.Tests
             return ((Texture2D)PaintKitCarTextureBuilder.Instance.GetLiveCarTexture()).GetPixels();
         }
 
-        // Job 10: My Cars and My Driver from the main menu, changes made and saved, still there
+        // My Cars and My Driver from the main menu, changes made and saved, still there
         // after a new start; a row stops at its last choice.
         [Fact]
         public void MyCarsAndMyDriverKeepAChange()

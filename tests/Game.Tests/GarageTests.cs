@@ -35,7 +35,7 @@ namespace Game.Tests
             return cp.GetAllCarParts(TRUCK, bay).First(p => p.id == id);
         }
 
-        // Job 6 from the start: in the hub's garage a catalog part is bought and fitted with keys.
+        // From the start: in the hub's garage a catalog part is bought and fitted with keys.
         [Fact]
         public void APartIsBoughtAndFittedInTheGarageWithKeys()
         {

@@ -85,7 +85,7 @@ namespace Game.Tests
             public int GetCarByPlace(int place) { return place == 0 ? 0 : -1; }
         }
 
-        // Job 11: what the game saves comes back at the next start, from the cloud file or,
+        // What the game saves comes back at the next start, from the cloud file or,
         // when that is missing, from the local copy.
         [Fact]
         public void SavedStateSurvivesARestartAndLoadsFromTheLocalCopyWithoutTheCloudFile()
@@ -113,7 +113,7 @@ namespace Game.Tests
             Assert.True(DLCUnlockManager.Instance.IsUnlocked("Persona", "Guest_Driver"));
         }
 
-        // Job 12: a race won goes into the track record and reaches the Steam achievements and
+        // A race won goes into the track record and reaches the Steam achievements and
         // stats, as the race runner hands it on; they stay across a restart.
         [Fact]
         public void ARaceWonReachesSteamAchievements()
