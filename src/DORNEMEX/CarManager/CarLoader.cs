@@ -14,7 +14,7 @@ namespace DORNEMEX.CarManager
         public GameObject shell;
 
         // Indices are LOD, then damage_level
-        public ComputeBuffer[,] blend_buffers = new ComputeBuffer[4, 3];
+        public ComputeBuffer[,] blend_buffers = new ComputeBuffer[(int)CarLOD.MAX, (int)CarDamageLevel.MAX];
 
         public CarData() { }
     };
@@ -101,7 +101,7 @@ namespace DORNEMEX.CarManager
             // Without LOD data the shell has no blend buffers, and the CarBlender receives nulls.
             if (bundled_data.lods != null && bundled_data.lods.Length > 0)
             {
-                for (int lod = 0; lod < 4 && lod < bundled_data.lods.Length; ++lod)
+                for (int lod = 0; lod < (int)CarLOD.MAX && lod < bundled_data.lods.Length; ++lod)
                 {
                     for (CarDamageLevel level = CarDamageLevel.LIGHT; level < CarDamageLevel.MAX; ++level)
                     {
@@ -124,7 +124,7 @@ namespace DORNEMEX.CarManager
             if (cd == null) return;
 
             cd.shell = null;
-            for (int lod = 0; lod < 4; ++lod)
+            for (int lod = 0; lod < (int)CarLOD.MAX; ++lod)
             {
                 for (int level = 0; level < (int)CarDamageLevel.MAX; ++level)
                 {
@@ -192,7 +192,7 @@ namespace DORNEMEX.CarManager
             CarBlender cb = vis_shell.GetComponent<CarBlender>();
             if (cb != null)
             {
-                for (int lod = 0; lod < 4; ++lod)
+                for (int lod = 0; lod < (int)CarLOD.MAX; ++lod)
                 {
                     for (int level = 0; level < (int)CarDamageLevel.MAX; ++level)
                     {

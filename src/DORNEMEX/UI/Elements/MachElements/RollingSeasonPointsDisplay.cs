@@ -70,7 +70,7 @@ namespace DORNEMEX.UI.Elements.MachElements
             for (int j = 0; j < button_list.Count; j++)
             {
                 ((IMachListable<IMachMenuButtonDisplayable>)button_list[j]).SetData(m_data[j]);
-                m_total_points += ((j < 4) ? m_data[j].GetInt() : 0);
+                m_total_points += ((j < ROLLING_SEASON_RACE_COUNT) ? m_data[j].GetInt() : 0);
             }
             set_total_points_display(m_total_points);
             // Jumps the leader animation to its end so the row starts in its final shown or hidden
