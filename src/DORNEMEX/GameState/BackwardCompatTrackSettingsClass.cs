@@ -418,7 +418,7 @@ namespace DORNEMEX.GameState
         static int clamp_sum( long m )
         {
             // Sums are taken in long so an overflowing sum saturates at the cap.
-            return (int)Math.Max(0L, Math.Min(m, (long)MAX_MONEY));
+            return (int)Math.Max(0L, Math.Min(m, MAX_MONEY));
         }
 
         void clamp_money_vars()

@@ -148,7 +148,6 @@ namespace DORNEMEX.UI.Elements.MachElements
 			// The display is switched on while the fonts and animators are set up, then switched
 			// off again; SetData decides later whether it shows.
 			m_button_display.SetActive(true);
-			m_label_text.font = MachStyleSupplier.primaryRegularFont;			
             m_label_text.font = MachStyleSupplier.primaryRegularFont;
             m_device_mappings.font = MachStyleSupplier.primaryRegularFont;
             if (m_anim != null)
