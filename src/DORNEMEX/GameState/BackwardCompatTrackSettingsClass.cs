@@ -409,16 +409,11 @@ namespace DORNEMEX.GameState
         {
         }
 
-        static int clamp_to_max( int m )
+        static int clamp_to_max( long m )
         {
-            // Negative values become 0 and values above the cap become MAX_MONEY.
-            return (m < 0) ? 0 : (m > MAX_MONEY ? MAX_MONEY : m);
-        }
-
-        static int clamp_sum( long m )
-        {
-            // Sums are taken in long so an overflowing sum saturates at the cap.
-            return (int)Math.Max(0L, Math.Min(m, MAX_MONEY));
+            // Negative values become 0 and values above the cap become MAX_MONEY. Sums are taken
+            // in long so an overflowing sum saturates at the cap.
+            return (int)((m < 0) ? 0 : (m > MAX_MONEY ? MAX_MONEY : m));
         }
 
         void clamp_money_vars()
@@ -434,7 +429,7 @@ namespace DORNEMEX.GameState
 
         public void AddMoney(int amt)
         {
-            m_balance = clamp_sum((long)m_balance + amt); m_total_earnings = clamp_sum((long)m_total_earnings + amt);
+            m_balance = clamp_to_max((long)m_balance + amt); m_total_earnings = clamp_to_max((long)m_total_earnings + amt);
             clamp_money_vars();
         }
 
@@ -454,7 +449,7 @@ namespace DORNEMEX.GameState
         {
             var m = (long)valueA + valueB;
 
-            return clamp_sum( m );
+            return clamp_to_max( m );
         }
 
         public object GetSaveData()
