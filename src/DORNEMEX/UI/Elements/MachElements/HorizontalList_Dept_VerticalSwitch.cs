@@ -141,21 +141,16 @@ namespace DORNEMEX.UI.Elements.MachElements
 			hide_arrows();
 
 			//fade everything
-			CanvasGroup temp_cgroup = GetComponent<CanvasGroup>();
-
-			if (temp_cgroup != null)
-			{
-				temp_cgroup.alpha = 0.5F;
-			}
+			set_alpha(0.5F);
 		}
 
-		private void restore_alpha()
+		private void set_alpha(float alpha)
 		{
 			CanvasGroup temp_cgroup = GetComponent<CanvasGroup>();
 
 			if (temp_cgroup != null)
 			{
-				temp_cgroup.alpha = 1F;
+				temp_cgroup.alpha = alpha;
 			}
 		}
 
@@ -175,7 +170,7 @@ namespace DORNEMEX.UI.Elements.MachElements
 
 			if (m_data.IsEnabled())
 			{
-				restore_alpha();
+				set_alpha(1F);
 				if (m_is_selected)
 				{
 					set_state_to_selected();
@@ -200,7 +195,7 @@ namespace DORNEMEX.UI.Elements.MachElements
 		{
 			if (m_data.IsEnabled())
 			{
-				restore_alpha();
+				set_alpha(1F);
 				set_state_to_regular();
 			}
 			else
