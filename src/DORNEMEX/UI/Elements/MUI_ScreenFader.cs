@@ -108,6 +108,18 @@ namespace DORNEMEX.UI.Elements
         }
 
         /// <summary>
+        /// Stops the fade still running, if any, so only one fade moves the alpha.
+        /// </summary>
+        private void start_fade(IEnumerator fade)
+        {
+            if (m_fade != null)
+            {
+                StopCoroutine(m_fade);
+            }
+            m_fade = StartCoroutine(fade);
+        }
+
+        /// <summary>
         /// Drops every entry, becomes transparent at once, and restores UI input if it was off.
         /// </summary>
         private void clear_and_stop_fader()
@@ -166,11 +178,7 @@ namespace DORNEMEX.UI.Elements
 
             if (faderList.Count == 0)
             {
-                if (m_fade != null)
-                {
-                    StopCoroutine(m_fade);
-                }
-                m_fade = StartCoroutine(fade_in());
+                start_fade(fade_in());
             }
 
             faderList.Add(name);
@@ -189,11 +197,7 @@ namespace DORNEMEX.UI.Elements
 
                 if (faderList.Count < 1)
                 {
-                    if (m_fade != null)
-                    {
-                        StopCoroutine(m_fade);
-                    }
-                    m_fade = StartCoroutine(fade_out());
+                    start_fade(fade_out());
                 }
             }
         }
