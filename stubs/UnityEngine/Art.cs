@@ -17,6 +17,9 @@ namespace UnityEngine
     {
         Texture2D m_texture;
 
+        /// <summary>As in the engine, a sprite comes from content or Create, never from new.</summary>
+        internal Sprite() { }
+
         /// <summary>A sprite of content, a blank placeholder, has a blank texture of its own.</summary>
         public Texture2D texture
         {

@@ -628,12 +628,14 @@ namespace DORNEMEX.UI
 			int nextEventIndex = 0;
 			// Finds the first event of the finished track, then walks forward, wrapping to 0, to
 			// the first event on a different track. For example, with tracks A, A, B and a race at
-			// A, the next index is 2.
+			// A, the next index is 2. When every event is on that track, one full lap of the list
+			// comes back to its first event there.
 			for (int iTrack = 0; iTrack < list_of_events.Count; ++iTrack)
 			{
 				if (list_of_events[iTrack].track.id == raceReturn.TrackId)
 				{
-					while (list_of_events[iTrack].track.id == raceReturn.TrackId)
+					int steps = 0;
+					while (list_of_events[iTrack].track.id == raceReturn.TrackId && steps++ < list_of_events.Count)
 					{
 						iTrack = ((iTrack + 1 >= list_of_events.Count) ? 0 : iTrack + 1);
 						nextEventIndex = iTrack; // <- will be set to the right thing when out of loop

@@ -73,7 +73,7 @@ namespace DORNEMEX.UI.Elements.MachElements {
 			// A negative GetInt means no department, so the icon and colours are left unchanged.
 			if (m_data.GetInt() > -1) {
 				int dept = m_data.GetInt();
-				Sprite icon_sprite = new Sprite();
+				Sprite icon_sprite = null;
 				Color color = new Color();
 
 				// Values up to 4 are read as a department type. Anything above 4 is shown with the

@@ -78,18 +78,16 @@ namespace DORNEMEX.UI.Elements.MachElements
         }
 
         /// <summary>
-        /// m_is_selected survives new data, so a reused button stays highlighted. The label is only
-        /// updated when the data is enabled, so disabled data keeps the previous text. Visibility
-        /// is applied last.
+        /// m_is_selected survives new data, so a reused button stays highlighted. Visibility is
+        /// applied last.
         /// </summary>
         void IMachListable<IMachMenuButtonDisplayable>.SetData(IMachMenuButtonDisplayable data)
         {
             m_data = data;
+            m_title.text = m_data.GetLabel();
 
             if (m_data.IsEnabled())
             {
-                m_title.text = m_data.GetLabel();
-
                 if (m_is_selected)
                 {
                     set_state_to_selected();

@@ -31,7 +31,7 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 		[SerializeField] MUI_ButtonPrompt m_accept_button;
 		[SerializeField] Animator m_screen_animator;
 
-		CarPartDisplay m_installed_part;
+		CarPartDisplay m_installed_part = new CarPartDisplay();
 		int m_wallet_amount;
 		bool m_is_displayed;
 		bool m_already_initialized;

@@ -29,7 +29,7 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
     {
 		TeamDepartmentType m_car_part_type;
 		PurchasableCarPart[] m_purchasable_car_parts;
-		int m_current_rank;
+		int m_current_rank = 1;
 		
         public Career_PartCatalogHandler(TeamDepartmentType car_part_type, HandlerAction action_to_enter)
             : base(typeof(Career_PartCatalog).ToString(), action_to_enter)
@@ -52,8 +52,8 @@ namespace DORNEMEX.UI.Screens.Career_PartCatalog
 
 			var current_cars = cp.GetInstallableCarParts(league, player_bay_idx, m_car_part_type);
 
-            // m_current_rank stays 0 when nothing is installed, so the first menu lists only rank
-            // 0 parts; the bumpers then move to 3 or 1.
+            // m_current_rank stays 1 when nothing is installed, so the first menu lists rank 1
+            // parts.
             for (int i = 0; i < current_cars.Length; ++i)
             {
                 if (current_cars[i].isInstalled)
